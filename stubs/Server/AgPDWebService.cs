@@ -1,0 +1,1 @@
+namespace BelroDex.ProxyServer { public class AgPDWebService { } }
