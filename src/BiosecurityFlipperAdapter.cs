@@ -149,7 +149,7 @@ namespace BelroDex
                 ImageView ImageView = ConvertView.FindViewById<ImageView>(Resource.Id.BiosecurityTopic_ImageOptions_View);
                 ImageView.Click += delegate (object sender, EventArgs e)
                   {
-                      App.ShowPopupMenu(_Context, ((View)sender), Resource.Menu.menu_topic_images, this);
+                      App.ShowPopupMenu(_Context, ((View)sender), Resource.Menu.Screen_Symptoms, this);
                   };
                 if (App.SCREEN_SIZE == App.ScreenSizes.Large)
                 {

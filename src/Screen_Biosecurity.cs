@@ -116,8 +116,8 @@ namespace BelroDex
             {
                 ImageTapped = true;
                 new Handler().PostDelayed(() => { ImageTapped = false; }, 500);
-            }, (string Topic) => {
-                this.ShowTopic(Topic);
+            }, (string Topic, bool FlipToTopic) => {
+                this.ShowTopic(Topic, FlipToTopic);
             }, App.Settings.BiosecurityTopicExpanded, App.Settings.BiosecuritySubTopicExpanded);
 
             TopicFlipper.Adapter = Adapter;

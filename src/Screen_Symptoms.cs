@@ -18,7 +18,7 @@ namespace BelroDex
 
             Utility.CurrentActivity = this;
 
-            SetContentView(Resource.Layout.Screen_SymptomsDetail);
+            SetContentView(Resource.Layout.Screen_Symptom);
 
             this.ActionBar.Hide();
 
@@ -116,9 +116,9 @@ namespace BelroDex
                                             ImageTapped = true;
                                             new Handler().PostDelayed(() => { ImageTapped = false; }, 500);
                                         },
-                                        (string SymptomName) =>
+                                        (string SymptomName, bool FlipToSymptom) =>
                                         {
-                                            this.ShowSymptom(SymptomName);
+                                            this.ShowSymptom(SymptomName, FlipToSymptom);
                                         },
                                         (string DiseaseName) =>
                                         {

@@ -646,6 +646,11 @@ namespace BelroDex
             DeviceReport = 23
         }
 
+        /// <summary>
+        /// Lists the kinds of packets posted to the server (same numbers as Intents).
+        /// </summary>
+        public enum PacketTypes { Consultation_Message = 15 }
+
         internal enum WebCommands
         {
             None = 0,

@@ -544,7 +544,11 @@ namespace BelroDex
                 /// <summary>
                 /// The operation is to be interpreted as a records disable but not delete
                 /// </summary>
-                Disable
+                Disable,
+                /// <summary>
+                /// The operation is to be interpreted as a records removal (handled like Delete)
+                /// </summary>
+                Remove
             }
             /// <summary>
             /// Describes the package types that can be downloaded

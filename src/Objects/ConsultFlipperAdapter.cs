@@ -345,8 +345,8 @@ namespace BelroDex
 
 		public void ToggleAutoScroll()
 		{
-			Settings.AnimatePhotos = !Settings.AnimatePhotos;
-			if (Settings.AnimatePhotos == true)
+			App.Settings.AnimatePhotos = !App.Settings.AnimatePhotos;
+			if (App.Settings.AnimatePhotos == true)
 				PhotoFlipper.StartFlipping();
 			else
 				PhotoFlipper.StopFlipping();
@@ -354,22 +354,22 @@ namespace BelroDex
 
 		public void ToggleImageCaption()
 		{
-			Settings.ShowImageCaption = !Settings.ShowImageCaption;
-			((PhotoFlipperAdapter)PhotoFlipper.Adapter).ToggleImageCaption(Settings.ShowImageCaption);
+			App.Settings.ShowImageCaption = !App.Settings.ShowImageCaption;
+			((PhotoFlipperAdapter)PhotoFlipper.Adapter).ToggleImageCaption(App.Settings.ShowImageCaption);
 		}
 
 		public void ToogleImageSize()
 		{
-			Settings.ImageSize += 1;
-			if (Settings.ImageSize > 2)
-				Settings.ImageSize = 0;
+			App.Settings.ImageSize += 1;
+			if (App.Settings.ImageSize > 2)
+				App.Settings.ImageSize = 0;
 			UpdateImageSize();
 		}
 
 		private void UpdateImageSize()
 		{
 			int ImageSize = IMAGESIZE_SMALL;
-			switch (Settings.ImageSize)
+			switch (App.Settings.ImageSize)
 			{
 				case 0: ImageSize = IMAGESIZE_SMALL; break;
 				case 1: ImageSize = IMAGESIZE_MEDIUM; break;
@@ -463,7 +463,7 @@ namespace BelroDex
 				Consultation.ChangesMade = true;
 			}
 			else
-				UpdatePhotoFlipping(Settings.AnimatePhotos);
+				UpdatePhotoFlipping(App.Settings.AnimatePhotos);
 		}
 
 		public void RemoveCurrentPhoto()
@@ -487,7 +487,7 @@ namespace BelroDex
 					UpdatePhotos();
 					Consultation.ChangesMade = true;
 				}
-				else if (Settings.AnimatePhotos == true)
+				else if (App.Settings.AnimatePhotos == true)
 					PhotoFlipper.StartFlipping();
 			});
 		}
@@ -766,7 +766,7 @@ namespace BelroDex
 			};
 			PhotoFlipper.SetInAnimation(_Context, Resource.Animation.flipper_ltor_in);
 			PhotoFlipper.SetOutAnimation(_Context, Resource.Animation.flipper_ltor_out);
-			PhotoFlipper.SetFlipInterval(Settings.AnimationDelaySecs * 1000);
+			PhotoFlipper.SetFlipInterval(App.Settings.AnimationDelaySecs * 1000);
 
 			int Pointer = -1;
 			foreach (ImageView Thumbnail in Thumbnails)
@@ -778,7 +778,7 @@ namespace BelroDex
 
 			PhotoOptionsButton.Click += delegate (object sender, EventArgs e)
 			{
-				App.ShowPopupMenu(_Context, (View)sender, Resource.Menu.consult_photoflipper_options, this);
+				App.ShowPopupMenu(_Context, (View)sender, Resource.Menu.ConsultStepMenu, this);
 			};
 
 			ShowFullscreenButton.Click += delegate (object sender, EventArgs e)
@@ -969,11 +969,11 @@ namespace BelroDex
 		{
 			if (IsEnabled == true)
 			{
-				if (Settings.AnimatePhotos == true)
+				if (App.Settings.AnimatePhotos == true)
 					new Handler().PostDelayed(delegate
 					{
 						PhotoFlipper.StartFlipping();
-					}, Settings.AnimationDelaySecs * 1000);
+					}, App.Settings.AnimationDelaySecs * 1000);
 			}
 			else
 				PhotoFlipper.StopFlipping();

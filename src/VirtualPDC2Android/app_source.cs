@@ -104,6 +104,14 @@ namespace BelroDex
             {
                 ((Screen_Consult)Parent).ShowPopupMenu(Owner, MenuResourceID, Tag);
             }
+            else if (typeof(Screen_Diagnosis) == Parent.GetType())
+            {
+                ((Screen_Diagnosis)Parent).ShowPopupMenu(Owner, MenuResourceID, Tag);
+            }
+            else if (typeof(Screen_Settings) == Parent.GetType())
+            {
+                ((Screen_Settings)Parent).ShowPopupMenu(Owner, MenuResourceID, Tag);
+            }
         }
 
         public static void ResizeCurrentDialog()
@@ -413,7 +421,7 @@ namespace BelroDex
             return Path;
         }
 
-        internal static string[] GetStore(List<string> Params)
+        internal static string[] GetStore(List<string> Params = null)
         {
             if(Params == null)
             {

@@ -68,7 +68,7 @@ namespace BelroDex
             }
 
             //Initialize Activity
-            SetContentView(Resource.Layout.Diagnosis);
+            SetContentView(Resource.Layout.Screen_Diagnosis);
 
             //Initialize Controls
             SymptomsPanel = FindViewById<LinearLayout>(Resource.Id.LayoutSymptoms);

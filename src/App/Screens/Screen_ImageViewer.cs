@@ -26,7 +26,7 @@ namespace BelroDex
 			Utility.CurrentActivity = this;
 			if (bundle != null) { CurrentIndex = bundle.GetInt("CurrentIndex", 0); }
 
-			SetContentView(Resource.Layout.Layout_ImageViewer);
+			SetContentView(Resource.Layout.Screen_ImageViewer);
 			ImagesHost = FindViewById<LinearLayout>(Resource.Id.ImagesHost);
 			ImageFlipper = FindViewById<AdapterViewFlipper>(Resource.Id.ImageFlipper);
 			IsLoading = true;

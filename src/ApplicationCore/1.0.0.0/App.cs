@@ -65,6 +65,8 @@ namespace BelroDex
                     SymptomIndex = 0;
                 }
 
+                Parent.RunOnUiThread(() => ShowSymptomTip(Parent, ShowSymptomOnly, DiseaseName, SymptomName, SymptomIndex, LastSymptomIndex, ShowSpecialNotes, ShowImages, CloseDialogOnDiseaseSelected, ParentDialog, ParentDialogType, TabNormalColor, TabHighlightColor2, FLIPPER_TOUCH_LIMIT, HighlightSearch, OnDiseaseSelected));
+                return;
                 Parent.RunOnUiThread(() =>
                 {
                     //prepare UI
@@ -101,7 +103,7 @@ namespace BelroDex
 
                             new Handler().PostDelayed(() =>
                             {
-                                ShowDisease(Parent, DiseaseName, OnDiseaseSelected, ShowImages, ShowSpecialNotes, CloseDialogOnDiseaseSelected, null, HighlightSearch);
+                                ShowDisease(Parent, DiseaseName, HighlightSearch);
                             }, 0);
                         };
 
@@ -170,7 +172,7 @@ namespace BelroDex
                     EventHandler PrepareSymptomFlipper = null;
                     PrepareSymptomFlipper = delegate (object c, EventArgs e)
                     {
-                        SymptomFlipperAdapter Adapter = new SymptomFlipperAdapter(Parent, AllDiseases[DiseaseName].Symptoms.ToList(), ShowSymptomOnly, (SelectedSymptom) =>
+                        SymptomFlipperAdapter Adapter = new SymptomFlipperAdapter(Parent, SymptomNames, ShowSpecialNotes, ShowImages, null, (SelectedSymptom, FlipToSymptom) =>
                         {
                             //user hasn't actually gone to another symptom
                             if (ShowSymptomOnly || IsLoading)
@@ -188,7 +190,7 @@ namespace BelroDex
                             SymptomIndex = Utility.IndexOf(SelectedSymptom, AllDiseases[DiseaseName].Symptoms);
                             txtCounter.Text = "(" + (SymptomIndex + 1) + " of " + SymptomNames.Count() + ")";
                             txtSubtitle.Text = AllDiseases[DiseaseName].Symptoms[SymptomIndex];
-                        });
+                        }, null);
 
                         SymptomFlipper.Adapter = Adapter;
                     };
@@ -864,7 +866,7 @@ namespace BelroDex
             {
                 Parent.RunOnUiThread(() =>
                 {
-                    View View = ((LayoutInflater)Parent.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.dialog_termsofuse, null);
+                    View View = ((LayoutInflater)Parent.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.Dialog_TermsOfUse, null);
                     TextView TopicTitle1 = View.FindViewById<TextView>(Resource.Id.title1);
                     TextView TopicTitle2 = View.FindViewById<TextView>(Resource.Id.title2);
                     TextView TopicContent = View.FindViewById<TextView>(Resource.Id.content);

@@ -95,6 +95,20 @@ namespace BelroDex
             public bool IsRegistered { get { return (DateRegistered != ""); } }
 
             /// <summary>
+            /// Loads the saved settings, or on the first run sets the defaults, a new AppID and the install date, and saves them.
+            /// </summary>
+            public ApplicationSettings()
+            {
+                IsNewInstall = !System.IO.File.Exists(SettingsFilePath);
+                IsFirstRun = IsNewInstall && !System.IO.File.Exists(SettingsBackupFilePath);
+                if (!IsFirstRun) { Load(); return; }
+                Reset(true);
+                AppID = CreateAppID();
+                InstallDate = DateTime.Now.ToString();
+                Save();
+            }
+
+            /// <summary>
             /// Sets the identity structure of the device.
             /// </summary>
             internal void SetIdentity(string AppID, string Name, string Type, string Email, string Phone, string RegisterDate, string InstallDate, string ConnectDate, bool ResetFlags = true)
@@ -305,8 +319,8 @@ namespace BelroDex
                     AnimatePhotos = Utility.ReadDictionary(Settings, "AnimatePhotos", true);
                     ShowPostmortemImages = Utility.ReadDictionary(Settings, "ShowPostmortemImages", true);
                     ShowSymptomImages = Utility.ReadDictionary(Settings, "ShowSymptomImages", true);
-                    DiseaseFilterFromString(Utility.ReadDictionary(Settings, "DiseaseFilters", ""));
-                    Utility.ReadDictionary(Settings, "DiseaseSorting", 1);
+                    DiseaseFilters = DiseaseFilterFromString(Utility.ReadDictionary(Settings, "DiseaseFilters", ""));
+                    DiseaseSorting = (Diseases<Disease>.Sorting)Utility.ReadDictionary(Settings, "DiseaseSorting", 1);
                     ContentUpdatePackages = Utility.DictionaryFromString(Utility.ReadDictionary(Settings, "ContentUpdatePackages", ""), "^", "~");
                     AppliedUpdates = Utility.ListFromString(Utility.ReadDictionary(Settings, "AppliedUpdates", ""), "~");
                     HiddenImages = Utility.ListFromString(Utility.ReadDictionary(Settings, "HiddenImages", ""), "~");

@@ -124,6 +124,7 @@ namespace BelroDex
                 DiseaseDialogOpened = 27,
                 DiseaseSymptomSelected = 28,
                 DiseaseSeeAlsoSelected = 3290,
+                DiseaseOptionClicked = 29, DiseaseList = 30, SymptomSearchOptionClicked = 37, BiosecurityList = 45,
 
                 SymptomActivityOpened = 31,
                 SymptomSwiped = 32,

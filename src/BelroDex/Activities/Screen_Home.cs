@@ -45,6 +45,99 @@ namespace BelroDex
         bool ImageTapped;
         float FLIPPER_TOUCH_LIMIT;
 
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+
+            Utility.CurrentActivity = this;
+            App.Home = this;
+
+            SetContentView(Resource.Layout.Screen_Home);
+
+            this.ActionBar.Hide();
+
+            #region Views
+            AppIcon = FindViewById<ImageView>(Resource.Id.ImageViewHome_ActionBarIcon);
+            OptionsButton = FindViewById<ImageView>(Resource.Id.ImageViewHome_ActionBarOptions);
+            DiagnosisOptionsButton = FindViewById<ImageView>(Resource.Id.ImageViewHome_ActionBarDiseaseOptions);
+            DiseaseOptionsButton = FindViewById<ImageView>(Resource.Id.ImageViewHome_DiseaseListOptions);
+            DiseaseFilterCloseButton = FindViewById<ImageView>(Resource.Id.ImageViewHome_CloseDiseaseFilters);
+            ConsultButton = FindViewById<ImageView>(Resource.Id.ImageViewHome_ConsultExpertButton);
+            OpenDiseaseListButton = FindViewById<ImageView>(Resource.Id.ImageViewHome_OpenDiseaseList);
+            DiseaseList = FindViewById<LinearLayout>(Resource.Id.LinearLayoutHome_DiseaseList);
+            DiseaseListView = FindViewById<ListView>(Resource.Id.ListViewHome_DiseaseList);
+            DiseaseFilters = FindViewById<LinearLayout>(Resource.Id.LinearLayoutHome_DiseaseFilters);
+            DiseaseFilterAlert = FindViewById<TextView>(Resource.Id.TextViewHome_FilterAlert);
+            DiseaseSearch = FindViewById<AutoCompleteTextView>(Resource.Id.AutoCompleteTextViewHome_Search);
+            TabScroller = FindViewById<HorizontalScrollView>(Resource.Id.HorizontalScrollViewHome_Tabs);
+            DiseaseHeaderName = FindViewById<TextView>(Resource.Id.TextViewHome_DiseaseHeaderName);
+            DiseaseHeaderOtherNames = FindViewById<TextView>(Resource.Id.TextViewHome_DiseaseHeaderOtherNames);
+            DiseaseFlipper = FindViewById<AdapterViewFlipper>(Resource.Id.AdapterViewFlipperHome_Diseases);
+            #endregion
+
+            #region Handlers
+            AppIcon.Click += AppIcon_Click;
+            OptionsButton.Click += OptionsButton_Click;
+            DiagnosisOptionsButton.Click += DiagnosisOptionsButton_Click;
+            DiseaseOptionsButton.Click += DiseaseOptionsButton_Click;
+            DiseaseFilterCloseButton.Click += DiseaseFilterCloseButton_Click;
+            ConsultButton.Click += ConsultButton_Click;
+            OpenDiseaseListButton.Click += OpenDiseaseListButton_Click;
+            DiseaseList.Touch += DiseaseList_Touch;
+            DiseaseListView.ItemClick += DiseaseListView_ItemClick;
+            DiseaseSearch.ItemClick += DiseaseSearch_ItemClick;
+
+            // The filter boxes in the order of DiseaseCategories (= Disease.Categories)
+            int[] FilterIds = { Resource.Id.CheckBoxHome_ViralFilter, Resource.Id.CheckBoxHome_BacterialFilter, Resource.Id.CheckBoxHome_FungalFilter, Resource.Id.CheckBoxHome_InternalParasiteFilter,
+                Resource.Id.CheckBoxHome_ExternalParasiteFilter, Resource.Id.CheckBoxHome_ConditionFilter, Resource.Id.CheckBoxHome_DeficiencyFilter, Resource.Id.CheckBoxHome_ComplexFilter };
+            for (int i = 0; i < FilterIds.Length; i++)
+            {
+                CheckBox Filter = FindViewById<CheckBox>(FilterIds[i]);
+                Filter.Text = DiseaseCategories[i];
+                Filter.Checked = App.Settings.DiseaseFilters.Contains((Disease.Categories)i);
+                Filter.CheckedChange += DiseaseFilter_CheckedChanged;
+            }
+
+            gestureListener = new GestureListener();
+            gestureListener.MinorLeftEvent += MinorSwipeGestureLeft;
+            gestureListener.LeftEvent += SwipeGestureLeft;
+            gestureListener.RightEvent += SwipeGestureRight;
+            gestureListener.SingleTapEvent += SingleTap;
+            gestureListener.DoubleTapEvent += DoubleTap;
+            gestureDetector = new GestureDetector(this, gestureListener);
+            #endregion
+
+            #region Tabs and disease pages
+            TabNames = App.AllDiseases.Keys.ToList();
+            SelectedTab = Math.Max(0, TabNames.IndexOf(App.SelectedDisease));
+            Tabs = new Dictionary<string, Tuple<TextView, LinearLayout>>();
+            LinearLayout TabHost = FindViewById<LinearLayout>(Resource.Id.LinearLayoutHome_TabHost);
+            foreach (string Name in TabNames)
+            {
+                View TabView = LayoutInflater.Inflate(Resource.Layout.Tab, TabHost, false);
+                TextView TabTitle = TabView.FindViewById<TextView>(Resource.Id.tab_title);
+                LinearLayout TabHighlight = TabView.FindViewById<LinearLayout>(Resource.Id.tab_highlight);
+                bool IsSelected = Name == TabNames[SelectedTab];
+
+                TabTitle.Text = Name.ToUpper();
+                Utility.SetTextAppearance(TabTitle, IsSelected ? Resource.Style.TextFlat2Highlight : Resource.Style.TextFlat2);
+                TabTitle.Click += DiseaseName_Click;
+                TabHighlight.SetBackgroundColor(IsSelected ? TabHighlightColor : TabNormalColor);
+                TabHighlight.Tag = Name;
+
+                TabHost.AddView(TabView);
+                Tabs.Add(TabTitle.Text, new Tuple<TextView, LinearLayout>(TabTitle, TabHighlight));
+            }
+
+            DiseaseFlipper.Adapter = new DiseaseFlipperAdapter(this, App.AllDiseases.Values.ToList(), ImageTouchGesture, ShowDisease, ShowSymptoms,
+                App.Settings.SummaryViewExpanded, App.Settings.DescriptionViewExpanded, App.Settings.SymptomViewExpanded,
+                App.Settings.TreatmentViewExpanded, App.Settings.PreventionViewExpanded, App.Settings.SeeAlsoViewExpanded);
+            DiseaseFlipper.SetSelection(SelectedTab);
+            ShowDisease(TabNames[SelectedTab], false);
+            Refresh();
+            #endregion
+        }
+
         protected override void OnSaveInstanceState(Bundle outState)
         {
             outState.PutInt("SelectedTab", SelectedTab);

@@ -288,7 +288,7 @@ namespace BelroDex
                 }
                 SettingsButton.Click += (sender, e) =>
                 {
-                    App.ShowPopupMenu(_Context, (View)sender, Resource.Menu.popup_disease, this);
+                    App.ShowPopupMenu(_Context, (View)sender, Resource.Menu.MenuDiseaseFlipperOptions, this);
                 };
 
                 //Save dialog
@@ -815,7 +815,7 @@ namespace BelroDex
                 MoreNoticeHost.Visibility = ViewStates.Gone;
                 HostButtons.Visibility = ViewStates.Gone;
 
-                TextView Content = ConvertView.FindViewById<TextView>(Resource.Id.PreventionContent);
+                TextView Content = ConvertView.FindViewById<TextView>(Resource.Id.PreventionContentText);
                 bool ContentChangedInText = false;
                 if (HighlightSearch != null)
                 {
@@ -954,7 +954,7 @@ namespace BelroDex
                 ContentWrapper.Visibility = ViewStates.Visible;
                 MoreNoticeHost.Visibility = ViewStates.Gone;
                 HostButtons.Visibility = ViewStates.Gone;
-                TextView Content = ConvertView.FindViewById<TextView>(Resource.Id.TreatmentContent);
+                TextView Content = ConvertView.FindViewById<TextView>(Resource.Id.TreatmentContentText);
                 bool ContentChangedInText = false;
                 if (HighlightSearch != null)
                 {
@@ -1201,7 +1201,7 @@ namespace BelroDex
                 }
                 if (SymptomNotes.Count > 0)
                 {
-                    App.ShowTip(_Context, ((View)sender).Parent as ViewGroup, SymptomNotes, pos, tiprightside: true);
+                    App.ShowTip(_Context, ((View)sender).Parent as ViewGroup, SymptomNotes, pos);
                 }
             }
             else

@@ -36,7 +36,7 @@ namespace BelroDex
         public enum DataKinds { None, Diseases, Symptoms, SymptomAttributes, Biosecurity }
         public enum DatabaseRecords { None, Diseases, Symptoms, Biosecurity, ClinicalSigns, Images, Names }
         public enum TextSizes { Default, Small, Medium, Large }
-        public enum DialogTypes { None, Prompt, List, Content, TermsOfUse, Symptom, Diagnosis, Registration, RedeemCode, BuyAdvert }
+        public enum DialogTypes { None, Prompt, List, Content, TermsOfUse, Symptom, Diagnosis, Registration, RedeemCode, BuyAdvert, Symptoms, Disease }
         public enum DialogResponses { None, Positive, Negative, Neutral }
         public enum AppFeatures { None, DiseaseImages, DiseaseSymptoms, DiseaseTreatment, DiseasePrevention, AllSymptoms, Biosecurity, Diagnosis, Search }
         public enum TextAppearances

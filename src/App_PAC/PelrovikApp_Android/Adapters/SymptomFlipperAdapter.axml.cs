@@ -222,7 +222,7 @@ namespace BelroDex
                     Icon.LayoutParameters.Width = App.BUTTON_SIZE;
                     Icon.LayoutParameters.Height = App.BUTTON_SIZE;
                 }
-                Icon.Click += delegate (object sender, EventArgs e) { App.ShowPopupMenu(_Context, (View)sender, Resource.Menu.Menu_Symptoms, this); };
+                Icon.Click += delegate (object sender, EventArgs e) { App.ShowPopupMenu(_Context, (View)sender, Resource.Menu.Screen_Symptoms, this); };
 
                 // Configure approved label button (equal to agrosource label).
                 Icon = ConvertView.FindViewById<ImageView>(Resource.Id.ButtonApproved2);

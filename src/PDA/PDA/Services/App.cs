@@ -316,7 +316,7 @@ namespace BelroDex
             {
                 Notifications[SelectedIndex].Seen = true;
 
-                ((ListItemAdapter)ParentDialog.FindViewById<ListView>(Resource.Id.dialogListView).Adapter).Refresh();
+                ((ListItemAdapter)ParentDialog.FindViewById<ListView>(Resource.Id.ListElements).Adapter).Refresh();
                 SaveNotifications();
 
                 ShowNotification(Parent, Notifications[SelectedIndex], (PromptDialog, Response) => 
@@ -328,7 +328,7 @@ namespace BelroDex
                     else
                     {
                         Items.RemoveAt(SelectedIndex);
-                        ((ListItemAdapter)ParentDialog.FindViewById<ListView>(Resource.Id.dialogListView).Adapter).Refresh();
+                        ((ListItemAdapter)ParentDialog.FindViewById<ListView>(Resource.Id.ListElements).Adapter).Refresh();
                     }
                 });
             }, (ParentDialog, Response) => 

@@ -17,6 +17,48 @@ namespace BelroDex {
 		public Resource() {
 		}
 		
+		public class Animation {
+			
+			public const int fadein = 2131755008;
+			
+			public const int fadein_reverse = 2131755009;
+			
+			public const int fadeout = 2131755010;
+			
+			public const int fadeout_reverse = 2131755011;
+			
+			public const int flipper_ltor_in = 2131755012;
+			
+			public const int flipper_ltor_out = 2131755013;
+			
+			public const int flipper_rtol_in = 2131755014;
+			
+			public const int flipper_rtol_out = 2131755015;
+			
+			public const int slide_in_left = 2131755016;
+			
+			public const int slide_in_right = 2131755017;
+			
+			public const int slide_left = 2131755018;
+			
+			public const int slide_out_left = 2131755019;
+			
+			public const int slide_out_right = 2131755020;
+			
+			public const int slide_previous_in = 2131755021;
+			
+			public const int slide_previous_out = 2131755022;
+			
+			public const int slide_right = 2131755023;
+			
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
 		public class Animator {
 			
 			public const int Left_In = 2130968576;
@@ -304,6 +346,44 @@ namespace BelroDex {
 			public const int TOAST_BORDER = 2130837574;
 			
 			public const int YELLOW_BULB = 2130837575;
+			
+			public const int agroclinic = 2131820544;
+			
+			public const int background_photo_select = 2131820545;
+			
+			public const int background_photo_unselect = 2131820546;
+			
+			public const int BulletBook = 2131820547;
+			
+			public const int BulletInfo = 2131820548;
+			
+			public const int Button_TipInfo = 2131820549;
+			
+			public const int help_icon = 2131820550;
+			
+			public const int icon_replies_white18 = 2131820551;
+			
+			public const int IconTips = 2131820552;
+			
+			public const int info_icon = 2131820553;
+			
+			public const int LowGreenIcon = 2131820554;
+			
+			public const int LowWhiteIcon = 2131820555;
+			
+			public const int powered_by_google_light = 2131820556;
+			
+			public const int symbol_tip = 2131820557;
+			
+			public const int thumb_biosecurity = 2131820558;
+			
+			public const int thumb_decision = 2131820559;
+			
+			public const int thumb_diagnosis = 2131820560;
+			
+			public const int thumb_search = 2131820561;
+			
+			public const int thumb_symptom = 2131820562;
 			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -2831,6 +2911,1178 @@ namespace BelroDex {
 			
 			public const int title = 2131427332;
 			
+			public const int AboutBirds_Age_Edit = 2131886080;
+			
+			public const int AboutBirds_Age_Info = 2131886081;
+			
+			public const int AboutBirds_BirdType_Edit = 2131886082;
+			
+			public const int AboutBirds_BirdType_Info = 2131886083;
+			
+			public const int AboutBirds_Body = 2131886084;
+			
+			public const int AboutBirds_FlockSize_Edit = 2131886085;
+			
+			public const int AboutBirds_FlockSize_Info = 2131886086;
+			
+			public const int AboutBirds_Footer_Continue = 2131886087;
+			
+			public const int AboutBirds_Footer_Help = 2131886088;
+			
+			public const int AboutBirds_Header_Help = 2131886089;
+			
+			public const int AboutBirds_MixedFlock_Group = 2131886848;
+			
+			public const int AboutBirds_MixedFlock_No = 2131886090;
+			
+			public const int AboutBirds_MixedFlock_Yes = 2131886091;
+			
+			public const int AboutBirds_MixedFlockDetails_Body = 2131886092;
+			
+			public const int AboutBirds_MixedFlockDetails_Edit = 2131886093;
+			
+			public const int AboutBirds_MultiAge_Group = 2131886849;
+			
+			public const int AboutBirds_MultiAge_No = 2131886094;
+			
+			public const int AboutBirds_MultiAge_Yes = 2131886095;
+			
+			public const int AboutFarm_Country_Edit = 2131886096;
+			
+			public const int AboutFarm_Country_Info = 2131886097;
+			
+			public const int AboutFarm_Food_Commercial = 2131886098;
+			
+			public const int AboutFarm_Food_Group = 2131886850;
+			
+			public const int AboutFarm_Food_Other = 2131886099;
+			
+			public const int AboutFarm_Food_Other_Body = 2131886851;
+			
+			public const int AboutFarm_Food_Other_Edit = 2131886100;
+			
+			public const int AboutFarm_Food_Other_Info = 2131886101;
+			
+			public const int AboutFarm_Food_SelfMilled = 2131886102;
+			
+			public const int AboutFarm_Header_Help = 2131886103;
+			
+			public const int AboutFarm_Housing_Cage = 2131886104;
+			
+			public const int AboutFarm_Housing_DeepLitter = 2131886105;
+			
+			public const int AboutFarm_Housing_FreeRange = 2131886106;
+			
+			public const int AboutFarm_Housing_Group = 2131886852;
+			
+			public const int AboutFarm_Housing_Other = 2131886107;
+			
+			public const int AboutFarm_Housing_Other_Body = 2131886853;
+			
+			public const int AboutFarm_Housing_Other_Edit = 2131886108;
+			
+			public const int AboutFarm_Housing_Other_Info = 2131886109;
+			
+			public const int AboutFarm_Water_Group = 2131886854;
+			
+			public const int AboutFarm_Water_Natural = 2131886110;
+			
+			public const int AboutFarm_Water_Other = 2131886111;
+			
+			public const int AboutFarm_Water_Other_Body = 2131886855;
+			
+			public const int AboutFarm_Water_Other_Edit = 2131886112;
+			
+			public const int AboutFarm_Water_Other_Info = 2131886113;
+			
+			public const int AboutFarm_Water_Public = 2131886114;
+			
+			public const int AboutFarm_Water_Underground = 2131886115;
+			
+			public const int AboutFarm_Weather_Edit = 2131886116;
+			
+			public const int AboutFarm_Weather_Info = 2131886117;
+			
+			public const int ActionBarLogo = 2131886118;
+			
+			public const int ActionBarMenuOption_Delete = 2131886119;
+			
+			public const int ActionBarMenuOption_History = 2131886120;
+			
+			public const int ActionBarMenuOption_Reset = 2131886121;
+			
+			public const int ActionBarMoreButton = 2131886122;
+			
+			public const int ActionBarOptionsButton = 2131886123;
+			
+			public const int ActionBarSubtitle = 2131886124;
+			
+			public const int ActionBarTitle = 2131886125;
+			
+			public const int ActionBarView = 2131886126;
+			
+			public const int AddPhoto_Continue = 2131886127;
+			
+			public const int AddPhoto_FlipLine_Pic1 = 2131886128;
+			
+			public const int AddPhoto_FlipLine_Pic10 = 2131886129;
+			
+			public const int AddPhoto_FlipLine_Pic2 = 2131886130;
+			
+			public const int AddPhoto_FlipLine_Pic3 = 2131886131;
+			
+			public const int AddPhoto_FlipLine_Pic4 = 2131886132;
+			
+			public const int AddPhoto_FlipLine_Pic5 = 2131886133;
+			
+			public const int AddPhoto_FlipLine_Pic6 = 2131886134;
+			
+			public const int AddPhoto_FlipLine_Pic7 = 2131886135;
+			
+			public const int AddPhoto_FlipLine_Pic8 = 2131886136;
+			
+			public const int AddPhoto_FlipLine_Pic9 = 2131886137;
+			
+			public const int AddPhoto_From_Camera = 2131886138;
+			
+			public const int AddPhoto_From_Gallery = 2131886139;
+			
+			public const int AddPhoto_Header_Help = 2131886140;
+			
+			public const int AddPhotos_Main = 2131886141;
+			
+			public const int AddPhotosFlipper_Body = 2131886142;
+			
+			public const int AddPhotosFlipper_Body_Flipper = 2131886143;
+			
+			public const int AddPhotosFlipper_FootNote = 2131886144;
+			
+			public const int AddPhotosFlipper_Fullscreen = 2131886145;
+			
+			public const int AddPhotosFlipper_Options = 2131886146;
+			
+			public const int AddPhotosFlipper_PhotoNote_Edit = 2131886147;
+			
+			public const int adGetPremium = 2131886148;
+			
+			public const int adGetTrial = 2131886149;
+			
+			public const int advert_cap = 2131886150;
+			
+			public const int advert_close = 2131886151;
+			
+			public const int advert_nothanks = 2131886152;
+			
+			public const int advert_yes = 2131886153;
+			
+			public const int AppliesToContainer = 2131886154;
+			
+			public const int AppliesToLabel = 2131886155;
+			
+			public const int AppliesToListView = 2131886156;
+			
+			public const int AttributeCount = 2131886157;
+			
+			public const int AttributeName = 2132181248;
+			
+			public const int AttributesCon = 2131886159;
+			
+			public const int AttributesLabel = 2131886160;
+			
+			public const int BiosecurityTopic_BulletPoint_Placeholder = 2131886161;
+			
+			public const int BiosecurityTopic_BulletPointCounter = 2131886162;
+			
+			public const int BiosecurityTopic_BulletPoints_Placeholder = 2131886163;
+			
+			public const int BiosecurityTopic_Description_Placeholder = 2131886164;
+			
+			public const int BiosecurityTopic_Description_View = 2131886165;
+			
+			public const int BiosecurityTopic_Fullscreen_View = 2131886166;
+			
+			public const int BiosecurityTopic_ImageCount_View = 2131886167;
+			
+			public const int BiosecurityTopic_ImageOptions_View = 2131886168;
+			
+			public const int BiosecurityTopic_Images_Flipper = 2131886169;
+			
+			public const int BiosecurityTopic_Images_Placeholder = 2131886170;
+			
+			public const int BiosecurityTopic_ImageSource_View = 2131886171;
+			
+			public const int BiosecurityTopic_PlaceholderView = 2131886172;
+			
+			public const int BiosecurityTopic_ScrollView = 2131886173;
+			
+			public const int BiosecurityTopic_SubTopic_Title = 2131886174;
+			
+			public const int BiosecurityTopic_ViewBulletPoints_Button = 2131886175;
+			
+			public const int BiosecurityTopic_ViewDescription_Button = 2131886176;
+			
+			public const int btnAccountTip = 2131886177;
+			
+			public const int btnEmailTip = 2131886178;
+			
+			public const int btnHideSettings = 2131886179;
+			
+			public const int btnLocationTip = 2131886180;
+			
+			public const int btnMainMenu = 2131886181;
+			
+			public const int btnNameTip = 2131886182;
+			
+			public const int btnPhoneTip = 2131886183;
+			
+			public const int btnSave = 2131886184;
+			
+			public const int btnSearchButton = 2131886185;
+			
+			public const int btnSearchTip = 2131886186;
+			
+			public const int btnSymptomAttributeInfo = 2131886187;
+			
+			public const int ButtonApproved2 = 2131886188;
+			
+			public const int buttonClearResults = 2131886189;
+			
+			public const int ButtonFullView1 = 2131886190;
+			
+			public const int buttonHomeOptions = 2131886191;
+			
+			public const int ButtonMore = 2131886192;
+			
+			public const int ButtonNotes = 2131886193;
+			
+			public const int CausativeListView = 2131886194;
+			
+			public const int ChangeImageSize = 2131886195;
+			
+			public const int checkbox_Settings_AnimateImages = 2131886196;
+			
+			public const int checkbox_Settings_ShowCaptions = 2131886197;
+			
+			public const int checkbox_Settings_ShowImages = 2131886198;
+			
+			public const int checkbox_Settings_ShowTips = 2131886199;
+			
+			public const int checkbox_Settings_UseStrictScoring = 2131886200;
+			
+			public const int checkbox_Settings_UseWeights = 2131886201;
+			
+			public const int chkSettingMatchCase = 2131886202;
+			
+			public const int chkSettingMatchWord = 2131886203;
+			
+			public const int chkSettingSearchBiosecurity = 2131886204;
+			
+			public const int chkSettingSearchDiseases = 2131886205;
+			
+			public const int chkSettingSearchSymptoms = 2131886206;
+			
+			public const int ClassicalSigns_Anorexia_Group = 2131886856;
+			
+			public const int ClassicalSigns_Anorexia_Info = 2131886207;
+			
+			public const int ClassicalSigns_Anorexia_No = 2131886208;
+			
+			public const int ClassicalSigns_Anorexia_Yes = 2131886209;
+			
+			public const int ClassicalSigns_Body = 2131886210;
+			
+			public const int ClassicalSigns_Depression_Group = 2131886857;
+			
+			public const int ClassicalSigns_Depression_Info = 2131886211;
+			
+			public const int ClassicalSigns_Depression_No = 2131886212;
+			
+			public const int ClassicalSigns_Depression_Yes = 2131886213;
+			
+			public const int ClassicalSigns_Emaciation_Group = 2131886858;
+			
+			public const int ClassicalSigns_Emaciation_Info = 2131886214;
+			
+			public const int ClassicalSigns_Emaciation_No = 2131886215;
+			
+			public const int ClassicalSigns_Emaciation_Yes = 2131886216;
+			
+			public const int ClassicalSigns_Footer_Continue = 2131886217;
+			
+			public const int ClassicalSigns_Footer_Help = 2131886218;
+			
+			public const int ClassicalSigns_Growth_Info = 2131886219;
+			
+			public const int ClassicalSigns_Header_Help = 2131886220;
+			
+			public const int ClassicalSigns_Header_Help_B = 2131886221;
+			
+			public const int ClassicalSigns_Huddling_Group = 2131886859;
+			
+			public const int ClassicalSigns_Huddling_Info = 2131886222;
+			
+			public const int ClassicalSigns_Huddling_No = 2131886223;
+			
+			public const int ClassicalSigns_Huddling_Yes = 2131886224;
+			
+			public const int ClassicalSigns_Lethargy_Group = 2131886860;
+			
+			public const int ClassicalSigns_Lethargy_Info = 2131886225;
+			
+			public const int ClassicalSigns_Lethargy_No = 2131886226;
+			
+			public const int ClassicalSigns_Lethargy_Yes = 2131886227;
+			
+			public const int ClassicalSigns_PoorGrowth_Group = 2131886861;
+			
+			public const int ClassicalSigns_PoorGrowth_No = 2131886228;
+			
+			public const int ClassicalSigns_PoorGrowth_Yes = 2131886229;
+			
+			public const int ClassicalSigns_RuffledFeathers_Group = 2131886862;
+			
+			public const int ClassicalSigns_RuffledFeathers_Info = 2131886230;
+			
+			public const int ClassicalSigns_RuffledFeathers_No = 2131886231;
+			
+			public const int ClassicalSigns_RuffledFeathers_Yes = 2131886232;
+			
+			public const int ClassicalSigns_Unthrifty_Group = 2131886863;
+			
+			public const int ClassicalSigns_Unthrifty_Info = 2131886233;
+			
+			public const int ClassicalSigns_Unthrifty_No = 2131886234;
+			
+			public const int ClassicalSigns_Unthrifty_Yes = 2131886235;
+			
+			public const int ClassicalSigns_Weakness_Group = 2131886864;
+			
+			public const int ClassicalSigns_Weakness_Info = 2131886236;
+			
+			public const int ClassicalSigns_Weakness_No = 2131886237;
+			
+			public const int ClassicalSigns_Weakness_Yes = 2131886238;
+			
+			public const int Conclusion_Alert = 2131886239;
+			
+			public const int Conclusion_Email_Edit = 2131886240;
+			
+			public const int Conclusion_Email_Info = 2131886241;
+			
+			public const int Conclusion_Header = 2131886242;
+			
+			public const int Conclusion_Name_Edit = 2131886243;
+			
+			public const int Conclusion_Name_Info = 2131886244;
+			
+			public const int Conclusion_Phone_Edit = 2131886245;
+			
+			public const int Conclusion_Phone_Info = 2131886246;
+			
+			public const int Conclusion_Post = 2131886247;
+			
+			public const int Conclusion_Post_ImgView = 2131886248;
+			
+			public const int Conclusion_Post_TextView = 2131886249;
+			
+			public const int Conclusion_Subheader = 2131886250;
+			
+			public const int Container2 = 2131886251;
+			
+			public const int content = 2131886252;
+			
+			public const int ContentAdView = 2131886253;
+			
+			public const int ContentView = 2131886254;
+			
+			public const int CountApplies = 2131886255;
+			
+			public const int DefinitionsLabel = 2131886256;
+			
+			public const int Description = 2131886257;
+			
+			public const int DescriptionContainer = 2131886258;
+			
+			public const int DescriptionLabel = 2131886259;
+			
+			public const int DescriptionToggler = 2131886260;
+			
+			public const int DescriptionViewGroup = 2131886261;
+			
+			public const int dialogButtonPositive = 2131886262;
+			
+			public const int dialogDisplayText = 2131886263;
+			
+			public const int dialogListView = 2131886264;
+			
+			public const int dialogSubTitleLabel = 2131886265;
+			
+			public const int dialogTitleLabel = 2131886266;
+			
+			public const int DiseaseAnimalAge = 2131886267;
+			
+			public const int DiseaseCategory = 2131886268;
+			
+			public const int DiseaseCloseButton = 2131886269;
+			
+			public const int DiseaseCommonHost = 2131886270;
+			
+			public const int DiseaseContent1 = 2131886271;
+			
+			public const int DiseaseContent1Ad = 2131886272;
+			
+			public const int DiseaseContent2 = 2131886273;
+			
+			public const int DiseaseContent2Ad = 2131886274;
+			
+			public const int DiseaseFlipper = 2131886275;
+			
+			public const int DiseaseImageCounter = 2131886276;
+			
+			public const int DiseaseImageHost = 2131886277;
+			
+			public const int DiseaseImagesAdView = 2131886278;
+			
+			public const int DiseaseInfectivityLevel = 2131886279;
+			
+			public const int DiseaseMortalityLevel = 2131886280;
+			
+			public const int DiseaseOccurrence = 2131886281;
+			
+			public const int DiseaseSaveButton = 2131886282;
+			
+			public const int DiseaseSettingsAndSaveButtonSet = 2131886283;
+			
+			public const int DiseaseSettingsButton = 2131886284;
+			
+			public const int DiseaseSpecialNote = 2131886285;
+			
+			public const int DiseaseSubtitle = 2131886286;
+			
+			public const int DiseaseSummaryAdView = 2131886287;
+			
+			public const int DiseaseTitle = 2131886288;
+			
+			public const int DiseaseTryImagesImage = 2131886289;
+			
+			public const int DiseaseTryPreventionImage = 2131886290;
+			
+			public const int DiseaseTrySummaryButton = 2131886291;
+			
+			public const int DiseaseTrySymptomsImage = 2131886292;
+			
+			public const int DiseaseTryTreatmentImage = 2131886293;
+			
+			public const int DiseaseViewFullButton = 2131886294;
+			
+			public const int DiseaseViewFullButtonHost = 2131886295;
+			
+			public const int DiseaseViewScroller = 2131886296;
+			
+			public const int DSG_ExpandImage = 2131886297;
+			
+			public const int DSG_IndentSpace = 2131886298;
+			
+			public const int DSG_Root = 2131886299;
+			
+			public const int DSG_Subtitle1 = 2131886300;
+			
+			public const int DSG_Subtitle2 = 2131886301;
+			
+			public const int DSG_Title = 2131886302;
+			
+			public const int DSG_TitleLayout = 2131886303;
+			
+			public const int flipperBiosecurity = 2131886304;
+			
+			public const int flipperSymptoms = 2131886305;
+			
+			public const int Fragment_HtmlTextView = 2131886306;
+			
+			public const int FullscreenImageFlipper = 2131886307;
+			
+			public const int GetStarted = 2131886308;
+			
+			public const int header = 2131886309;
+			
+			public const int HeaderView = 2131886310;
+			
+			public const int hideAttributes = 2131886311;
+			
+			public const int hideDescription = 2131886312;
+			
+			public const int IconSource = 2131886313;
+			
+			public const int ImageButtonResultsInstructions = 2131886314;
+			
+			public const int ImageButtonResultsOptions = 2131886315;
+			
+			public const int ImageButtonSymptomsInstructions = 2131886316;
+			
+			public const int ImageButtonSymptomsOptions = 2131886317;
+			
+			public const int ImageCount = 2131886318;
+			
+			public const int ImageFlipper = 2131886319;
+			
+			public const int imageIcon = 2131886320;
+			
+			public const int ImagesAdGoButtonHost = 2131886321;
+			
+			public const int ImagesHost = 2131886322;
+			
+			public const int ImageTrialOptionsPlaceHolder = 2131886323;
+			
+			public const int imageview_Settings_AppIDHint = 2131886324;
+			
+			public const int imgClose = 2131886325;
+			
+			public const int imgIntro = 2131886326;
+			
+			public const int LayoutActionBar = 2131886327;
+			
+			public const int LayoutDiseaseFlipperImageBar = 2131886328;
+			
+			public const int LayoutResults = 2131886329;
+			
+			public const int LayoutResultsTitle = 2131886330;
+			
+			public const int LayoutSymptoms = 2131886331;
+			
+			public const int LayoutSymptomsTitle = 2131886332;
+			
+			public const int linSearchAll = 2131886333;
+			
+			public const int linSearchListParent = 2131886334;
+			
+			public const int linSearchSettings = 2131886335;
+			
+			public const int ListCancel = 2131886336;
+			
+			public const int ListElements = 2131886337;
+			
+			public const int ListNo = 2131886338;
+			
+			public const int ListSubtitle = 2131886339;
+			
+			public const int ListTitle = 2131886340;
+			
+			public const int ListViewResults = 2131886341;
+			
+			public const int ListViewSymptoms = 2131886342;
+			
+			public const int ListYes = 2131886343;
+			
+			public const int lnlMatchingSymptoms = 2131886344;
+			
+			public const int lnlMatchingSymptomsItems = 2131886345;
+			
+			public const int lnlUnMatchingSymptoms = 2131886346;
+			
+			public const int lnlUnMatchingSymptomsItems = 2131886347;
+			
+			public const int LoadingLayout = 2131886348;
+			
+			public const int LoadingMessage = 2131886349;
+			
+			public const int LogoButton = 2131886350;
+			
+			public const int lstSearch = 2131886351;
+			
+			public const int LTM_Root = 2131886352;
+			
+			public const int main = 2131886353;
+			
+			public const int mainLayout = 2131886354;
+			
+			public const int menu_ExpandMinimize = 2131886355;
+			
+			public const int menu_HideLow = 2131886356;
+			
+			public const int menu_HitData = 2131886357;
+			
+			public const int menu_OpenDiagnosis = 2131886358;
+			
+			public const int menu_ResetDiagnosis = 2131886359;
+			
+			public const int menu_SaveDiagnosis = 2131886360;
+			
+			public const int menu_ScrollUp = 2131886361;
+			
+			public const int menu_ShowDescription = 2131886362;
+			
+			public const int menu_ShowDisclaimer = 2131886363;
+			
+			public const int menu_ShowList = 2131886364;
+			
+			public const int menu_WeightedData = 2131886365;
+			
+			public const int MenuBiosecurity = 2131886366;
+			
+			public const int MenuConsultPostHelpRequest = 2131886367;
+			
+			public const int MenuDiagnosis = 2131886368;
+			
+			public const int MenuDiseaseFlipperOptionsAutoScroll = 2131886369;
+			
+			public const int MenuDiseaseFlipperOptionsImageCaption = 2131886370;
+			
+			public const int MenuDiseaseFlipperOptionsPostmortemImageToggle = 2131886371;
+			
+			public const int MenuDiseaseFlipperOptionsSizeToggle = 2131886372;
+			
+			public const int MenuDiseaseFlipperOptionsSymptomImageToggle = 2131886373;
+			
+			public const int MenuDiseaseOptionsFilter = 2131886374;
+			
+			public const int MenuDiseaseOptionsSortAlpha = 2131886375;
+			
+			public const int MenuDiseaseOptionsSortCategory = 2131886376;
+			
+			public const int MenuDiseaseOptionsStatistics = 2131886377;
+			
+			public const int MenuOptionsBuyThisApp = 2131886378;
+			
+			public const int MenuOptionsContactUs = 2131886379;
+			
+			public const int MenuOptionsEnableTips = 2131886380;
+			
+			public const int MenuOptionsNotifications = 2131886381;
+			
+			public const int MenuOptionsReportAProblem = 2131886382;
+			
+			public const int MenuOptionsSettings = 2131886383;
+			
+			public const int menuResetSettings = 2131886384;
+			
+			public const int MenuSearch = 2131886385;
+			
+			public const int MenuSymptomsList = 2131886386;
+			
+			public const int MenuTermsOfUse = 2131886387;
+			
+			public const int mnuImageGalleryAnimatePhotos = 2131886388;
+			
+			public const int mnuImageGalleryChangeSize = 2131886389;
+			
+			public const int mnuImageGalleryFullscreen = 2131886390;
+			
+			public const int mnuImageGalleryHideCaption = 2131886391;
+			
+			public const int mnuImageGalleryShowOverview = 2131886392;
+			
+			public const int mnuMainMenuNewSearch = 2131886393;
+			
+			public const int mnuMainMenuSearchHistory = 2131886394;
+			
+			public const int mnuMainMenuSettings = 2131886395;
+			
+			public const int MoreContentHost = 2131886396;
+			
+			public const int MoreImageHost = 2131886397;
+			
+			public const int MoreImagesGoImage = 2131886398;
+			
+			public const int MoreImagesInfoText = 2131886399;
+			
+			public const int MoreImagesPromptText = 2131886400;
+			
+			public const int Note = 2131886401;
+			
+			public const int NotesContainer = 2131886402;
+			
+			public const int NotesDiseaseName = 2131886403;
+			
+			public const int options_menu = 2131886404;
+			
+			public const int PhotosContainer = 2131886405;
+			
+			public const int PostmortemAdGoImage = 2131886406;
+			
+			public const int PostmortemAdPrompter = 2131886407;
+			
+			public const int PostmortemAdSubtitle = 2131886408;
+			
+			public const int PostmortemContentHost = 2131886409;
+			
+			public const int PostmortemNoticeHost = 2131886410;
+			
+			public const int PreventionAdGoImage = 2131886411;
+			
+			public const int PreventionAdPrompter = 2131886412;
+			
+			public const int PreventionAdSubtitle = 2131886413;
+			
+			public const int PreventionContent = 2131886414;
+			
+			public const int PreventionContentCountView = 2131886415;
+			
+			public const int PreventionContentHost = 2131886416;
+			
+			public const int PreventionContentText = 2131886865;
+			
+			public const int PreventionNoticeHost = 2131886417;
+			
+			public const int PreventionPromptButtonHost = 2131886418;
+			
+			public const int PreventionToggler = 2131886419;
+			
+			public const int PreventionTrialStatusTextView = 2131886420;
+			
+			public const int PreventionViewHost = 2131886421;
+			
+			public const int ProblemCollection_Body_Edit = 2131886422;
+			
+			public const int ProblemCollection_Footer_Continue = 2131886423;
+			
+			public const int ProblemCollection_Footer_Help = 2131886424;
+			
+			public const int ProblemCollection_Header_Help = 2131886425;
+			
+			public const int PromptCancel = 2131886426;
+			
+			public const int PromptMessage = 2131886427;
+			
+			public const int PromptNo = 2131886428;
+			
+			public const int PromptTitle = 2131886429;
+			
+			public const int PromptYes = 2131886430;
+			
+			public const int RemovePhoto = 2131886431;
+			
+			public const int ResultsDiseaseLayout = 2131886432;
+			
+			public const int ResultsLabelCategoryName = 2131886433;
+			
+			public const int ResultsLabelDiseaseName = 2131886434;
+			
+			public const int ResultsLabelPosition = 2131886435;
+			
+			public const int ResultsLabelProb = 2131886436;
+			
+			public const int ResultsOptionsImage = 2131886437;
+			
+			public const int ResultsTitlePanel = 2131886438;
+			
+			public const int RootLayout = 2131886439;
+			
+			public const int scroller = 2131886440;
+			
+			public const int SeeAlsoContentCountView = 2131886441;
+			
+			public const int SeeAlsoToggler = 2131886442;
+			
+			public const int SeeAlsoViewGroup = 2131886443;
+			
+			public const int Settings_LayoutTitle = 2131886444;
+			
+			public const int Settings_LoadingLogo = 2131886445;
+			
+			public const int SpecificSigns_BeakProblem_Group = 2131886866;
+			
+			public const int SpecificSigns_BeakProblem_Info = 2131886446;
+			
+			public const int SpecificSigns_BeakProblem_No = 2131886447;
+			
+			public const int SpecificSigns_BeakProblem_Yes = 2131886448;
+			
+			public const int SpecificSigns_BeakProblemDetails_Body = 2131886449;
+			
+			public const int SpecificSigns_BeakProblemDetails_Edit = 2131886450;
+			
+			public const int SpecificSigns_BehaviourProblem_Group = 2131886867;
+			
+			public const int SpecificSigns_BehaviourProblem_Info = 2131886451;
+			
+			public const int SpecificSigns_BehaviourProblem_No = 2131886452;
+			
+			public const int SpecificSigns_BehaviourProblem_Yes = 2131886453;
+			
+			public const int SpecificSigns_BehaviourProblemDetails_Body = 2131886454;
+			
+			public const int SpecificSigns_BehaviourProblemDetails_Edit = 2131886455;
+			
+			public const int SpecificSigns_Body = 2131886456;
+			
+			public const int SpecificSigns_Diarrhea_Group = 2131886868;
+			
+			public const int SpecificSigns_Diarrhea_Info = 2131886457;
+			
+			public const int SpecificSigns_Diarrhea_No = 2131886458;
+			
+			public const int SpecificSigns_Diarrhea_Yes = 2131886459;
+			
+			public const int SpecificSigns_DiarrheaDetails_Body = 2131886460;
+			
+			public const int SpecificSigns_DiarrheaDetails_Edit = 2131886461;
+			
+			public const int SpecificSigns_EyeProblem_Group = 2131886869;
+			
+			public const int SpecificSigns_EyeProblem_Info = 2131886462;
+			
+			public const int SpecificSigns_EyeProblem_No = 2131886463;
+			
+			public const int SpecificSigns_EyeProblem_Yes = 2131886464;
+			
+			public const int SpecificSigns_EyeProblemDetails_Body = 2131886465;
+			
+			public const int SpecificSigns_EyeProblemDetails_Edit = 2131886466;
+			
+			public const int SpecificSigns_FeatherLoss_Group = 2131886870;
+			
+			public const int SpecificSigns_FeatherLoss_Info = 2131886467;
+			
+			public const int SpecificSigns_FeatherLoss_No = 2131886468;
+			
+			public const int SpecificSigns_FeatherLoss_Yes = 2131886469;
+			
+			public const int SpecificSigns_FeatherLossDetails_Body = 2131886470;
+			
+			public const int SpecificSigns_FeatherLossDetails_Edit = 2131886471;
+			
+			public const int SpecificSigns_Footer_Continue = 2131886472;
+			
+			public const int SpecificSigns_Footer_Help = 2131886473;
+			
+			public const int SpecificSigns_Header_Help = 2131886474;
+			
+			public const int SpecificSigns_LegProblem_Group = 2131886871;
+			
+			public const int SpecificSigns_LegProblem_Info = 2131886475;
+			
+			public const int SpecificSigns_LegProblem_No = 2131886476;
+			
+			public const int SpecificSigns_LegProblem_Yes = 2131886477;
+			
+			public const int SpecificSigns_LegProblemDetails_Body = 2131886478;
+			
+			public const int SpecificSigns_LegProblemDetails_Edit = 2131886479;
+			
+			public const int SpecificSigns_Mortality_Group = 2131886872;
+			
+			public const int SpecificSigns_Mortality_Info = 2131886480;
+			
+			public const int SpecificSigns_Mortality_No = 2131886481;
+			
+			public const int SpecificSigns_Mortality_Yes = 2131886482;
+			
+			public const int SpecificSigns_MortalityDetails_Body = 2131886483;
+			
+			public const int SpecificSigns_MortalityDetails_Edit = 2131886484;
+			
+			public const int SpecificSigns_OtherProblem_Group = 2131886873;
+			
+			public const int SpecificSigns_OtherProblem_Info = 2131886485;
+			
+			public const int SpecificSigns_OtherProblem_No = 2131886486;
+			
+			public const int SpecificSigns_OtherProblem_Yes = 2131886487;
+			
+			public const int SpecificSigns_OtherProblemDetails_Body = 2131886488;
+			
+			public const int SpecificSigns_OtherProblemDetails_Edit = 2131886489;
+			
+			public const int SpecificSigns_ProductivityProblem_Group = 2131886874;
+			
+			public const int SpecificSigns_ProductivityProblem_Info = 2131886490;
+			
+			public const int SpecificSigns_ProductivityProblem_No = 2131886491;
+			
+			public const int SpecificSigns_ProductivityProblem_Yes = 2131886492;
+			
+			public const int SpecificSigns_ProductivityProblemDetails_Body = 2131886493;
+			
+			public const int SpecificSigns_ProductivityProblemDetails_Edit = 2131886494;
+			
+			public const int SpecificSigns_RespiratoryProblem_Group = 2131886875;
+			
+			public const int SpecificSigns_RespiratoryProblem_Info = 2131886495;
+			
+			public const int SpecificSigns_RespiratoryProblem_No = 2131886496;
+			
+			public const int SpecificSigns_RespiratoryProblem_Yes = 2131886497;
+			
+			public const int SpecificSigns_RespiratoryProblemDetails_Body = 2131886498;
+			
+			public const int SpecificSigns_RespiratoryProblemDetails_Edit = 2131886499;
+			
+			public const int SpecificSigns_SkinProblem_Group = 2131886876;
+			
+			public const int SpecificSigns_SkinProblem_Info = 2131886500;
+			
+			public const int SpecificSigns_SkinProblem_No = 2131886501;
+			
+			public const int SpecificSigns_SkinProblem_Yes = 2131886502;
+			
+			public const int SpecificSigns_SkinProblemDetails_Body = 2131886503;
+			
+			public const int SpecificSigns_SkinProblemDetails_Edit = 2131886504;
+			
+			public const int SpecificSigns_Swelling_Group = 2131886877;
+			
+			public const int SpecificSigns_Swelling_Info = 2131886505;
+			
+			public const int SpecificSigns_Swelling_No = 2131886506;
+			
+			public const int SpecificSigns_Swelling_Yes = 2131886507;
+			
+			public const int SpecificSigns_SwellingDetails_Body = 2131886508;
+			
+			public const int SpecificSigns_SwellingDetails_Edit = 2131886509;
+			
+			public const int SpecificSigns_Thirst_Group = 2131886878;
+			
+			public const int SpecificSigns_Thirst_Info = 2131886510;
+			
+			public const int SpecificSigns_Thirst_No = 2131886511;
+			
+			public const int SpecificSigns_Thirst_Yes = 2131886512;
+			
+			public const int SpecificSigns_Vomit_Group = 2131886879;
+			
+			public const int SpecificSigns_Vomit_Info = 2131886513;
+			
+			public const int SpecificSigns_Vomit_No = 2131886514;
+			
+			public const int SpecificSigns_Vomit_Yes = 2131886515;
+			
+			public const int SpecificSigns_WetLitter_Group = 2131886880;
+			
+			public const int SpecificSigns_WetLitter_Info = 2131886516;
+			
+			public const int SpecificSigns_WetLitter_No = 2131886517;
+			
+			public const int SpecificSigns_WetLitter_Yes = 2131886518;
+			
+			public const int spinner_Settings_AnimationDelay = 2131886519;
+			
+			public const int spinner_Settings_ConnectionBehaviour = 2131886520;
+			
+			public const int spinner_Settings_ImageSize = 2131886521;
+			
+			public const int spinner_Settings_MemoryUsage = 2131886522;
+			
+			public const int spinner_Settings_Sorting = 2131886523;
+			
+			public const int spinner_Settings_TextSize = 2131886524;
+			
+			public const int SSI_CheckBox = 2131886525;
+			
+			public const int SSI_Sublist = 2131886526;
+			
+			public const int SSI_Sublist_List = 2131886527;
+			
+			public const int SSI_Subtitle = 2131886528;
+			
+			public const int SSI_Title = 2131886529;
+			
+			public const int StepDetailsHintButton = 2131886530;
+			
+			public const int StepDetailsPanel = 2131886531;
+			
+			public const int StepDetailsSteps = 2131886532;
+			
+			public const int StepDetailsSubtitle = 2131886533;
+			
+			public const int StepDetailsTitle = 2131886534;
+			
+			public const int StepFlipper = 2131886535;
+			
+			public const int StepOptionsAnimatePhotos = 2131886536;
+			
+			public const int StepOptionsChangeSize = 2131886537;
+			
+			public const int StepOptionsRemoveAll = 2131886538;
+			
+			public const int StepOptionsViewDetails = 2131886539;
+			
+			public const int subTab = 2131886540;
+			
+			public const int SubTitle = 2131886541;
+			
+			public const int SummaryToggler = 2131886542;
+			
+			public const int SummaryViewGroup = 2131886543;
+			
+			public const int swCopyright = 2131886544;
+			
+			public const int SymptomContentCountView = 2131886545;
+			
+			public const int symptominfo = 2132180992;
+			
+			public const int SymptomLogisticPrompter = 2131886547;
+			
+			public const int symptoms_flipper = 2131886548;
+			
+			public const int symptoms_flipper_container = 2131886549;
+			
+			public const int SymptomsContent = 2131886550;
+			
+			public const int SymptomsFlipper = 2131886551;
+			
+			public const int SymptomsToggler = 2131886552;
+			
+			public const int SymptomsViewGroup = 2131886553;
+			
+			public const int SymptomTabContainer = 2131886554;
+			
+			public const int SymptomTabs = 2131886555;
+			
+			public const int SymptomTabsScroller = 2131886556;
+			
+			public const int SymptomTabText = 2131886557;
+			
+			public const int symptomtext = 2132180993;
+			
+			public const int SymptomTipAppliesTo = 2131886559;
+			
+			public const int SymptomTipAttributes = 2131886560;
+			
+			public const int SymptomTipClose = 2131886561;
+			
+			public const int SymptomTipCounterText = 2131886562;
+			
+			public const int SymptomTipDescription = 2131886563;
+			
+			public const int SymptomTipDetails = 2131886564;
+			
+			public const int SymptomTipExpand = 2131886565;
+			
+			public const int SymptomTipTitle = 2131886566;
+			
+			public const int SYSI_IndentSpace = 2131886567;
+			
+			public const int tab_highlight = 2131886568;
+			
+			public const int tab_scroll = 2131886569;
+			
+			public const int tab_title = 2131886570;
+			
+			public const int tabs = 2131886571;
+			
+			public const int tabSymptoms = 2131886572;
+			
+			public const int tabSymptomsScroll = 2131886573;
+			
+			public const int textContent = 2131886574;
+			
+			public const int textDescription = 2131886575;
+			
+			public const int textEmail = 2131886576;
+			
+			public const int textLocation = 2131886577;
+			
+			public const int textMessage = 2131886578;
+			
+			public const int textName = 2131886579;
+			
+			public const int textPhone = 2131886580;
+			
+			public const int textTitle = 2131886581;
+			
+			public const int textview_Settings_AppID = 2131886582;
+			
+			public const int textview_Settings_Email = 2131886583;
+			
+			public const int textview_Settings_Location = 2131886584;
+			
+			public const int textview_Settings_Name = 2131886585;
+			
+			public const int textview_Settings_Phone = 2131886586;
+			
+			public const int TextViewResultsAlert = 2131886587;
+			
+			public const int TipCancelButton = 2131886588;
+			
+			public const int TipDisableTips = 2131886589;
+			
+			public const int TipIcon = 2131886590;
+			
+			public const int TipMessage = 2131886591;
+			
+			public const int TipNextButton = 2131886592;
+			
+			public const int TipPrevButton = 2131886593;
+			
+			public const int TipTitle = 2131886594;
+			
+			public const int title1 = 2131886595;
+			
+			public const int title2 = 2131886596;
+			
+			public const int ToggleImageCaption = 2131886597;
+			
+			public const int ToggleSlideShow = 2131886598;
+			
+			public const int topbar_logo = 2131886599;
+			
+			public const int topic_flipper = 2131886600;
+			
+			public const int TreatmentAdGoImage = 2131886601;
+			
+			public const int TreatmentAdPrompter = 2131886602;
+			
+			public const int TreatmentAdSubtitle = 2131886603;
+			
+			public const int TreatmentContent = 2131886604;
+			
+			public const int TreatmentContentCountView = 2131886605;
+			
+			public const int TreatmentContentHost = 2131886606;
+			
+			public const int TreatmentContentText = 2131886881;
+			
+			public const int TreatmentNoticeHost = 2131886607;
+			
+			public const int TreatmentPromptButtonHost = 2131886608;
+			
+			public const int TreatmentToggler = 2131886609;
+			
+			public const int TreatmentTrialStatusTextView = 2131886610;
+			
+			public const int TreatmentViewGroup = 2131886611;
+			
+			public const int txtCounter = 2131886612;
+			
+			public const int txtDiagnosisCaption = 2131886613;
+			
+			public const int txtMatchedCount = 2131886614;
+			
+			public const int txtPercentage = 2131886615;
+			
+			public const int txtSearch = 2131886616;
+			
+			public const int txtSearchAlert = 2131886617;
+			
+			public const int txtSearchIndexer = 2131886618;
+			
+			public const int txtSearchListCount = 2131886619;
+			
+			public const int txtSearchWord = 2131886620;
+			
+			public const int txtShowDisease = 2131886621;
+			
+			public const int txtSigificantDiseaseScore = 2131886622;
+			
+			public const int txtSignificantDisease = 2131886623;
+			
+			public const int txtSignificantDiseaseCaption = 2131886624;
+			
+			public const int txtSignificantDiseasePosition = 2131886625;
+			
+			public const int txtSubtitle = 2131886626;
+			
+			public const int txtSymptom = 2131886627;
+			
+			public const int txtTab = 2131886628;
+			
+			public const int txtTitle = 2131886629;
+			
+			public const int txtUnMatchedCount = 2131886630;
+			
+			public const int ViewBag = 2131886631;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -2973,6 +4225,84 @@ namespace BelroDex {
 			
 			public const int View_Tips = 2130903097;
 			
+			public const int ad_advert = 2131951616;
+			
+			public const int advert = 2131951617;
+			
+			public const int BulletButton = 2131951618;
+			
+			public const int BulletItemLayout = 2131951619;
+			
+			public const int cellview_disease = 2131951620;
+			
+			public const int control_spinner_item = 2131951621;
+			
+			public const int control_spinner_layout = 2131951622;
+			
+			public const int DiagnosisFlipperItem = 2131951623;
+			
+			public const int DiagnosisResultsListItem = 2131951624;
+			
+			public const int dialog_account = 2131951625;
+			
+			public const int dialog_biosecurity = 2131951626;
+			
+			public const int dialog_diagnosis = 2131951627;
+			
+			public const int dialog_display_information = 2131951628;
+			
+			public const int dialog_symptoms = 2131951629;
+			
+			public const int disease = 2131951630;
+			
+			public const int Fragment_BiosecurityTopic = 2131951631;
+			
+			public const int fragment_consult_step1 = 2131951632;
+			
+			public const int fragment_consult_step2 = 2131951633;
+			
+			public const int fragment_consult_step3 = 2131951634;
+			
+			public const int fragment_consult_step4 = 2131951635;
+			
+			public const int fragment_consult_step5 = 2131951636;
+			
+			public const int fragment_consult_step6 = 2131951637;
+			
+			public const int fragment_consult_step7 = 2131951638;
+			
+			public const int Fragment_HtmlTextView = 2131951639;
+			
+			public const int list = 2131951640;
+			
+			public const int ListItem_AutoComplete = 2131951641;
+			
+			public const int ListView_DiseaseSymptomGroup = 2131951642;
+			
+			public const int ListView_DiseaseSymptomItem = 2131951643;
+			
+			public const int ListView_Symptom = 2131951644;
+			
+			public const int prompt = 2131951645;
+			
+			public const int SpinnerItem = 2131951646;
+			
+			public const int Symptom = 2131951647;
+			
+			public const int SymptomTabHolder = 2131951648;
+			
+			public const int SymptomTip = 2131951649;
+			
+			public const int Tab = 2131951650;
+			
+			public const int tabview = 2131951651;
+			
+			public const int template_symptom = 2131951652;
+			
+			public const int template_symptom_auto_removal_bullet = 2131951653;
+			
+			public const int tip = 2131951654;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -3008,6 +4338,36 @@ namespace BelroDex {
 			public const int SettingsOptionsMenu = 2131492875;
 			
 			public const int SymptomsOptionsMenu = 2131492876;
+			
+			public const int ConsultStepMenu = 2132017153;
+			
+			public const int MainMenu = 2132017154;
+			
+			public const int menu_settings = 2132017155;
+			
+			public const int MenuConsult = 2132017158;
+			
+			public const int MenuDiseaseFlipperOptions = 2132017159;
+			
+			public const int MenuDiseaseOptions = 2132017160;
+			
+			public const int MenuImageGallery = 2132017161;
+			
+			public const int MenuMain = 2132017162;
+			
+			public const int MenuOptions = 2132017163;
+			
+			public const int MoreMenu = 2132017164;
+			
+			public const int ResultsMenu = 2132017166;
+			
+			public const int Screen_AllSymptoms = 2132017167;
+			
+			public const int Screen_BiosecurityTopics = 2132017168;
+			
+			public const int Screen_Symptoms = 2132017169;
+			
+			public const int SymptomsMenu = 2132017170;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3208,6 +4568,88 @@ namespace BelroDex {
 			public const int Widget_Compat_NotificationActionContainer = 2131165194;
 			
 			public const int Widget_Compat_NotificationActionText = 2131165195;
+			
+			public const int LargeTextBold = 2132082688;
+			
+			public const int largetextboldlarge = 2132082689;
+			
+			public const int largetextboldlargest = 2132082690;
+			
+			public const int largetextboldnormal = 2132082691;
+			
+			public const int largetextboldsmall = 2132082692;
+			
+			public const int largetextboldsmallest = 2132082693;
+			
+			public const int largetextlarge = 2132082694;
+			
+			public const int largetextlargest = 2132082695;
+			
+			public const int largetextnormal = 2132082696;
+			
+			public const int largetextsmall = 2132082697;
+			
+			public const int largetextsmallest = 2132082698;
+			
+			public const int MediumTextBold = 2132082699;
+			
+			public const int mediumtextboldlarge = 2132082700;
+			
+			public const int mediumtextboldlargest = 2132082701;
+			
+			public const int mediumtextboldnormal = 2132082702;
+			
+			public const int mediumtextboldsmall = 2132082703;
+			
+			public const int mediumtextboldsmallest = 2132082704;
+			
+			public const int mediumtextlarge = 2132082705;
+			
+			public const int mediumtextlargest = 2132082706;
+			
+			public const int mediumtextnormal = 2132082707;
+			
+			public const int mediumtextsmall = 2132082708;
+			
+			public const int mediumtextsmallest = 2132082709;
+			
+			public const int SmallBlueTextAppearance = 2132082710;
+			
+			public const int SmallGreenTextAppearance = 2132082711;
+			
+			public const int SmallTextBold = 2132082712;
+			
+			public const int smalltextboldlarge = 2132082713;
+			
+			public const int smalltextboldlargest = 2132082714;
+			
+			public const int smalltextboldnormal = 2132082715;
+			
+			public const int smalltextboldsmall = 2132082716;
+			
+			public const int smalltextboldsmallest = 2132082717;
+			
+			public const int smalltextlarge = 2132082718;
+			
+			public const int smalltextlargest = 2132082719;
+			
+			public const int smalltextnormal = 2132082720;
+			
+			public const int smalltextsmall = 2132082721;
+			
+			public const int smalltextsmallest = 2132082722;
+			
+			public const int TextAppearance_Tabs = 2132082723;
+			
+			public const int TextAppearance_Tabs_Highlight = 2132082724;
+			
+			public const int TextEnabledCaption = 2132082725;
+			
+			public const int TextEnabledCaptionHighlight = 2132082726;
+			
+			public const int TextFlat2 = 2132082727;
+			
+			public const int TextFlat2Highlight = 2132082728;
 			
 			static Style() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

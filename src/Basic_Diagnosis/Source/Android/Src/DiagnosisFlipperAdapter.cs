@@ -283,7 +283,7 @@ namespace BelroDex
 
             App.ShowTip(_Context, (ViewGroup)Root.Parent, App.AllSigns[AttribSign].Name,
                         "<b>Symptom Attribute Of:</b><br>" + App.AllSigns[App.AllSigns[AttribSign].CategorySign].Name,
-                        Resource.Drawable.agroclinic, Position: -1, ShowCloudLinks: true, IsHtmlText: true, WebLinksOnly: false);
+                        Resource.Drawable.agroclinic);
         }
 
 

@@ -27,16 +27,16 @@ namespace BelroDex
 
             Utility.CurrentActivity = this;
             App.Splash = this;
-            SetContentView(Resource.Layout.Layout_Splash);
+            SetContentView(Resource.Layout.Screen_Splash);
 
             #region Define Splash Timer
 
 			SplashTimer = new EventTimer(3, 1, false);
-			SplashTimer.CountDownCompleted += () =>
+			SplashTimer.CountDownCompleted += () => RunOnUiThread(() =>
 			{
 				if (LoadingCompleted) { StartApplication(); }
 				else { SplashCompleted = true; }
-			};
+			});
 
             #endregion
 

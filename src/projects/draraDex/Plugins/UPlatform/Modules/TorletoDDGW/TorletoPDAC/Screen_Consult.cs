@@ -53,7 +53,7 @@ namespace BelroDex
             Utility.CurrentActivity = this;
 
             //Link view to controller;
-            SetContentView(Resource.Layout.ScreenView_Consult);
+            SetContentView(Resource.Layout.Screen_Consult);
 
             //Retrieve objects from layout
             ActionBarTitle = FindViewById<TextView>(Resource.Id.ActionBarTitle);
