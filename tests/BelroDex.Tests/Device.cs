@@ -1,0 +1,102 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using AndroidHost;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BelroDex.Tests
+{
+	/// <summary>
+	/// Drives the app as the launcher does. Each test class runs in a process of its own with a new
+	/// empty HOME (see tests/run), so the app starts once a class, on a fresh install.
+	/// </summary>
+	public static class Device
+	{
+		#region Start
+
+		private static bool Registered;
+
+		/// <summary>
+		/// Starts the app from its splash screen, waits for Home and, on the first start, registers the
+		/// user and declines the free-trial suggestion, as a new user would.
+		/// </summary>
+		public static Screen_Home StartToHome()
+		{
+			if (!(Phone.CurrentActivity is Screen_Home))
+			{
+				Phone.Start(typeof(Screen_Splash));
+				Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home, 30000), "Home did not open");
+			}
+			if (!Registered)
+			{
+				Assert.True(Phone.WaitFor(() => Phone.Find("textName") != null), "no registration dialog");
+				Phone.TypeText("textName", "Jane Farmer");
+				Phone.TypeText("textEmail", "jane@example.com");
+				Phone.TypeText("textLocation", "Nakuru");
+				Phone.Tap("btnSave");
+				if (Phone.WaitFor(() => Phone.Find("PromptNo") != null, 8000)) Phone.Tap("PromptNo");
+				Registered = true;
+			}
+			return (Screen_Home)Phone.CurrentActivity;
+		}
+
+		/// <summary>
+		/// Waits until the visible screen shows the text.
+		/// </summary>
+		public static bool WaitForText(string Text, int TimeoutMs = 10000)
+		{
+			return Phone.WaitFor(() => ScreenText().Contains(Text), TimeoutMs);
+		}
+
+		/// <summary>
+		/// The text of every visible view in the open windows, without taking the toasts.
+		/// </summary>
+		public static string ScreenText()
+		{
+			return Phone.Run(() => Text(Phone.TopRoot));
+		}
+
+		private static string Text(Android.Views.View View)
+		{
+			if (View == null || View.Visibility != Android.Views.ViewStates.Visible) return "";
+			string Result = View is Android.Widget.TextView T ? T.Text + "\n" : "";
+			if (View is Android.Views.ViewGroup G)
+			{
+				for (int i = 0; i < G.ChildCount; i++) Result += Text(G.GetChildAt(i));
+			}
+			return Result;
+		}
+
+		#endregion
+
+		#region Launcher
+
+		/// <summary>
+		/// Runs the launcher in a process of its own on the data folder given, feeding it the steps, and
+		/// returns what it printed.
+		/// </summary>
+		public static string RunLauncher(string Home, string Steps)
+		{
+			var Info = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Launcher.exe"))
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false
+			};
+			Info.EnvironmentVariables["HOME"] = Home;
+			using (var Launcher = Process.Start(Info))
+			{
+				Launcher.StandardInput.Write(Steps + "\nquit\n");
+				Launcher.StandardInput.Close();
+				string Output = Launcher.StandardOutput.ReadToEnd();
+				Launcher.WaitForExit(120000);
+				return Output;
+			}
+		}
+
+		#endregion
+	}
+}
