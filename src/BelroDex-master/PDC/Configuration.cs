@@ -268,6 +268,7 @@ namespace BelroDex
             {
                 try
                 {
+                    if (!System.IO.File.Exists(Path)) return false;
                     var Settings = Utility.OpenDictionaryFile(Path, "‡", "†", true);
                     AppID = Utility.ReadDictionary(Settings, "AppID", "");
                     RegisterName = Utility.ReadDictionary(Settings, "RegisterName", "");
