@@ -76,7 +76,7 @@ namespace BelroDex
 		public override long GetItemId(int Position) { return Position; }
 
 		/// <summary>
-		/// A photo page: the image read from the photo's file and its caption. Tells the callback when another photo is shown.
+		/// A photo page: the image read from the photo's file and its caption. Tells the callback which photo is shown.
 		/// </summary>
 		public override View GetView(int Position, View ConvertView, ViewGroup Parent)
 		{
@@ -89,11 +89,8 @@ namespace BelroDex
 			Caption.Text = Item.Caption;
 			Caption.Visibility = ShowCaption && !string.IsNullOrEmpty(Item.Caption) ? ViewStates.Visible : ViewStates.Gone;
 
-			if (Position != CurrentIndex)
-			{
-				CurrentIndex = Position;
-				OnPhotoChanged?.Invoke(Position, Item);
-			}
+			CurrentIndex = Position;
+			OnPhotoChanged?.Invoke(Position, Item);
 			return Page;
 		}
 

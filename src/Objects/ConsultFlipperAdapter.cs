@@ -1393,7 +1393,7 @@ namespace BelroDex
 				case ConsultInputViews.LegProblemDetails: Consultation.LegProblemsDetails = EditView.Text; break;
 				case ConsultInputViews.BeakProblemDetails: Consultation.BeakProblemsDetails = EditView.Text; break;
 				case ConsultInputViews.RespiratoryProblemDetails: Consultation.RespiratoryProblemsDetails = EditView.Text; break;
-				case ConsultInputViews.BehaviourProblemDetails: Consultation.BeakProblemsDetails = EditView.Text; break;
+				case ConsultInputViews.BehaviourProblemDetails: Consultation.BehaviourProblemsDetails = EditView.Text; break;
 				case ConsultInputViews.ProductivityProblemDetails: Consultation.ProductivityProblemsDetails = EditView.Text; break;
 				case ConsultInputViews.OtherProblemDetails: Consultation.OtherProblemsDetails = EditView.Text; break;
 
@@ -1443,7 +1443,7 @@ namespace BelroDex
 				case ConsultInputViews.LegProblemDetails: return Consultation.LegProblemsDetails;
 				case ConsultInputViews.BeakProblemDetails: return Consultation.BeakProblemsDetails;
 				case ConsultInputViews.RespiratoryProblemDetails: return Consultation.RespiratoryProblemsDetails;
-				case ConsultInputViews.BehaviourProblemDetails: return Consultation.BeakProblemsDetails;
+				case ConsultInputViews.BehaviourProblemDetails: return Consultation.BehaviourProblemsDetails;
 				case ConsultInputViews.ProductivityProblemDetails: return Consultation.ProductivityProblemsDetails;
 				case ConsultInputViews.OtherProblemDetails: return Consultation.OtherProblemsDetails;
 

@@ -255,11 +255,11 @@ namespace Android.App
 		/// <summary>Unhandled touch.</summary>
 		public virtual bool OnTouchEvent(MotionEvent Event) { return false; }
 
-		internal bool RaiseKey(Keycode Code)
+		internal bool RaiseKey(Keycode Code, KeyEventActions Action = KeyEventActions.Up)
 		{
 			EventHandler<DialogKeyEventArgs> Handler = KeyPress;
 			if (Handler == null) return false;
-			DialogKeyEventArgs Args = new DialogKeyEventArgs(true, Code, new KeyEvent(KeyEventActions.Up, Code));
+			DialogKeyEventArgs Args = new DialogKeyEventArgs(true, Code, new KeyEvent(Action, Code));
 			Handler(this, Args);
 			return Args.Handled;
 		}

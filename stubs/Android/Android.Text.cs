@@ -33,7 +33,7 @@ namespace Android.Text
 		public static ISpanned FromHtml(string Source)
 		{
 			string Text = Regex.Replace(Source ?? "", @"\s+", " ");
-			Text = Regex.Replace(Text, @"<\s*(br|/p|/div|/li)\s*/?\s*>", "\n", RegexOptions.IgnoreCase);
+			Text = Regex.Replace(Text, @"<\s*(br|/?p|/div|/li)\s*/?\s*>", "\n", RegexOptions.IgnoreCase);
 			Text = Regex.Replace(Text, "<[^>]*>", "");
 			return new Spanned(WebUtility.HtmlDecode(Text).Trim());
 		}

@@ -444,6 +444,10 @@ namespace Android.Widget
 	/// <summary>Adapter of list views.</summary>
 	public interface IListAdapter : IAdapter
 	{
+		/// <summary>Whether every item can be clicked.</summary>
+		bool AreAllItemsEnabled();
+		/// <summary>Whether the item can be clicked; a list doesn't click a disabled one.</summary>
+		bool IsEnabled(int Position);
 	}
 
 	/// <summary>Adapter of spinners.</summary>

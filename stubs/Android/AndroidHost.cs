@@ -631,7 +631,7 @@ namespace AndroidHost
 			for (View Row = V; Row.Parent is ViewGroup; Row = (View)Row.Parent)
 			{
 				if (Row.Parent is ExpandableListView) { ExpandableListView E = (ExpandableListView)Row.Parent; E.ClickRow(E.IndexOfChild(Row)); return; }
-				if (Row.Parent is ListView) { ListView L = (ListView)Row.Parent; int P = L.IndexOfChild(Row); L.PerformItemClick(Row, P, L.Source.GetItemId(P)); return; }
+				if (Row.Parent is ListView) { ListView L = (ListView)Row.Parent; int P = L.IndexOfChild(Row); if (L.Adapter == null || L.Adapter.IsEnabled(P)) L.PerformItemClick(Row, P, L.Source.GetItemId(P)); return; }
 			}
 		}
 
@@ -687,7 +687,7 @@ namespace AndroidHost
 			{
 				ListView L = (ListView)V;
 				View Row = L.GetChildAt(Position) ?? throw new ArgumentOutOfRangeException(nameof(Position));
-				L.PerformItemClick(Row, Position, L.Source.GetItemId(Position));
+				if (L.Adapter == null || L.Adapter.IsEnabled(Position)) L.PerformItemClick(Row, Position, L.Source.GetItemId(Position));
 			}
 			else throw new InvalidOperationException("'" + IdName(V.Id) + "' is not a list.");
 		}
@@ -739,7 +739,7 @@ namespace AndroidHost
 			});
 		}
 
-		/// <summary>The back key: closes the top popup, cancels the top dialog (unless its KeyPress handles it), else OnBackPressed.</summary>
+		/// <summary>The back key: closes the top popup, sends the top dialog's KeyPress a down then, while it is open, an up (cancels it unless handled), else OnBackPressed.</summary>
 		public static void Back()
 		{
 			Act(() =>
@@ -747,7 +747,7 @@ namespace AndroidHost
 				object Top = Layers().Select(L => L.Key).FirstOrDefault();
 				if (Top is PopupMenu) ((PopupMenu)Top).Dismiss();
 				else if (Top is PopupWindow) ((PopupWindow)Top).Dismiss();
-				else if (Top is Dialog) { Dialog D = (Dialog)Top; if (!D.RaiseKey(Keycode.Back) && D.Cancelable) D.Cancel(); }
+				else if (Top is Dialog) { Dialog D = (Dialog)Top; bool Down = D.RaiseKey(Keycode.Back, KeyEventActions.Down); if (IsOpen(D) && !D.RaiseKey(Keycode.Back) && !Down && D.Cancelable) D.Cancel(); }
 				else CurrentActivity?.OnBackPressed();
 			});
 		}

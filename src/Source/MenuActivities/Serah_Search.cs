@@ -407,6 +407,7 @@ namespace BelroDex
             });
             SearchTask.Start();
             List<SearchResult> FoundResults = await SearchTask;
+            await Task.Yield(); //Let the progress messages that the search posted show before the results
 
             //Process the search results
             SearchResults = FoundResults;

@@ -175,6 +175,7 @@ namespace BelroDex
                             btnSymptomAttributeInfo.LayoutParameters.Height = (int)(App.BUTTON_SIZE * 0.8);
                         }
 
+                        btnSymptomAttributeInfo.Id -= i * 100;
                         SetTag(btnSymptomAttributeInfo, ((int)MatchedItems[i]).ToString());
                         btnSymptomAttributeInfo.Visibility = ViewStates.Visible;
 
@@ -229,7 +230,7 @@ namespace BelroDex
                 if (MustCreate)
                 {
                     TextView txtUnMatchingSymptom = UnMatch.FindViewById<TextView>(Resource.Id.txtSymptom);
-                    txtUnMatchingSymptom.Id -= i * 100;
+                    txtUnMatchingSymptom.Id -= i * 100 + 50;
                     txtUnMatchingSymptom.Tag = "14";
                     Utility.SetText(txtUnMatchingSymptom, App.AllSigns[UnMatchedItems[i]].Name, Parent: null, HighlightMatches: true, ShowAsText: true);
                     SetTag(txtUnMatchingSymptom, ((int)UnMatchedItems[i]).ToString());
@@ -244,6 +245,7 @@ namespace BelroDex
                             btnSymptomAttributeInfo.LayoutParameters.Height = (int)(App.BUTTON_SIZE * 0.8);
                         }
 
+                        btnSymptomAttributeInfo.Id -= i * 100 + 50;
                         SetTag(btnSymptomAttributeInfo, ((int)UnMatchedItems[i]).ToString());
                         btnSymptomAttributeInfo.Visibility = ViewStates.Visible;
 

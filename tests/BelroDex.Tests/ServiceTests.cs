@@ -1,0 +1,135 @@
+using System;
+using System.IO;
+using System.Linq;
+using AndroidHost;
+using BelroDex.ProxyServer;
+using Xunit;
+
+namespace BelroDex.Tests
+{
+	/// <summary>
+	/// The background service (issue 16 jobs 1, 2, 3, 5 and 6; issue 8): one tick on a fresh install uploads the
+	/// usage log and downloads the records that the server's operator stored for this device.
+	/// </summary>
+	public class ServiceTests
+	{
+		#region Helpers
+
+		private static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+		private static bool Ticked;
+
+		/// <summary>
+		/// Reads one column of the server's PDC_SERVER records of a message type.
+		/// </summary>
+		private static string[] Records(int Type, string Column = "DATA")
+		{
+			using (var Server = new AgPDWebService())
+				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
+		}
+
+		/// <summary>
+		/// Stores a record as the server's operator would.
+		/// </summary>
+		private static void Store(string ID, string Token, int Type, string Data)
+		{
+			using (var Server = new AgPDWebService())
+				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
+					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
+		}
+
+		/// <summary>
+		/// A notification in the app's form: ID±Title±Message±SentDate±RecievedDate±Seen.
+		/// </summary>
+		private static string Notice(string ID, string Title, string Message)
+		{
+			return string.Join("±", ID, Title, Message, DateTime.Now.ToString(), DateTime.Now.ToString(), "False");
+		}
+
+		/// <summary>
+		/// Waits (up to a tick and a half) until the top prompt shows the text, then taps its OK.
+		/// </summary>
+		private static void TapThrough(string Text)
+		{
+			Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains(Text), 90000), "not shown: " + Text);
+			Phone.Tap("PromptYes");
+		}
+
+		/// <summary>
+		/// Starts the app on a fresh install, stores the operator's records for this device once the
+		/// registration's log upload has given its AppID, and waits for the service's first tick.
+		/// </summary>
+		private static void StartAndTick()
+		{
+			if (Ticked) return;
+			Ticked = true;
+			Device.StartToHome();
+			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 10000), "no log upload at registration");
+			string AppID = Records(22, "ID")[0];
+			Store(AppID, "C1", 3, "42|ALL|ALL||PKG0001±" + DateTime.Now + "±1±9±3±Newcastle Disease±Notifiable in most countries.");
+			Store("", "B1", 1, "31|ALL|ALL|" + Notice("N1", "Flock Alert", "Vaccinate against Newcastle Disease."));
+			Store(AppID, "M1", 2, Notice("N2", "Welcome", "Thanks for registering."));
+			Store(AppID, "R1", 16, string.Join("±", "QWERTY", "Dr. Vet", "Give more water.", DateTime.Now.ToString()));
+			TapThrough("Vaccinate against Newcastle Disease.");
+			TapThrough("Give more water.");
+			TapThrough("Thanks for registering.");
+		}
+
+		#endregion
+
+		[Fact]
+		public void TickUploadsTheUsageLogAndSavesIt()
+		{
+			StartAndTick();
+			Assert.True(Phone.WaitFor(() => Records(22).Length >= 2, 10000), "the tick uploaded no log");
+			string Log = Utility.UnDistortText(Utility.UnZipText(Records(22).Last()));
+			Assert.StartsWith("PDCA 1.1.0|", Log);
+			Assert.True(File.Exists(Path.Combine(Home, "LOG.dat")));
+		}
+
+		[Fact]
+		public void TickShowsAndStoresTheNotificationsAndRepliesOfThisDevice()
+		{
+			StartAndTick();
+			var Saved = Utility.OpenListFile(Path.Combine(Home, "MESSAGES.dat"), "‡", true);
+			Assert.Contains(Saved, M => M.Contains("Welcome"));
+			Assert.Contains(Saved, M => M.Contains("Consultation Response (ID: QWERTY)"));
+		}
+
+		[Fact]
+		public void BroadcastNoticeIsCarriedOutOnce()
+		{
+			StartAndTick();
+			var Saved = Utility.OpenListFile(Path.Combine(Home, "MESSAGES.dat"), "‡", true);
+			Assert.Single(Saved, M => M.Contains("Flock Alert"));
+			Assert.Contains("B1", Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["BroadcastTokens"]);
+		}
+
+		[Fact]
+		public void FreeTrialRequestEndsUnavailableWithNoCampaignAndStaysLocked()
+		{
+			StartAndTick();
+			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
+			Phone.PickMenuItem("MenuDiagnosis");
+			Phone.Tap("adGetTrial");
+			Assert.True(Device.WaitForText("Sorry, free app trials are currently unavailable."), "no 'unavailable' prompt");
+			Phone.Tap("PromptNo");
+			Phone.Back();
+			Assert.Empty(Records(12));
+			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
+			Phone.PickMenuItem("MenuDiagnosis");
+			Assert.True(Device.WaitForText("GET FREE TRIAL"), "the licence was unlocked");
+			Phone.Back();
+			Assert.IsType<Screen_Home>(Phone.CurrentActivity);
+		}
+
+		[Fact]
+		public void DeviceCommandUpdateContentSavesThePackageAndRewritesTheDatabase()
+		{
+			StartAndTick();
+			Assert.Equal("1", Records(3, "DELIVERED")[0]);
+			Assert.Single(Directory.GetFiles(Path.Combine(Home, "UPDATES"), "DISEASESPKG0001_*.package"));
+			Assert.True(Phone.WaitFor(() => Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba").Any(F => !F.Contains("20180801") && File.ReadAllText(F).Contains("Notifiable in most countries.")), 10000), "no updated database");
+			Assert.Single(Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba"));
+		}
+	}
+}
