@@ -98,7 +98,7 @@ namespace BelroDex
             }
             else if (typeof(Screen_Search) == Parent.GetType())
             {
-                ((Screen_Search)Parent).ShowPopupMenu(Owner, MenuResourceID, Tag);
+                ((Screen_Search)Parent).ShowPopupMenu(Owner, Resource.Menu.MenuImageGallery, Tag);
             }
             else if (typeof(Screen_Consult) == Parent.GetType())
             {

@@ -133,7 +133,7 @@ namespace BelroDex.Tests
 			Assert.DoesNotContain("TextViewPhotos_Caption", After("menu Show Captions"));
 			Assert.Contains("DiseaseImageCounter TextView \"(1 of 2)\"", After("menu Symptom Photos"));
 			Assert.Contains("DiseaseImageCounter TextView \"(1 of 1)\"", After("menu Postmortem Photos"));
-			string Menu = Screens.Last();
+			string Menu = Screens[Steps.Length];
 			foreach (string Item in new[] { "\"Animate Photos\" [ ]", "\"Show Captions\" [ ]", "\"Change Size (Small)\"", "\"Symptom Photos\" [ ]", "\"Postmortem Photos\" [ ] (disabled)" })
 				Assert.Contains(Item, Menu);
 		}

@@ -166,6 +166,22 @@ namespace BelroDex.Tests
 		}
 
 		[Fact]
+		public void PhotoOptionsOfAnOpenedResultActOnItsGallery()
+		{
+			Open();
+			Search("lying");
+			Phone.PickItem("lstSearch", 0);
+			Assert.True(Phone.WaitFor(() => Phone.Find("TextViewPhotos_Caption") != null));
+			Phone.Tap("ButtonMore");
+			Phone.PickMenuItem("Show Captions");
+			Assert.Null(Phone.Find("TextViewPhotos_Caption"));
+			Phone.Tap("ButtonMore");
+			Phone.PickMenuItem("Show Captions");
+			Assert.NotNull(Phone.Find("TextViewPhotos_Caption"));
+			Phone.Back();
+		}
+
+		[Fact]
 		public void SuccessfulSearchIsSavedAndTheHistoryReRunsOrClearsIt()
 		{
 			Open();

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using AndroidHost;
+using BelroDex.ProxyServer;
+using Xunit;
+
+namespace BelroDex.Tests
+{
+	/// <summary>
+	/// The server's SendReport and DisableImages commands and the upload of earlier days' usage logs (issue 16 jobs 2, 5 and 7):
+	/// the first tick carries out the commands, the second uploads the device report.
+	/// </summary>
+	public class CommandTests
+	{
+		#region Helpers
+
+		private static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+		private static readonly DateTime Yesterday = DateTime.Now.AddDays(-1);
+		private static string AppID;
+
+		/// <summary>
+		/// Reads one column of the server's PDC_SERVER records of a message type.
+		/// </summary>
+		private static string[] Records(int Type, string Column = "DATA")
+		{
+			using (var Server = new AgPDWebService())
+				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
+		}
+
+		/// <summary>
+		/// Stores a record as the server's operator would.
+		/// </summary>
+		private static void Store(string ID, string Token, int Type, string Data)
+		{
+			using (var Server = new AgPDWebService())
+				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
+					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
+		}
+
+		private static string Setting(string Name)
+		{
+			return Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)[Name];
+		}
+
+		/// <summary>
+		/// Starts the app on a fresh install that holds a usage log of yesterday, and stores the operator's SendReport
+		/// command for this device and a DisableImages broadcast once the registration's log upload has given the AppID.
+		/// </summary>
+		private static void StartAndStoreCommands()
+		{
+			if (AppID != null) return;
+			// LOG.dat as ApplicationLogging.Save leaves it after a session of yesterday (app.cs Save, Logging.cs DailyLog):
+			// FlushCount|LastUpdateTime|DeleteKeys|DailyLog; DailyLog = Day+Session; Session = Start!End!Event; Event = Type>Data>Seconds.
+			string Start = Yesterday.ToString(), End = Yesterday.AddMinutes(5).ToString();
+			Utility.SaveListFile(Path.Combine(Home, "LOG.dat"), new[] { "0", End, "", Start + "+" + Start + "!" + End + "!13>>0" }, "|", false);
+			Device.StartToHome();
+			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 10000), "no log upload at registration");
+			AppID = Records(22, "ID")[0];
+			Store(AppID, "C1", 3, "41|ALL|ALL|");
+			Store("", "B1", 1, "43|ALL|ALL|");
+		}
+
+		#endregion
+
+		[Fact]
+		public void DeviceCommandSendReportUploadsTheDeviceReportAtTheNextTick()
+		{
+			StartAndStoreCommands();
+			Assert.True(Phone.WaitFor(() => Records(23).Length > 0, 150000), "no device report");
+			string Report = Utility.UnDistortText(Utility.UnZipText(Records(23).Single()));
+			Assert.StartsWith("PDCA 1.1.0|" + AppID + "|", Report);
+			Assert.Equal(new[] { "1" }, Records(3, "DELIVERED"));
+			Assert.True(Phone.WaitFor(() => Setting("DeviceReportRequested") == "False", 5000), "the report stays requested");
+		}
+
+		[Fact]
+		public void BroadcastDisableImagesDisablesTheImagesSetting()
+		{
+			StartAndStoreCommands();
+			Assert.True(Phone.WaitFor(() => Setting("ImagesDisabled") == "True", 90000), "images not disabled");
+			string Copy = Path.Combine(Home, Utility.EncodeText("Poultry Disease Center").Substring(0, 4));
+			Assert.Equal("True", Utility.ReadState(Utility.OpenListFile(Copy, "±", true)[3], 2, "‡"));
+			Phone.Tap("ImageViewHome_ActionBarOptions");
+			Phone.PickMenuItem("Settings");
+			Assert.True(Phone.WaitFor(() => Phone.Find("checkbox_Settings_ShowImages") != null), "no settings screen");
+			Assert.False(Phone.Find("checkbox_Settings_ShowImages").Enabled);
+			Phone.Back();
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home), "Home did not come back");
+		}
+
+		[Fact]
+		public void EarlierDaysLogUploadsAndIsMarkedForDeletion()
+		{
+			StartAndStoreCommands();
+			string Uploaded = Utility.UnDistortText(Utility.UnZipText(Records(22).First()));
+			Assert.Contains("+" + Yesterday + "+" + Yesterday + "!", Uploaded);
+			string Key = Yesterday.Day + "_" + Yesterday.Month + "_" + Yesterday.Year;
+			Assert.True(Phone.WaitFor(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 90000), "not marked for deletion");
+		}
+	}
+}

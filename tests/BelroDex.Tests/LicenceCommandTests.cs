@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using AndroidHost;
+using BelroDex.ProxyServer;
+using Xunit;
+
+namespace BelroDex.Tests
+{
+	/// <summary>
+	/// The server's Unlock and FreeTrial commands (issue 16 job 5): one tick carries out an Unlock command for this device
+	/// and a FreeTrial broadcast. These are the only tests that let a command pass the licence.
+	/// </summary>
+	public class LicenceCommandTests
+	{
+		#region Helpers
+
+		private static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+		private static bool Stored;
+
+		private static string[] Records(int Type, string Column)
+		{
+			using (var Server = new AgPDWebService())
+				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
+		}
+
+		/// <summary>
+		/// Stores a record as the server's operator would.
+		/// </summary>
+		private static void Store(string ID, string Token, int Type, string Data)
+		{
+			using (var Server = new AgPDWebService())
+				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
+					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
+		}
+
+		/// <summary>
+		/// A record of every licence store copy (1 lock, 2 trial): private, shared "data" and shared "log".
+		/// </summary>
+		private static string[] Copies(int Index)
+		{
+			return new[]
+			{
+				Path.Combine(Home, Utility.EncodeText("Poultry Disease Center").Substring(0, 4)),
+				Path.Combine(Home + ".sdcard", "data", Utility.EncodeText("Poultry Disease Control and Management App").Substring(0, 11)),
+				Path.Combine(Home + ".sdcard", "log", Utility.EncodeText(Android.OS.Build.Manufacturer).Substring(0, 7))
+			}.Select(C => Utility.OpenListFile(C, "±", true)[Index]).ToArray();
+		}
+
+		private static void StartAndStoreCommands()
+		{
+			if (Stored) return;
+			Stored = true;
+			Device.StartToHome();
+			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 10000), "no log upload at registration");
+			Store(Records(22, "ID")[0], "C1", 3, "33|ALL|ALL|");
+			Store("", "B1", 1, "35|ALL|ALL||1|48");
+		}
+
+		#endregion
+
+		[Fact]
+		public void DeviceCommandUnlockUnlocksByCommandAndOpensTheGatedScreens()
+		{
+			StartAndStoreCommands();
+			Assert.True(Phone.WaitFor(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 90000), "not unlocked");
+			var Settings = Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true);
+			Assert.Equal("True", Settings["UnlockedStatus"]);
+			Assert.Equal("3", Settings["UnlockMethod"]);
+			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
+			Phone.PickMenuItem("MenuDiagnosis");
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Diagnosis), "Diagnosis stays locked");
+			Phone.Back();
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home), "Home did not come back");
+		}
+
+		[Fact]
+		public void BroadcastFreeTrialStartsATrialOfTheGivenHoursAtServerTime()
+		{
+			StartAndStoreCommands();
+			Assert.True(Phone.WaitFor(() => Copies(2).All(T => T.StartsWith("1‡")), 90000), "no trial");
+			var Trial = Copies(2)[0].Split('‡');
+			Assert.Equal("48", Trial[3]);
+			Assert.True(DateTime.Now - DateTime.Parse(Trial[1]) < TimeSpan.FromMinutes(3));
+			Assert.Equal("1", Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["TrialStatus"]);
+		}
+	}
+}
