@@ -38,6 +38,14 @@ namespace BelroDex.Tests
 					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
 		}
 
+		/// <summary>
+		/// Waits for a condition on files that the app may be writing at that moment (a read that fails counts as not yet).
+		/// </summary>
+		private static bool Until(Func<bool> Condition, int TimeoutMs)
+		{
+			return Phone.WaitFor(() => { try { return Condition(); } catch (Exception) { return false; } }, TimeoutMs);
+		}
+
 		private static string Setting(string Name)
 		{
 			return Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)[Name];
@@ -50,7 +58,8 @@ namespace BelroDex.Tests
 		private static void StartAndStoreCommands()
 		{
 			if (AppID != null) return;
-			// LOG.dat as ApplicationLogging.Save leaves it after a session of yesterday (app.cs Save, Logging.cs DailyLog):
+			// No start can change the day, so an earlier day's log is the LOG.dat that ApplicationLogging.Save leaves after a session
+			// of yesterday (app.cs Save, Logging.cs DailyLog):
 			// FlushCount|LastUpdateTime|DeleteKeys|DailyLog; DailyLog = Day+Session; Session = Start!End!Event; Event = Type>Data>Seconds.
 			string Start = Yesterday.ToString(), End = Yesterday.AddMinutes(5).ToString();
 			Utility.SaveListFile(Path.Combine(Home, "LOG.dat"), new[] { "0", End, "", Start + "+" + Start + "!" + End + "!13>>0" }, "|", false);
@@ -71,16 +80,16 @@ namespace BelroDex.Tests
 			string Report = Utility.UnDistortText(Utility.UnZipText(Records(23).Single()));
 			Assert.StartsWith("PDCA 1.1.0|" + AppID + "|", Report);
 			Assert.Equal(new[] { "1" }, Records(3, "DELIVERED"));
-			Assert.True(Phone.WaitFor(() => Setting("DeviceReportRequested") == "False", 5000), "the report stays requested");
+			Assert.True(Until(() => Setting("DeviceReportRequested") == "False", 5000), "the report stays requested");
 		}
 
 		[Fact]
 		public void BroadcastDisableImagesDisablesTheImagesSetting()
 		{
 			StartAndStoreCommands();
-			Assert.True(Phone.WaitFor(() => Setting("ImagesDisabled") == "True", 90000), "images not disabled");
+			Assert.True(Until(() => Setting("ImagesDisabled") == "True", 90000), "images not disabled");
 			string Copy = Path.Combine(Home, Utility.EncodeText("Poultry Disease Center").Substring(0, 4));
-			Assert.Equal("True", Utility.ReadState(Utility.OpenListFile(Copy, "±", true)[3], 2, "‡"));
+			Assert.True(Until(() => Utility.ReadState(Utility.OpenListFile(Copy, "±", true)[3], 2, "‡") == "True", 5000), "the store keeps the images");
 			Phone.Tap("ImageViewHome_ActionBarOptions");
 			Phone.PickMenuItem("Settings");
 			Assert.True(Phone.WaitFor(() => Phone.Find("checkbox_Settings_ShowImages") != null), "no settings screen");
@@ -96,7 +105,7 @@ namespace BelroDex.Tests
 			string Uploaded = Utility.UnDistortText(Utility.UnZipText(Records(22).First()));
 			Assert.Contains("+" + Yesterday + "+" + Yesterday + "!", Uploaded);
 			string Key = Yesterday.Day + "_" + Yesterday.Month + "_" + Yesterday.Year;
-			Assert.True(Phone.WaitFor(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 90000), "not marked for deletion");
+			Assert.True(Until(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 90000), "not marked for deletion");
 		}
 	}
 }

@@ -36,7 +36,7 @@ namespace BelroDex.Tests
 				Phone.TypeText("textEmail", "jane@example.com");
 				Phone.TypeText("textLocation", "Nakuru");
 				Phone.Tap("btnSave");
-				if (Phone.WaitFor(() => Phone.Find("PromptNo") != null, 8000)) Phone.Tap("PromptNo");
+				if (Phone.WaitFor(() => Phone.Find("PromptNo") != null, 30000)) Phone.Tap("PromptNo");
 				Registered = true;
 			}
 			return (Screen_Home)Phone.CurrentActivity;

@@ -47,6 +47,19 @@ namespace BelroDex.Tests
 			}.Select(C => Utility.OpenListFile(C, "±", true)[Index]).ToArray();
 		}
 
+		/// <summary>
+		/// Waits for a condition on files that the app may be writing at that moment (a read that fails counts as not yet).
+		/// </summary>
+		private static bool Until(Func<bool> Condition, int TimeoutMs)
+		{
+			return Phone.WaitFor(() => { try { return Condition(); } catch (Exception) { return false; } }, TimeoutMs);
+		}
+
+		private static string Setting(string Name)
+		{
+			return Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)[Name];
+		}
+
 		private static void StartAndStoreCommands()
 		{
 			if (Stored) return;
@@ -63,10 +76,8 @@ namespace BelroDex.Tests
 		public void DeviceCommandUnlockUnlocksByCommandAndOpensTheGatedScreens()
 		{
 			StartAndStoreCommands();
-			Assert.True(Phone.WaitFor(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 90000), "not unlocked");
-			var Settings = Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true);
-			Assert.Equal("True", Settings["UnlockedStatus"]);
-			Assert.Equal("3", Settings["UnlockMethod"]);
+			Assert.True(Until(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 90000), "not unlocked");
+			Assert.True(Until(() => Setting("UnlockedStatus") == "True" && Setting("UnlockMethod") == "3", 5000), "settings not unlocked by command");
 			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
 			Phone.PickMenuItem("MenuDiagnosis");
 			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Diagnosis), "Diagnosis stays locked");
@@ -78,11 +89,11 @@ namespace BelroDex.Tests
 		public void BroadcastFreeTrialStartsATrialOfTheGivenHoursAtServerTime()
 		{
 			StartAndStoreCommands();
-			Assert.True(Phone.WaitFor(() => Copies(2).All(T => T.StartsWith("1‡")), 90000), "no trial");
-			var Trial = Copies(2)[0].Split('‡');
+			string[] Trial = null;
+			Assert.True(Until(() => (Trial = Copies(2)[0].Split('‡'))[0] == "1", 90000), "no trial");
 			Assert.Equal("48", Trial[3]);
 			Assert.True(DateTime.Now - DateTime.Parse(Trial[1]) < TimeSpan.FromMinutes(3));
-			Assert.Equal("1", Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["TrialStatus"]);
+			Assert.True(Until(() => Setting("TrialStatus") == "1", 5000), "settings show no trial");
 		}
 	}
 }

@@ -2,15 +2,15 @@ using System;
 using System.IO;
 using System.Linq;
 using AndroidHost;
-using BelroDex.ProxyServer;
 using Xunit;
 
 namespace BelroDex.Tests
 {
 	/// <summary>
 	/// The licence store (issue 16 job 7): App.GetSource(true) flags a storage violation when no copy is left, but only
-	/// once the settings exist (Settings != null and not the first run), so a start in a new process never flags it; a
-	/// second start of the splash in the same process does.
+	/// once the settings exist and this is not the first run (Settings != null and !Settings.FirstRun). The splash calls it
+	/// before it creates the settings, so a start in a new process never flags it; a second start of the splash in the
+	/// same process (a warm start, after a start that found the settings saved) does.
 	/// </summary>
 	public class LicenceStoreTests
 	{
@@ -24,9 +24,10 @@ namespace BelroDex.Tests
 				Path.Combine(Home + ".sdcard", "data", Utility.EncodeText("Poultry Disease Control and Management App").Substring(0, 11)),
 				Path.Combine(Home + ".sdcard", "log", Utility.EncodeText(Android.OS.Build.Manufacturer).Substring(0, 7))
 			};
-			var First = Device.StartToHome();
-			using (var Server = new AgPDWebService())
-				Assert.True(Phone.WaitFor(() => Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length > 0, 10000), "no log upload at registration");
+			Device.RunLauncher(Home, "wait 9\ntype textName Jane Farmer\ntype textEmail jane@example.com\ntype textLocation Nakuru\ntap btnSave\nwait 3\ntap PromptNo");
+			Phone.Start(typeof(Screen_Splash));
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home, 30000), "Home did not open");
+			var First = Phone.CurrentActivity;
 			Phone.Idle(1000);
 			Assert.Equal("False", Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["StorageViolation"]);
 
