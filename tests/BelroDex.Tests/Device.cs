@@ -43,6 +43,16 @@ namespace BelroDex.Tests
 		}
 
 		/// <summary>
+		/// Answers NO to each "Try for free!" suggestion that Home shows on a return to it (it asks on
+		/// every return until the user says YES).
+		/// </summary>
+		public static void DeclineTrialSuggestions()
+		{
+			Phone.Idle(2500);
+			while (Phone.Run(() => (Phone.Find("PromptTitle") as Android.Widget.TextView)?.Text) == "Try for free!") Phone.Tap("PromptNo");
+		}
+
+		/// <summary>
 		/// Waits until the visible screen shows the text.
 		/// </summary>
 		public static bool WaitForText(string Text, int TimeoutMs = 10000)

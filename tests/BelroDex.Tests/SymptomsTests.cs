@@ -142,6 +142,7 @@ namespace BelroDex.Tests
 		public void DiseaseSymptomOpensTabsOverTheDiseaseSymptomsWithNotesOnceTheAppIsBought()
 		{
 			Device.StartToHome();
+			Device.DeclineTrialSuggestions();
 			Phone.Tap("symptomtext");
 			Assert.True(Phone.WaitFor(() => Phone.Find("adGetPremium") != null), "free mode shows no advert");
 
