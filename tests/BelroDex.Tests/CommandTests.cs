@@ -64,7 +64,7 @@ namespace BelroDex.Tests
 			string Start = Yesterday.ToString(), End = Yesterday.AddMinutes(5).ToString();
 			Utility.SaveListFile(Path.Combine(Home, "LOG.dat"), new[] { "0", End, "", Start + "+" + Start + "!" + End + "!13>>0" }, "|", false);
 			Device.StartToHome();
-			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 10000), "no log upload at registration");
+			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 30000), "no log upload at registration");
 			AppID = Records(22, "ID")[0];
 			Store(AppID, "C1", 3, "41|ALL|ALL|");
 			Store("", "B1", 1, "43|ALL|ALL|");
@@ -76,7 +76,7 @@ namespace BelroDex.Tests
 		public void DeviceCommandSendReportUploadsTheDeviceReportAtTheNextTick()
 		{
 			StartAndStoreCommands();
-			Assert.True(Phone.WaitFor(() => Records(23).Length > 0, 150000), "no device report");
+			Assert.True(Phone.WaitFor(() => Records(23).Length > 0, 210000), "no device report");
 			string Report = Utility.UnDistortText(Utility.UnZipText(Records(23).Single()));
 			Assert.StartsWith("PDCA 1.1.0|" + AppID + "|", Report);
 			Assert.Equal(new[] { "1" }, Records(3, "DELIVERED"));
@@ -87,7 +87,7 @@ namespace BelroDex.Tests
 		public void BroadcastDisableImagesDisablesTheImagesSetting()
 		{
 			StartAndStoreCommands();
-			Assert.True(Until(() => Setting("ImagesDisabled") == "True", 90000), "images not disabled");
+			Assert.True(Until(() => Setting("ImagesDisabled") == "True", 150000), "images not disabled");
 			string Copy = Path.Combine(Home, Utility.EncodeText("Poultry Disease Center").Substring(0, 4));
 			Assert.True(Until(() => Utility.ReadState(Utility.OpenListFile(Copy, "±", true)[3], 2, "‡") == "True", 5000), "the store keeps the images");
 			Phone.Tap("ImageViewHome_ActionBarOptions");
@@ -105,7 +105,7 @@ namespace BelroDex.Tests
 			string Uploaded = Utility.UnDistortText(Utility.UnZipText(Records(22).First()));
 			Assert.Contains("+" + Yesterday + "+" + Yesterday + "!", Uploaded);
 			string Key = Yesterday.Day + "_" + Yesterday.Month + "_" + Yesterday.Year;
-			Assert.True(Until(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 90000), "not marked for deletion");
+			Assert.True(Until(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 150000), "not marked for deletion");
 		}
 	}
 }

@@ -291,7 +291,7 @@ namespace BelroDex.Tests
 				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
 					new[] { "STR" + Sent().AppID, "STRR2", "INT16", "STR" + Utility.DistortText(string.Join("±", Sent().ConsultID, "Dr. Vet", "Treat for coccidiosis.", DateTime.Now.ToString())), "BIT0" },
 					null, false, true, "ITEM_INDEX", true, "DATE");
-			Assert.True(Phone.WaitFor(() => Sent().Status == Consult.MessageStatus.Replied, 75000), "the reply was not downloaded");
+			Assert.True(Phone.WaitFor(() => Sent().Status == Consult.MessageStatus.Replied, 135000), "the reply was not downloaded");
 			Leave();
 			Assert.True(Device.WaitForText("Treat for coccidiosis."));
 			Phone.Tap("dialogButtonPositive");

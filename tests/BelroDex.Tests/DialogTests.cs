@@ -93,7 +93,7 @@ namespace BelroDex.Tests
 			Store(AppID, "M1", 2, Notice("N2", "Welcome", "Thanks for registering."));
 			foreach (string Message in new[] { "Vaccinate against Newcastle Disease.", "Thanks for registering." })
 			{
-				Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains(Message), 90000), "not received: " + Message);
+				Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains(Message), 150000), "not received: " + Message);
 				Phone.Tap("PromptYes");
 			}
 

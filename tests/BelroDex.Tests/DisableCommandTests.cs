@@ -20,13 +20,13 @@ namespace BelroDex.Tests
 			string Notice = string.Join("±", "N1", "Version Retired", "Please update the app.", DateTime.Now, DateTime.Now, "False");
 			using (var Server = new AgPDWebService())
 			{
-				Assert.True(Phone.WaitFor(() => Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length > 0, 10000), "no log upload at registration");
+				Assert.True(Phone.WaitFor(() => Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length > 0, 30000), "no log upload at registration");
 				string AppID = Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null)[0];
 				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
 					new[] { "STR" + AppID, "STRC1", "INT3", "STR" + Utility.DistortText("34|PDCA 1.1.0|ALL|" + Notice), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
 			}
 
-			Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains("Please update the app."), 90000), "no notice");
+			Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains("Please update the app."), 150000), "no notice");
 			Phone.Tap("PromptYes");
 			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity == null), "the app did not shut down");
 

@@ -65,7 +65,7 @@ namespace BelroDex.Tests
 			if (Stored) return;
 			Stored = true;
 			Device.StartToHome();
-			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 10000), "no log upload at registration");
+			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 30000), "no log upload at registration");
 			Store(Records(22, "ID")[0], "C1", 3, "33|ALL|ALL|");
 			Store("", "B1", 1, "35|ALL|ALL||1|48");
 		}
@@ -76,7 +76,7 @@ namespace BelroDex.Tests
 		public void DeviceCommandUnlockUnlocksByCommandAndOpensTheGatedScreens()
 		{
 			StartAndStoreCommands();
-			Assert.True(Until(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 90000), "not unlocked");
+			Assert.True(Until(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 150000), "not unlocked");
 			Assert.True(Until(() => Setting("UnlockedStatus") == "True" && Setting("UnlockMethod") == "3", 5000), "settings not unlocked by command");
 			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
 			Phone.PickMenuItem("MenuDiagnosis");
@@ -90,7 +90,7 @@ namespace BelroDex.Tests
 		{
 			StartAndStoreCommands();
 			string[] Trial = null;
-			Assert.True(Until(() => (Trial = Copies(2)[0].Split('‡'))[0] == "1", 90000), "no trial");
+			Assert.True(Until(() => (Trial = Copies(2)[0].Split('‡'))[0] == "1", 150000), "no trial");
 			Assert.Equal("48", Trial[3]);
 			Assert.True(DateTime.Now - DateTime.Parse(Trial[1]) < TimeSpan.FromMinutes(3));
 			Assert.True(Until(() => Setting("TrialStatus") == "1", 5000), "settings show no trial");

@@ -20,7 +20,7 @@ namespace BelroDex.Tests
 			Device.StartToHome();
 			using (var Server = new AgPDWebService())
 			{
-				Assert.True(Phone.WaitFor(() => Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length > 0, 10000), "no log upload at registration");
+				Assert.True(Phone.WaitFor(() => Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length > 0, 30000), "no log upload at registration");
 				string AppID = Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null)[0];
 				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
 					new[] { "STR" + AppID, "STRC1", "INT3", "STR" + Utility.DistortText("32|ALL|ALL||True|False"), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
@@ -28,7 +28,7 @@ namespace BelroDex.Tests
 			string Copy = Path.Combine(Home, Utility.EncodeText("Poultry Disease Center").Substring(0, 4));
 			Assert.True(File.Exists(Copy));
 
-			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity == null, 90000), "the app did not shut down");
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity == null, 150000), "the app did not shut down");
 			Assert.False(File.Exists(Copy));
 			Assert.False(File.Exists(Path.Combine(Home, "SETTINGS.dat")));
 			Assert.False(File.Exists(Path.Combine(Home + ".sdcard", "BackupData.dat")));

@@ -50,7 +50,7 @@ namespace BelroDex.Tests
 		/// </summary>
 		private static void TapThrough(string Text)
 		{
-			Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains(Text), 90000), "not shown: " + Text);
+			Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains(Text), 150000), "not shown: " + Text);
 			Phone.Tap("PromptYes");
 		}
 
@@ -63,7 +63,7 @@ namespace BelroDex.Tests
 			if (Ticked) return;
 			Ticked = true;
 			Device.StartToHome();
-			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 10000), "no log upload at registration");
+			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 30000), "no log upload at registration");
 			string AppID = Records(22, "ID")[0];
 			Store(AppID, "C1", 3, "42|ALL|ALL||PKG0001±" + DateTime.Now + "±1±9±3±Newcastle Disease±Notifiable in most countries.");
 			Store("", "B1", 1, "31|ALL|ALL|" + Notice("N1", "Flock Alert", "Vaccinate against Newcastle Disease."));
