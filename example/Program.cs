@@ -22,7 +22,7 @@ namespace BelroDex.Launcher
 			"  enter ID           press Enter in a view\n" +
 			"  pick ID N|TEXT     pick an item of a list or spinner, by position or text\n" +
 			"  menu TITLE|ID      choose an item of the open menu\n" +
-			"  swipe left|right   swipe the screen\n" +
+			"  swipe left|right [ID]  swipe the screen, or the view with that id\n" +
 			"  back               press back\n" +
 			"  wait N             wait N seconds\n" +
 			"  show               show the screen\n" +
@@ -97,7 +97,7 @@ namespace BelroDex.Launcher
 					else Phone.PickItem(Argument, Rest);
 					break;
 				case "menu": Phone.PickMenuItem(Parts.Length > 2 ? Argument + " " + Rest : Argument); break;
-				case "swipe": Phone.Swipe(Argument.ToLowerInvariant() == "left"); break;
+				case "swipe": Phone.Swipe(Argument.ToLowerInvariant() == "left", Rest == "" ? null : Rest); break;
 				case "back": Phone.Back(); break;
 				case "wait": Thread.Sleep((int)(double.Parse(Argument) * 1000)); break;
 				case "show": break;

@@ -106,8 +106,8 @@ namespace Android.App
 		public virtual void OnBackPressed() { Finish(); }
 		/// <summary>Menu item selected (not handled).</summary>
 		public virtual bool OnOptionsItemSelected(IMenuItem Item) { return false; }
-		/// <summary>Dispatches a touch: to OnTouchEvent.</summary>
-		public virtual bool DispatchTouchEvent(MotionEvent Ev) { return OnTouchEvent(Ev); }
+		/// <summary>Dispatches a touch: to the view under the finger, else to OnTouchEvent.</summary>
+		public virtual bool DispatchTouchEvent(MotionEvent Ev) { return (AndroidHost.Phone.TouchTarget?.DispatchTouchEvent(Ev) ?? false) || OnTouchEvent(Ev); }
 		/// <summary>Unhandled touch.</summary>
 		public virtual bool OnTouchEvent(MotionEvent Event) { return false; }
 
@@ -250,8 +250,8 @@ namespace Android.App
 			Dismiss();
 		}
 
-		/// <summary>Dispatches a touch: to OnTouchEvent.</summary>
-		public virtual bool DispatchTouchEvent(MotionEvent Ev) { return OnTouchEvent(Ev); }
+		/// <summary>Dispatches a touch: to the view under the finger, else to OnTouchEvent.</summary>
+		public virtual bool DispatchTouchEvent(MotionEvent Ev) { return (AndroidHost.Phone.TouchTarget?.DispatchTouchEvent(Ev) ?? false) || OnTouchEvent(Ev); }
 		/// <summary>Unhandled touch.</summary>
 		public virtual bool OnTouchEvent(MotionEvent Event) { return false; }
 

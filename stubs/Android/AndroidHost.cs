@@ -723,8 +723,11 @@ namespace AndroidHost
 			});
 		}
 
-		/// <summary>A 400 px horizontal fling through the top activity's or dialog's DispatchTouchEvent.</summary>
-		public static void Swipe(bool ToLeft)
+		/// <summary>The view under the finger during a swipe on a view, if any.</summary>
+		internal static View TouchTarget;
+
+		/// <summary>A 400 px horizontal fling through the top activity's or dialog's DispatchTouchEvent, on the view with that id name if one is given.</summary>
+		public static void Swipe(bool ToLeft, string IdName = null)
 		{
 			Act(() =>
 			{
@@ -732,10 +735,15 @@ namespace AndroidHost
 				Func<MotionEvent, bool> Send = Top is Dialog ? (Func<MotionEvent, bool>)((Dialog)Top).DispatchTouchEvent : ((Activity)Top).DispatchTouchEvent;
 				float From = ToLeft ? 740 : 340, To = ToLeft ? 340 : 740;
 				long T = UiLoop.Now;
-				Send(MotionEvent.Obtain(T, T, MotionEventActions.Down, From, 960, 0));
-				Send(MotionEvent.Obtain(T, T + 50, MotionEventActions.Move, (From + To) / 2, 960, 0));
-				Send(MotionEvent.Obtain(T, T + 100, MotionEventActions.Move, To, 960, 0));
-				Send(MotionEvent.Obtain(T, T + 100, MotionEventActions.Up, To, 960, 0));
+				TouchTarget = IdName == null ? null : FindCore(IdName, 0) ?? throw new InvalidOperationException("No visible view '" + IdName + "' on the screen.");
+				try
+				{
+					Send(MotionEvent.Obtain(T, T, MotionEventActions.Down, From, 960, 0));
+					Send(MotionEvent.Obtain(T, T + 50, MotionEventActions.Move, (From + To) / 2, 960, 0));
+					Send(MotionEvent.Obtain(T, T + 100, MotionEventActions.Move, To, 960, 0));
+					Send(MotionEvent.Obtain(T, T + 100, MotionEventActions.Up, To, 960, 0));
+				}
+				finally { TouchTarget = null; }
 			});
 		}
 

@@ -93,6 +93,17 @@ namespace BelroDex.Tests
 		#region Photos and ads
 
 		[Fact]
+		public void SwipingThePhotoFlipsThePhotoAndNotTheDisease()
+		{
+			ToNewcastleDisease();
+			Device.DeclineTrialSuggestions();
+			string Before = Text("TextViewPhotos_Caption");
+			Phone.Swipe(true, "FullscreenImageFlipper");
+			Assert.True(Phone.WaitFor(() => Text("TextViewPhotos_Caption") != Before), "the photo did not flip");
+			Assert.Equal("Newcastle Disease", Text("TextViewHome_DiseaseHeaderName"));
+		}
+
+		[Fact]
 		public void AdBannersStayHiddenSinceNoAdLoads()
 		{
 			ToNewcastleDisease();
