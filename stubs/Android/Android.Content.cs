@@ -303,7 +303,7 @@ namespace Android.Content.Res
 	public class AssetManager : Java.Lang.Object
 	{
 		internal static readonly AssetManager Instance = new AssetManager();
-		static string Root { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assets"); } }
+		static string Root { get { return Path.Combine(AndroidHost.Res.AppFolder, "Assets"); } }
 
 		/// <summary>Opens an asset for reading.</summary>
 		public Stream Open(string FileName) { return File.OpenRead(Path.Combine(Root, FileName)); }

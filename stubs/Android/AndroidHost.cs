@@ -119,6 +119,9 @@ namespace AndroidHost
 			throw new InvalidOperationException("No Resource class with a nested Layout class is loaded.");
 		}
 
+		/// <summary>The app's folder: the one that holds the assembly of its Resource class, with its Resources and Assets.</summary>
+		internal static string AppFolder { get { return Path.GetDirectoryName(FindResourceClass().Assembly.Location); } }
+
 		static Dictionary<int, string> Table(string Kind)
 		{
 			lock (Names)
@@ -164,7 +167,7 @@ namespace AndroidHost
 			if (!Table(Kind).TryGetValue(Id, out Name)) throw new InvalidOperationException("Resource." + Kind + " has no constant with value " + Id + ".");
 			foreach (string Ext in Extensions)
 			{
-				string P = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", Folder, Name + Ext);
+				string P = Path.Combine(AppFolder, "Resources", Folder, Name + Ext);
 				if (File.Exists(P)) return P;
 			}
 			throw new FileNotFoundException("Missing resource file Resources/" + Folder + "/" + Name + Extensions[0]);

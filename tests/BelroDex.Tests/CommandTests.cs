@@ -20,38 +20,6 @@ namespace BelroDex.Tests
 		private static string AppID;
 
 		/// <summary>
-		/// Reads one column of the server's PDC_SERVER records of a message type.
-		/// </summary>
-		private static string[] Records(int Type, string Column = "DATA")
-		{
-			using (var Server = new AgPDWebService())
-				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
-		}
-
-		/// <summary>
-		/// Stores a record as the server's operator would.
-		/// </summary>
-		private static void Store(string ID, string Token, int Type, string Data)
-		{
-			using (var Server = new AgPDWebService())
-				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
-					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
-		}
-
-		/// <summary>
-		/// Waits for a condition on files that the app may be writing at that moment (a read that fails counts as not yet).
-		/// </summary>
-		private static bool Until(Func<bool> Condition, int TimeoutMs)
-		{
-			return Phone.WaitFor(() => { try { return Condition(); } catch (Exception) { return false; } }, TimeoutMs);
-		}
-
-		private static string Setting(string Name)
-		{
-			return Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)[Name];
-		}
-
-		/// <summary>
 		/// Starts the app on a fresh install that holds a usage log of yesterday, and stores the operator's SendReport
 		/// command for this device and a DisableImages broadcast once the registration's log upload has given the AppID.
 		/// </summary>
@@ -64,10 +32,10 @@ namespace BelroDex.Tests
 			string Start = Yesterday.ToString(), End = Yesterday.AddMinutes(5).ToString();
 			Utility.SaveListFile(Path.Combine(Home, "LOG.dat"), new[] { "0", End, "", Start + "+" + Start + "!" + End + "!13>>0" }, "|", false);
 			Device.StartToHome();
-			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 30000), "no log upload at registration");
-			AppID = Records(22, "ID")[0];
-			Store(AppID, "C1", 3, "41|ALL|ALL|");
-			Store("", "B1", 1, "43|ALL|ALL|");
+			Assert.True(Phone.WaitFor(() => Device.Records(22, "ID").Length > 0, 30000), "no log upload at registration");
+			AppID = Device.Records(22, "ID")[0];
+			Device.Store(AppID, "C1", 3, "41|ALL|ALL|");
+			Device.Store("", "B1", 1, "43|ALL|ALL|");
 		}
 
 		#endregion
@@ -76,20 +44,20 @@ namespace BelroDex.Tests
 		public void DeviceCommandSendReportUploadsTheDeviceReportAtTheNextTick()
 		{
 			StartAndStoreCommands();
-			Assert.True(Phone.WaitFor(() => Records(23).Length > 0, 210000), "no device report");
-			string Report = Utility.UnDistortText(Utility.UnZipText(Records(23).Single()));
+			Assert.True(Phone.WaitFor(() => Device.Records(23).Length > 0, 210000), "no device report");
+			string Report = Utility.UnDistortText(Utility.UnZipText(Device.Records(23).Single()));
 			Assert.StartsWith("PDCA 1.1.0|" + AppID + "|", Report);
-			Assert.Equal(new[] { "1" }, Records(3, "DELIVERED"));
-			Assert.True(Until(() => Setting("DeviceReportRequested") == "False", 5000), "the report stays requested");
+			Assert.Equal(new[] { "1" }, Device.Records(3, "DELIVERED"));
+			Assert.True(Device.Until(() => Device.Setting("DeviceReportRequested") == "False", 5000), "the report stays requested");
 		}
 
 		[Fact]
 		public void BroadcastDisableImagesDisablesTheImagesSetting()
 		{
 			StartAndStoreCommands();
-			Assert.True(Until(() => Setting("ImagesDisabled") == "True", 150000), "images not disabled");
+			Assert.True(Device.Until(() => Device.Setting("ImagesDisabled") == "True", 150000), "images not disabled");
 			string Copy = Path.Combine(Home, Utility.EncodeText("Poultry Disease Center").Substring(0, 4));
-			Assert.True(Until(() => Utility.ReadState(Utility.OpenListFile(Copy, "±", true)[3], 2, "‡") == "True", 5000), "the store keeps the images");
+			Assert.True(Device.Until(() => Utility.ReadState(Utility.OpenListFile(Copy, "±", true)[3], 2, "‡") == "True", 5000), "the store keeps the images");
 			Phone.Tap("ImageViewHome_ActionBarOptions");
 			Phone.PickMenuItem("Settings");
 			Assert.True(Phone.WaitFor(() => Phone.Find("checkbox_Settings_ShowImages") != null), "no settings screen");
@@ -102,10 +70,10 @@ namespace BelroDex.Tests
 		public void EarlierDaysLogUploadsAndIsMarkedForDeletion()
 		{
 			StartAndStoreCommands();
-			string Uploaded = Utility.UnDistortText(Utility.UnZipText(Records(22).First()));
+			string Uploaded = Utility.UnDistortText(Utility.UnZipText(Device.Records(22).First()));
 			Assert.Contains("+" + Yesterday + "+" + Yesterday + "!", Uploaded);
 			string Key = Yesterday.Day + "_" + Yesterday.Month + "_" + Yesterday.Year;
-			Assert.True(Until(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 150000), "not marked for deletion");
+			Assert.True(Device.Until(() => File.ReadAllText(Path.Combine(Home, "LOG.dat")).Split('|')[2] == Key, 150000), "not marked for deletion");
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using AndroidHost;
+using BelroDex.ProxyServer;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -81,6 +82,53 @@ namespace BelroDex.Tests
 
 		#endregion
 
+		#region Server and files
+
+		/// <summary>
+		/// A column of the server's records of a message type.
+		/// </summary>
+		public static string[] Records(int Type, string Column = "DATA")
+		{
+			using (var Server = new AgPDWebService())
+				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
+		}
+
+		/// <summary>
+		/// Stores a record as the server's operator would.
+		/// </summary>
+		public static void Store(string ID, string Token, int Type, string Data)
+		{
+			using (var Server = new AgPDWebService())
+				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
+					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
+		}
+
+		/// <summary>
+		/// A notification in the app's form: ID±Title±Message±SentDate±RecievedDate±Seen.
+		/// </summary>
+		public static string Notice(string ID, string Title, string Message)
+		{
+			return string.Join("±", ID, Title, Message, DateTime.Now.ToString(), DateTime.Now.ToString(), "False");
+		}
+
+		/// <summary>
+		/// Waits for a condition on files that the app may be writing at that moment (a read that fails counts as not yet).
+		/// </summary>
+		public static bool Until(Func<bool> Condition, int TimeoutMs)
+		{
+			return Phone.WaitFor(() => { try { return Condition(); } catch (Exception) { return false; } }, TimeoutMs);
+		}
+
+		/// <summary>
+		/// A value of the saved settings.
+		/// </summary>
+		public static string Setting(string Name)
+		{
+			return Utility.OpenDictionaryFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "SETTINGS.dat"), "‡", "†", true)[Name];
+		}
+
+		#endregion
+
 		#region Launcher
 
 		/// <summary>
@@ -89,7 +137,7 @@ namespace BelroDex.Tests
 		/// </summary>
 		public static string RunLauncher(string Home, string Steps)
 		{
-			var Info = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Launcher.exe"))
+			var Info = new ProcessStartInfo("mono", Path.Combine(Path.GetDirectoryName(typeof(Device).Assembly.Location), "Launcher.exe"))
 			{
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,

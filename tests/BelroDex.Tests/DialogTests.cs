@@ -30,21 +30,6 @@ namespace BelroDex.Tests
 		}
 
 		/// <summary>
-		/// Stores a record as the server's operator would.
-		/// </summary>
-		private static void Store(string ID, string Token, int Type, string Data)
-		{
-			using (var Server = new AgPDWebService())
-				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
-					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
-		}
-
-		private static string Notice(string ID, string Title, string Message)
-		{
-			return string.Join("±", ID, Title, Message, DateTime.Now.ToString(), DateTime.Now.ToString(), "False");
-		}
-
-		/// <summary>
 		/// Whether the notification list's row shows highlighted (the bold style of an unseen one).
 		/// </summary>
 		private static bool Highlighted(int Row)
@@ -89,8 +74,8 @@ namespace BelroDex.Tests
 			Menu("ImageViewHome_ActionBarOptions", "Notifications");
 			Assert.Contains("Notifications Unavailable!", Phone.Toasts);
 			string AppID = Utility.OpenDictionaryFile(Path.Combine(Docs, "SETTINGS.dat"), "‡", "†", true)["AppID"];
-			Store("", "B1", 1, "31|ALL|ALL|" + Notice("N1", "Flock Alert", "Vaccinate against Newcastle Disease."));
-			Store(AppID, "M1", 2, Notice("N2", "Welcome", "Thanks for registering."));
+			Device.Store("", "B1", 1, "31|ALL|ALL|" + Device.Notice("N1", "Flock Alert", "Vaccinate against Newcastle Disease."));
+			Device.Store(AppID, "M1", 2, Device.Notice("N2", "Welcome", "Thanks for registering."));
 			foreach (string Message in new[] { "Vaccinate against Newcastle Disease.", "Thanks for registering." })
 			{
 				Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains(Message), 150000), "not received: " + Message);

@@ -169,7 +169,7 @@ namespace BelroDex.Tests
 			Options("Show Tips");
 			Assert.True(Phone.WaitFor(() => Phone.Find("TipMessage") != null, 5000));
 			Assert.Equal("Poultry Tips", Text("TipTitle"));
-			string[] Tips = System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Assets", "BiosecurityTips.txt"));
+			string[] Tips = System.IO.File.ReadAllLines(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Device).Assembly.Location), "Assets", "BiosecurityTips.txt"));
 			Assert.Contains(Text("TipMessage"), Tips);
 			Phone.Tap("TipCancelButton");
 			Phone.Tap("ImageViewHome_ActionBarOptions");

@@ -18,22 +18,6 @@ namespace BelroDex.Tests
 		private static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 		private static bool Stored;
 
-		private static string[] Records(int Type, string Column)
-		{
-			using (var Server = new AgPDWebService())
-				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
-		}
-
-		/// <summary>
-		/// Stores a record as the server's operator would.
-		/// </summary>
-		private static void Store(string ID, string Token, int Type, string Data)
-		{
-			using (var Server = new AgPDWebService())
-				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
-					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
-		}
-
 		/// <summary>
 		/// A record of every licence store copy (1 lock, 2 trial): private, shared "data" and shared "log".
 		/// </summary>
@@ -47,27 +31,14 @@ namespace BelroDex.Tests
 			}.Select(C => Utility.OpenListFile(C, "±", true)[Index]).ToArray();
 		}
 
-		/// <summary>
-		/// Waits for a condition on files that the app may be writing at that moment (a read that fails counts as not yet).
-		/// </summary>
-		private static bool Until(Func<bool> Condition, int TimeoutMs)
-		{
-			return Phone.WaitFor(() => { try { return Condition(); } catch (Exception) { return false; } }, TimeoutMs);
-		}
-
-		private static string Setting(string Name)
-		{
-			return Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)[Name];
-		}
-
 		private static void StartAndStoreCommands()
 		{
 			if (Stored) return;
 			Stored = true;
 			Device.StartToHome();
-			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 30000), "no log upload at registration");
-			Store(Records(22, "ID")[0], "C1", 3, "33|ALL|ALL|");
-			Store("", "B1", 1, "35|ALL|ALL||1|48");
+			Assert.True(Phone.WaitFor(() => Device.Records(22, "ID").Length > 0, 30000), "no log upload at registration");
+			Device.Store(Device.Records(22, "ID")[0], "C1", 3, "33|ALL|ALL|");
+			Device.Store("", "B1", 1, "35|ALL|ALL||1|48");
 		}
 
 		#endregion
@@ -76,8 +47,8 @@ namespace BelroDex.Tests
 		public void DeviceCommandUnlockUnlocksByCommandAndOpensTheGatedScreens()
 		{
 			StartAndStoreCommands();
-			Assert.True(Until(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 150000), "not unlocked");
-			Assert.True(Until(() => Setting("UnlockedStatus") == "True" && Setting("UnlockMethod") == "3", 5000), "settings not unlocked by command");
+			Assert.True(Device.Until(() => Copies(1).All(L => L.StartsWith("1‡3‡COMMAND‡")), 150000), "not unlocked");
+			Assert.True(Device.Until(() => Device.Setting("UnlockedStatus") == "True" && Device.Setting("UnlockMethod") == "3", 5000), "settings not unlocked by command");
 			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
 			Phone.PickMenuItem("MenuDiagnosis");
 			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Diagnosis), "Diagnosis stays locked");
@@ -90,10 +61,10 @@ namespace BelroDex.Tests
 		{
 			StartAndStoreCommands();
 			string[] Trial = null;
-			Assert.True(Until(() => (Trial = Copies(2)[0].Split('‡'))[0] == "1", 150000), "no trial");
+			Assert.True(Device.Until(() => (Trial = Copies(2)[0].Split('‡'))[0] == "1", 150000), "no trial");
 			Assert.Equal("48", Trial[3]);
 			Assert.True(DateTime.Now - DateTime.Parse(Trial[1]) < TimeSpan.FromMinutes(3));
-			Assert.True(Until(() => Setting("TrialStatus") == "1", 5000), "settings show no trial");
+			Assert.True(Device.Until(() => Device.Setting("TrialStatus") == "1", 5000), "settings show no trial");
 		}
 	}
 }

@@ -19,33 +19,6 @@ namespace BelroDex.Tests
 		private static bool Ticked;
 
 		/// <summary>
-		/// Reads one column of the server's PDC_SERVER records of a message type.
-		/// </summary>
-		private static string[] Records(int Type, string Column = "DATA")
-		{
-			using (var Server = new AgPDWebService())
-				return Server.ReadTableColumn("", "PDC_SERVER", Column, new[] { "TYPE" }, new[] { "INT" + Type }, false, false, null);
-		}
-
-		/// <summary>
-		/// Stores a record as the server's operator would.
-		/// </summary>
-		private static void Store(string ID, string Token, int Type, string Data)
-		{
-			using (var Server = new AgPDWebService())
-				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
-					new[] { "STR" + ID, "STR" + Token, "INT" + Type, "STR" + Utility.DistortText(Data), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
-		}
-
-		/// <summary>
-		/// A notification in the app's form: ID±Title±Message±SentDate±RecievedDate±Seen.
-		/// </summary>
-		private static string Notice(string ID, string Title, string Message)
-		{
-			return string.Join("±", ID, Title, Message, DateTime.Now.ToString(), DateTime.Now.ToString(), "False");
-		}
-
-		/// <summary>
 		/// Waits (up to a tick and a half) until the top prompt shows the text, then taps its OK.
 		/// </summary>
 		private static void TapThrough(string Text)
@@ -63,12 +36,12 @@ namespace BelroDex.Tests
 			if (Ticked) return;
 			Ticked = true;
 			Device.StartToHome();
-			Assert.True(Phone.WaitFor(() => Records(22, "ID").Length > 0, 30000), "no log upload at registration");
-			string AppID = Records(22, "ID")[0];
-			Store(AppID, "C1", 3, "42|ALL|ALL||PKG0001±" + DateTime.Now + "±1±9±3±Newcastle Disease±Notifiable in most countries.");
-			Store("", "B1", 1, "31|ALL|ALL|" + Notice("N1", "Flock Alert", "Vaccinate against Newcastle Disease."));
-			Store(AppID, "M1", 2, Notice("N2", "Welcome", "Thanks for registering."));
-			Store(AppID, "R1", 16, string.Join("±", "QWERTY", "Dr. Vet", "Give more water.", DateTime.Now.ToString()));
+			Assert.True(Phone.WaitFor(() => Device.Records(22, "ID").Length > 0, 30000), "no log upload at registration");
+			string AppID = Device.Records(22, "ID")[0];
+			Device.Store(AppID, "C1", 3, "42|ALL|ALL||PKG0001±" + DateTime.Now + "±1±9±3±Newcastle Disease±Notifiable in most countries.");
+			Device.Store("", "B1", 1, "31|ALL|ALL|" + Device.Notice("N1", "Flock Alert", "Vaccinate against Newcastle Disease."));
+			Device.Store(AppID, "M1", 2, Device.Notice("N2", "Welcome", "Thanks for registering."));
+			Device.Store(AppID, "R1", 16, string.Join("±", "QWERTY", "Dr. Vet", "Give more water.", DateTime.Now.ToString()));
 			TapThrough("Vaccinate against Newcastle Disease.");
 			TapThrough("Give more water.");
 			TapThrough("Thanks for registering.");
@@ -80,8 +53,8 @@ namespace BelroDex.Tests
 		public void TickUploadsTheUsageLogAndSavesIt()
 		{
 			StartAndTick();
-			Assert.True(Phone.WaitFor(() => Records(22).Length >= 2, 10000), "the tick uploaded no log");
-			string Log = Utility.UnDistortText(Utility.UnZipText(Records(22).Last()));
+			Assert.True(Phone.WaitFor(() => Device.Records(22).Length >= 2, 10000), "the tick uploaded no log");
+			string Log = Utility.UnDistortText(Utility.UnZipText(Device.Records(22).Last()));
 			Assert.StartsWith("PDCA 1.1.0|", Log);
 			Assert.True(File.Exists(Path.Combine(Home, "LOG.dat")));
 		}
@@ -114,7 +87,7 @@ namespace BelroDex.Tests
 			Assert.True(Device.WaitForText("Sorry, free app trials are currently unavailable."), "no 'unavailable' prompt");
 			Phone.Tap("PromptNo");
 			Phone.Back();
-			Assert.Empty(Records(12));
+			Assert.Empty(Device.Records(12));
 			Phone.Tap("ImageViewHome_ActionBarDiseaseOptions");
 			Phone.PickMenuItem("MenuDiagnosis");
 			Assert.True(Device.WaitForText("GET FREE TRIAL"), "the licence was unlocked");
@@ -126,7 +99,7 @@ namespace BelroDex.Tests
 		public void DeviceCommandUpdateContentSavesThePackageAndRewritesTheDatabase()
 		{
 			StartAndTick();
-			Assert.Equal("1", Records(3, "DELIVERED")[0]);
+			Assert.Equal("1", Device.Records(3, "DELIVERED")[0]);
 			Assert.Single(Directory.GetFiles(Path.Combine(Home, "UPDATES"), "DISEASESPKG0001_*.package"));
 			Assert.True(Phone.WaitFor(() => Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba").Any(F => !F.Contains("20180801") && File.ReadAllText(F).Contains("Notifiable in most countries.")), 10000), "no updated database");
 			Assert.Single(Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba"));
