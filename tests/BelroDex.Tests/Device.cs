@@ -155,6 +155,36 @@ namespace BelroDex.Tests
 			}
 		}
 
+
+		/// <summary>
+		/// Copies the app's data folders, lets the caller change the copy, starts the launcher on it
+		/// (a later start on the same data) and hands the output and the copy's folder to the check.
+		/// </summary>
+		public static void Restart(Action<string> Prepare, string Steps, Action<string, string> Check)
+		{
+			string Home = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+			string Copy = Path.Combine(Path.GetTempPath(), "Restart-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				foreach (string Suffix in new[] { "", ".sdcard" })
+				{
+					if (!Directory.Exists(Home + Suffix)) continue;
+					Directory.CreateDirectory(Copy + Suffix);
+					foreach (string Dir in Directory.GetDirectories(Home + Suffix, "*", SearchOption.AllDirectories))
+						Directory.CreateDirectory(Copy + Suffix + Dir.Substring((Home + Suffix).Length));
+					foreach (string File in Directory.GetFiles(Home + Suffix, "*", SearchOption.AllDirectories))
+						System.IO.File.Copy(File, Copy + Suffix + File.Substring((Home + Suffix).Length));
+				}
+				Prepare(Copy);
+				Check(RunLauncher(Copy, Steps), Copy);
+			}
+			finally
+			{
+				foreach (string Suffix in new[] { "", ".sdcard" })
+					if (Directory.Exists(Copy + Suffix)) Directory.Delete(Copy + Suffix, true);
+			}
+		}
+
 		#endregion
 	}
 }

@@ -37,34 +37,6 @@ namespace BelroDex.Tests
 			return Phone.Run(() => ((TextView)((ListView)Phone.Find("ListElements")).GetChildAt(Row).FindViewById(Android.Resource.Id.Title)).TextAppearance) == Resource.Style.MediumTextBold;
 		}
 
-		/// <summary>
-		/// Copies the app's data folders, lets the caller change the copy, starts the launcher on it
-		/// (a later start on the same data) and hands the output and the copy's folder to the check.
-		/// </summary>
-		private static void Restart(Action<string> Prepare, string Steps, Action<string, string> Check)
-		{
-			string Copy = Path.Combine(Path.GetTempPath(), "T6-" + Guid.NewGuid().ToString("N"));
-			try
-			{
-				foreach (string Suffix in new[] { "", ".sdcard" })
-				{
-					if (!Directory.Exists(Docs + Suffix)) continue;
-					Directory.CreateDirectory(Copy + Suffix);
-					foreach (string Dir in Directory.GetDirectories(Docs + Suffix, "*", SearchOption.AllDirectories))
-						Directory.CreateDirectory(Copy + Suffix + Dir.Substring((Docs + Suffix).Length));
-					foreach (string File in Directory.GetFiles(Docs + Suffix, "*", SearchOption.AllDirectories))
-						System.IO.File.Copy(File, Copy + Suffix + File.Substring((Docs + Suffix).Length));
-				}
-				Prepare(Copy);
-				Check(Device.RunLauncher(Copy, Steps), Copy);
-			}
-			finally
-			{
-				foreach (string Suffix in new[] { "", ".sdcard" })
-					if (Directory.Exists(Copy + Suffix)) Directory.Delete(Copy + Suffix, true);
-			}
-		}
-
 		#endregion
 
 		[Fact]
@@ -165,7 +137,7 @@ namespace BelroDex.Tests
 		public void DueConsultAdvertOpensConsultAndSchedulesTheNextOne()
 		{
 			Device.StartToHome();
-			Restart(Copy =>
+			Device.Restart(Copy =>
 			{
 				string File = Path.Combine(Copy, "SETTINGS.dat");
 				var Settings = Utility.OpenDictionaryFile(File, "‡", "†", true);

@@ -77,29 +77,6 @@ namespace BelroDex.Tests
 				return Server.ReadTableColumn("", "PDC_SERVER", "TOKEN", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length;
 		}
 
-		/// <summary>
-		/// Copies the app's data folders and starts the launcher on the copy: a restart on the same data.
-		/// </summary>
-		private static string Restart(string Steps)
-		{
-			string Copy = Path.Combine(Path.GetTempPath(), "T6-" + Guid.NewGuid().ToString("N"));
-			foreach (string Suffix in new[] { "", ".sdcard" })
-			{
-				if (!Directory.Exists(Docs + Suffix)) continue;
-				foreach (string Dir in Directory.GetDirectories(Docs + Suffix, "*", SearchOption.AllDirectories))
-					Directory.CreateDirectory(Copy + Suffix + Dir.Substring((Docs + Suffix).Length));
-				Directory.CreateDirectory(Copy + Suffix);
-				foreach (string File in Directory.GetFiles(Docs + Suffix, "*", SearchOption.AllDirectories))
-					System.IO.File.Copy(File, Copy + Suffix + File.Substring((Docs + Suffix).Length));
-			}
-			try { return Device.RunLauncher(Copy, Steps); }
-			finally
-			{
-				foreach (string Suffix in new[] { "", ".sdcard" })
-					if (Directory.Exists(Copy + Suffix)) Directory.Delete(Copy + Suffix, true);
-			}
-		}
-
 		#endregion
 
 		[Fact]
@@ -130,7 +107,8 @@ namespace BelroDex.Tests
 				new[] { "TextSize", "ShowTips", "DiseaseSorting", "ShowImages", "ShowImageCaption", "ImageSize", "AnimatePhotos", "AnimationDelaySecs",
 					"DiagnoseWithSymptomWeights", "DiagnoseWithStrictScoring", "UseMinimalMemory", "UploadRetries" }.Select(K => Saved[K]));
 
-			string Screen = Restart("wait 8\ntap PromptNo\ntap ImageViewHome_ActionBarOptions\nmenu Settings\nwait 1\nshow");
+			string Screen = null;
+			Device.Restart(Copy => { }, "wait 8\ntap PromptNo\ntap ImageViewHome_ActionBarOptions\nmenu Settings\nwait 1\nshow", (Output, Copy) => Screen = Output);
 			Screen = Screen.Substring(Screen.LastIndexOf("== Screen_Settings =="));
 			foreach (string Line in new[] { "TextView \"Large\"", "Show Tips\" [x]", "TextView \"Categorical\"", "Show Images\" [ ]", "Show Image Captions\" [ ]",
 				"TextView \"Small\"", "Animate Images\" [ ]", "TextView \"1 minute\"", "Symptom Weights\" [x]", "Strict Scoring\" [x]", "TextView \"Minimal\"", "TextView \"Indefinite Retries\"" })
