@@ -63,11 +63,10 @@ namespace BelroDex
 			List<int> Positions = FindKeyword(Text);
 			StringBuilder Result = new StringBuilder(Text);
 			int NextStart = Text.Length;
-			Positions.Sort();
 			for (int i = Positions.Count - 1; i >= 0; i--)
 			{
 				int Position = Positions[i];
-				if (Position < 0 || Position + Keyword.Length > NextStart || IsInsideTag(Text, Position)) { continue; }
+				if (Position + Keyword.Length > NextStart || IsInsideTag(Text, Position)) { continue; }
 				NextStart = Position;
 				Result.Insert(Position + Keyword.Length, "</font>");
 				Result.Insert(Position, "<font color=\"" + HIGHLIGHT_COLOR + "\">");
@@ -80,10 +79,8 @@ namespace BelroDex
 		/// </summary>
 		private List<int> FindKeyword(string Text)
 		{
-			List<int> Positions = new List<int>();
-			if (string.IsNullOrEmpty(Keyword) || string.IsNullOrEmpty(Text)) { return Positions; }
-			if (!Utility.SearchText(Keyword, Text, ref Positions, App.Settings.SearchMatchcase, App.Settings.SearchMatchword) || Positions == null)
-			{ return new List<int>(); }
+			List<int> Positions = null;
+			Utility.SearchText(Keyword, Text, ref Positions, App.Settings.SearchMatchcase, App.Settings.SearchMatchword);
 			return Positions;
 		}
 
