@@ -23,6 +23,7 @@ namespace BelroDex.Launcher
 			"  pick ID N|TEXT     pick an item of a list or spinner, by position or text\n" +
 			"  menu TITLE|ID      choose an item of the open menu\n" +
 			"  swipe left|right [ID]  swipe the screen, or the view with that id\n" +
+			"  file PATH          answer the next camera, gallery or file pick with that file\n" +
 			"  back               press back\n" +
 			"  wait N             wait N seconds\n" +
 			"  show               show the screen\n" +
@@ -98,6 +99,7 @@ namespace BelroDex.Launcher
 					break;
 				case "menu": Phone.PickMenuItem(Parts.Length > 2 ? Argument + " " + Rest : Argument); break;
 				case "swipe": Phone.Swipe(Argument.ToLowerInvariant() == "left", Rest == "" ? null : Rest); break;
+				case "file": Phone.PickFile = Parts.Length > 2 ? Argument + " " + Rest : Argument; break;
 				case "back": Phone.Back(); break;
 				case "wait": Thread.Sleep((int)(double.Parse(Argument) * 1000)); break;
 				case "show": break;

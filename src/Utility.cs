@@ -1,4 +1,4 @@
-// Utility: the app's general helper class (missing from the first commit; issue 4).
+// Utility: the app's general helper class.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -126,7 +126,7 @@ namespace BelroDex
         public Dictionary<string, List<T>> SortAlphabetically()
         {
             Dictionary<string, List<T>> AllA = new Dictionary<string, List<T>>();
-            foreach (T item in Items)
+            foreach (T item in Items.OrderBy(x => x))
             {
                 if (!AllA.ContainsKey(item.Label)) { AllA.Add(item.Label, new List<T>()); }
                 AllA[item.Label].Add(item);

@@ -5,7 +5,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// Biosecurity (issue 11): Screen_Biosecurity, started directly behind the licence gate, and the
+	/// Biosecurity: Screen_Biosecurity, started directly behind the licence gate, and the
 	/// topic dialog (App.ShowBiosecurity) opened from a search result.
 	/// </summary>
 	public class BiosecurityTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The server's SendReport and DisableImages commands and the upload of earlier days' usage logs (issue 16 jobs 2, 5 and 7):
+	/// The server's SendReport and DisableImages commands and the upload of earlier days' usage logs:
 	/// the first tick carries out the commands, the second uploads the device report.
 	/// </summary>
 	public class CommandTests

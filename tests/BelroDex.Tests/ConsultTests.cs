@@ -11,7 +11,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// Consultation: Screen_Consult's help request wizard, photos, posting, history and replies (issue 14).
+	/// Consultation: Screen_Consult's help request wizard, photos, posting, history and replies.
 	/// </summary>
 	public class ConsultTests
 	{
@@ -182,6 +182,17 @@ namespace BelroDex.Tests
 			Phone.Tap("PromptYes");
 			Assert.True(Phone.WaitFor(() => !Enabled("AddPhoto_FlipLine_Pic1") && !Enabled("RemovePhoto")), "the photos were not removed");
 			Leave();
+		}
+
+		[Fact]
+		public void TheLaunchersFileStepAnswersTheGalleryPick()
+		{
+			string Home = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Launcher-Consult");
+			Directory.CreateDirectory(Home);
+			string Output = Device.RunLauncher(Home, "wait 8\ntype textName Jane Farmer\ntype textEmail jane@example.com\ntype textLocation Nakuru\ntap btnSave\n" +
+				"wait 8\ntap PromptNo\ntap ImageViewHome_ConsultExpertButton\ntap GetStarted\ntype ProblemCollection_Body_Edit Birds coughing\n" +
+				string.Join("\n", Footers.Skip(1).Take(4).Select(F => "tap " + F)) + "\nfile " + Image(400, 300) + "\ntap AddPhoto_From_Gallery\nwait 2");
+			Assert.Contains("AddPhoto_FlipLine_Pic1 ImageView\n", Output.Substring(Output.LastIndexOf("> wait 2")));
 		}
 
 		[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The rules of DiseaseDiagnosis's scoring (issue 12) on the shipped data: 10 points for how much of the
+	/// The rules of DiseaseDiagnosis's scoring on the shipped data: 10 points for how much of the
 	/// selection fits, 10 for the classical signs covered, 79 for the specific ones, and the two penalties.
 	/// </summary>
 	public class DiagnosisScoringTests

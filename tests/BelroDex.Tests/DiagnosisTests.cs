@@ -10,7 +10,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The diagnosis screen's jobs (issue 12), started directly behind the licence check.
+	/// The diagnosis screen's jobs, started directly behind the licence check.
 	/// </summary>
 	public class DiagnosisTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The App dialogs (issue 15 jobs 4 to 7): notifications, registration tips, the buy advert, contact,
+	/// The App dialogs: notifications, registration tips, the buy advert, contact,
 	/// terms, the consultation advert, the diagnosis disclaimer and the tips carousel.
 	/// </summary>
 	public class DialogTests

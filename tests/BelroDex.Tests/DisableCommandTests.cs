@@ -7,8 +7,8 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The server's Disable command (issue 16 job 5): the tick shows the command's notice and shuts the app down, and the
-	/// next start of this version shows the notice as its expired notice.
+	/// The server's Disable command, aimed at all versions: the tick shows the command's notice and shuts the app down, and the
+	/// next start shows the notice as its expired notice.
 	/// </summary>
 	public class DisableCommandTests
 	{
@@ -23,7 +23,7 @@ namespace BelroDex.Tests
 				Assert.True(Phone.WaitFor(() => Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null).Length > 0, 30000), "no log upload at registration");
 				string AppID = Server.ReadTableColumn("", "PDC_SERVER", "ID", new[] { "TYPE" }, new[] { "INT22" }, false, false, null)[0];
 				Server.WriteTable("", "PDC_SERVER", new[] { "ID", "TOKEN", "TYPE", "DATA", "DELIVERED" },
-					new[] { "STR" + AppID, "STRC1", "INT3", "STR" + Utility.DistortText("34|PDCA 1.1.0|ALL|" + Notice), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
+					new[] { "STR" + AppID, "STRC1", "INT3", "STR" + Utility.DistortText("34|ALL|ALL|" + Notice), "BIT0" }, null, false, true, "ITEM_INDEX", true, "DATE");
 			}
 
 			Assert.True(Phone.WaitFor(() => Device.ScreenText().Contains("Please update the app."), 150000), "no notice");

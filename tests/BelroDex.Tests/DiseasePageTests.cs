@@ -8,7 +8,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The disease page on Home: its sections, the free mode's prompts, the photos and the ads (issue 10, jobs 7, 8 and 11).
+	/// The disease page on Home: its sections, the free mode's prompts, the photos and the ads.
 	/// </summary>
 	public class DiseasePageTests
 	{
@@ -145,7 +145,7 @@ namespace BelroDex.Tests
 			Assert.Contains("DiseaseImageCounter TextView \"(1 of 2)\"", After("menu Symptom Photos"));
 			Assert.Contains("DiseaseImageCounter TextView \"(1 of 1)\"", After("menu Postmortem Photos"));
 			string Menu = Screens[Steps.Length];
-			foreach (string Item in new[] { "\"Animate Photos\" [ ]", "\"Show Captions\" [ ]", "\"Change Size (Small)\"", "\"Symptom Photos\" [ ]", "\"Postmortem Photos\" [ ] (disabled)" })
+			foreach (string Item in new[] { "\"Animate Photos\" [ ]", "\"Show Captions\" [ ]", "\"Change Size (Small)\"", "\"Symptom Photos\" [ ]", "\"Postmortem Photos\" [ ]\n" })
 				Assert.Contains(Item, Menu);
 		}
 

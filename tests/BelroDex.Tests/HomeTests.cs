@@ -8,7 +8,7 @@ namespace BelroDex.Tests
 {
 	/// <summary>
 	/// Home: paging, the disease list drawer, its sorting, filters, statistics and name search, Back, the options
-	/// and consult menus (issue 10, jobs 1-6, 9 and 10). The app runs in free mode throughout.
+	/// and consult menus. The app runs in free mode throughout.
 	/// </summary>
 	public class HomeTests
 	{
@@ -64,7 +64,7 @@ namespace BelroDex.Tests
 			foreach (string Filter in Filters) Phone.Tap("CheckBoxHome_" + Filter + "Filter");
 			Phone.Tap("ImageViewHome_CloseDiseaseFilters");
 			ListMenu("Sort Alphabetically");
-			Assert.Equal(5, Sections().Length);
+			Assert.Equal(new[] { "C", "F", "I", "M", "N" }, Sections());
 			Phone.Back();
 		}
 

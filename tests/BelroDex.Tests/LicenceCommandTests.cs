@@ -8,7 +8,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The server's Unlock and FreeTrial commands (issue 16 job 5): one tick carries out an Unlock command for this device
+	/// The server's Unlock and FreeTrial commands: one tick carries out an Unlock command for this device
 	/// and a FreeTrial broadcast. These are the only tests that let a command pass the licence.
 	/// </summary>
 	public class LicenceCommandTests

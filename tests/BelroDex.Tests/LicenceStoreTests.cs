@@ -7,7 +7,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The licence store (issue 16 job 7): App.GetSource(true) flags a storage violation when no copy is left, but only
+	/// The licence store: App.GetSource(true) flags a storage violation when no copy is left, but only
 	/// once the settings exist and this is not the first run (Settings != null and !Settings.FirstRun). The splash calls it
 	/// before it creates the settings, so a start in a new process never flags it; a second start of the splash in the
 	/// same process (a warm start, after a start that found the settings saved) does.
@@ -35,7 +35,8 @@ namespace BelroDex.Tests
 			Phone.Start(typeof(Screen_Splash));
 			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home && Phone.CurrentActivity != First, 30000), "Home did not open");
 			Assert.Equal("True", Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["StorageViolation"]);
-			Assert.All(Copies, C => Assert.Contains("‡Jane Farmer‡", Utility.OpenListFile(C, "±", true)[4]));
+			string AppID = Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["AppID"];
+			Assert.All(Copies, C => Assert.StartsWith(AppID + "‡Jane Farmer‡", Utility.OpenListFile(C, "±", true)[4]));
 		}
 	}
 }

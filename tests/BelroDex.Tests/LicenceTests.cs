@@ -9,7 +9,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The licence (issue 16 jobs 4 and 7, issue 4): buying the app, and the licence store's three copies.
+	/// The licence: buying the app, and the licence store's three copies.
 	/// </summary>
 	public class LicenceTests
 	{
@@ -78,6 +78,7 @@ namespace BelroDex.Tests
 				Device.RunLauncher(Home, "wait 9\ntype textName Ann Grower\ntype textEmail ann@x.org\ntype textLocation Eldoret\ntap btnSave\nwait 2");
 				string[] Copy = Copies(Home);
 				Assert.Contains("‡Ann Grower‡", Record(Copy[1], 4));
+				string AppID = Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["AppID"];
 
 				// Cleared app data (and no settings backup): the shared copies restore the user and the private copy.
 				foreach (string F in Directory.GetFiles(Home)) File.Delete(F);
@@ -85,6 +86,7 @@ namespace BelroDex.Tests
 				string Output = Device.RunLauncher(Home, "wait 9\nshow");
 				Assert.DoesNotContain("textName", Output);
 				Assert.Equal(Record(Copy[1], 4), Record(Copy[0], 4));
+				Assert.Equal(AppID, Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["AppID"]);
 
 				// A tampered copy: flagged in the settings, and rewritten from the newest copy.
 				File.WriteAllText(Copy[2], "tampered");

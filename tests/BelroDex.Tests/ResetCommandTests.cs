@@ -8,7 +8,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The server's Reset command (issue 16 job 5): a full reset deletes the licence store and the settings and shuts the
+	/// The server's Reset command: a full reset deletes the licence store and the settings and shuts the
 	/// app down, so that the next start is a new install's.
 	/// </summary>
 	public class ResetCommandTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The database search (issue 13): Screen_Search, started directly behind the licence gate.
+	/// The database search: Screen_Search, started directly behind the licence gate.
 	/// </summary>
 	public class SearchTests
 	{

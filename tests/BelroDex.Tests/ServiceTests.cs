@@ -8,7 +8,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The background service (issue 16 jobs 1, 2, 3, 5 and 6; issue 8): one tick on a fresh install uploads the
+	/// The background service: one tick on a fresh install uploads the
 	/// usage log and downloads the records that the server's operator stored for this device.
 	/// </summary>
 	public class ServiceTests

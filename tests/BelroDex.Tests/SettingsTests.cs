@@ -10,7 +10,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The Settings screen (issue 15 jobs 1 to 3): its choices, the identity and the reset menu.
+	/// The Settings screen: its choices, the identity and the reset menu.
 	/// </summary>
 	public class SettingsTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// The start: splash, database, Home and registration (issues 3, 7 and 9).
+	/// The start: splash, database, Home and registration.
 	/// </summary>
 	public class StartTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 namespace BelroDex.Tests
 {
 	/// <summary>
-	/// Symptoms (issue 11): Screen_Symptoms, started directly behind the licence gate, and the symptom
+	/// Symptoms: Screen_Symptoms, started directly behind the licence gate, and the symptom
 	/// dialog (App.ShowSymptoms, App.ShowClinicalSign) opened from a disease page and from the diagnosis.
 	/// </summary>
 	public class SymptomsTests

@@ -255,7 +255,7 @@ namespace BelroDex
                 popupMenu.Menu.FindItem(Resource.Id.MenuDiseaseFlipperOptionsImageCaption).SetCheckable(true).SetChecked(App.Settings.ShowImageCaption);
                 popupMenu.Menu.FindItem(Resource.Id.MenuDiseaseFlipperOptionsSizeToggle).SetTitle("Change Size (" + (App.Settings.ImageSize == 0 ? "Normal" : App.Settings.ImageSize == 1 ? "Large" : "Small") + ")");
                 popupMenu.Menu.FindItem(Resource.Id.MenuDiseaseFlipperOptionsSymptomImageToggle).SetCheckable(true).SetChecked(App.Settings.ShowSymptomImages).SetVisible(App.Settings.CurrentSymptomPhotoCount > 0).SetEnabled(!(App.Settings.ShowSymptomImages && App.Settings.CurrentDisplayedPhotoCount <= App.Settings.CurrentSymptomPhotoCount));                
-                popupMenu.Menu.FindItem(Resource.Id.MenuDiseaseFlipperOptionsPostmortemImageToggle).SetCheckable(true).SetChecked(App.Settings.ShowPostmortemImages).SetVisible(App.Settings.CurrentPostmortemPhotoCount > 0).SetEnabled(App.Settings.CurrentDisplayedPhotoCount > App.Settings.CurrentPostmortemPhotoCount);
+                popupMenu.Menu.FindItem(Resource.Id.MenuDiseaseFlipperOptionsPostmortemImageToggle).SetCheckable(true).SetChecked(App.Settings.ShowPostmortemImages).SetVisible(App.Settings.CurrentPostmortemPhotoCount > 0).SetEnabled(!(App.Settings.ShowPostmortemImages && App.Settings.CurrentDisplayedPhotoCount <= App.Settings.CurrentPostmortemPhotoCount));
             }
                
             popupMenu.Show();

@@ -452,6 +452,7 @@ namespace BelroDex
 						List<string> Store = new List<string>();
 						Store.AddRange(GetStore());
 
+						Store[4] = Utility.WriteState(8, Store[4], 0, App.Settings.AppID, "‡");
 						Store[4] = Utility.WriteState(8, Store[4], 1, NameText.Text, "‡");
 						Store[4] = Utility.WriteState(8, Store[4], 2, LocationText.Text, "‡");
 						Store[4] = Utility.WriteState(8, Store[4], 3, EmailText.Text, "‡");

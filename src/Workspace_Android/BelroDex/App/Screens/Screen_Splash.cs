@@ -110,7 +110,7 @@ namespace BelroDex
 
                 bool SettingsChanged = false;
                 List<string> DataStore = Utility.OpenListFile(App.GetSource(false), "±", true);
-                if (Int32.Parse(Utility.ReadState(DataStore[3], 0, "‡")) == 1 && Utility.ReadState(DataStore[3], 3, "‡") == App.AppVersion)
+                if (Int32.Parse(Utility.ReadState(DataStore[3], 0, "‡")) == 1 && (Utility.ReadState(DataStore[3], 3, "‡") == App.AppVersion || Utility.ReadState(DataStore[3], 3, "‡") == "ALL"))
                 {
                     //Load Expired Notice
                     string SplashMessage = Utility.ReadState(DataStore[3], 1, "‡");
@@ -205,6 +205,7 @@ namespace BelroDex
                     //Check Registration Identity...
                     if (App.Settings.IsRegistered && DataStore[4] == "")
                     {
+                        DataStore[4] = Utility.WriteState(8, DataStore[4], 0, App.Settings.AppID, "‡");
                         DataStore[4] = Utility.WriteState(8, DataStore[4], 1, App.Settings.RegisterName, "‡");
                         DataStore[4] = Utility.WriteState(8, DataStore[4], 2, App.Settings.RegisterLocation, "‡");
                         DataStore[4] = Utility.WriteState(8, DataStore[4], 3, App.Settings.RegisterEmail, "‡");
