@@ -35,7 +35,7 @@ namespace BelroDex.Tests
 			Phone.Start(typeof(Screen_Splash));
 			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home && Phone.CurrentActivity != First, 30000), "Home did not open");
 			Assert.Equal("True", Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["StorageViolation"]);
-			string AppID = Utility.OpenDictionaryFile(Path.Combine(Home, "SETTINGS.dat"), "‡", "†", true)["AppID"];
+			string AppID = Device.Setting("AppID");
 			Assert.All(Copies, C => Assert.StartsWith(AppID + "‡Jane Farmer‡", Utility.OpenListFile(C, "±", true)[4]));
 		}
 	}
