@@ -352,16 +352,21 @@ namespace BelroDex
             if (Output != Image) Output.Dispose();
         }
 
+        // The app saves its files from the UI thread, the service's timer and its web tasks at once; one file at a time is read or written.
+        private static readonly object FileLock = new object();
         private static string ReadFileText(string Path, bool Decode)
         {
             if (string.IsNullOrEmpty(Path) || !File.Exists(Path)) return "";
-            string Text = File.ReadAllText(Path);
+            string Text;
+            lock (FileLock)
+                Text = File.ReadAllText(Path);
             return Decode ? UnDistortText(Text) : Text;
         }
         private static void WriteFileText(string Path, string Text, bool Encode)
         {
             EnsureFolder(Path);
-            File.WriteAllText(Path, Encode ? DistortText(Text) : Text);
+            lock (FileLock)
+                File.WriteAllText(Path, Encode ? DistortText(Text) : Text);
         }
         private static void EnsureFolder(string Path)
         {
