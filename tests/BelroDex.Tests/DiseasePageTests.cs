@@ -149,6 +149,16 @@ namespace BelroDex.Tests
 				Assert.Contains(Item, Menu);
 		}
 
+		[Fact]
+		public void PhotoCacheGivesBackTheWholeImageFile()
+		{
+			string Jpeg = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg"), Copy = Jpeg + ".copy.jpg";
+			using (var Picture = new System.Drawing.Bitmap(400, 300)) Picture.Save(Jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+			string Cache = Photo.MakeImageCache(Android.Graphics.BitmapFactory.DecodeFile(Jpeg), Jpeg, false);
+			Assert.Equal(Copy, Photo.MakeImageFile(Cache, Copy));
+			Assert.Equal(File.ReadAllBytes(Jpeg), File.ReadAllBytes(Copy));
+		}
+
 		#endregion
 
 		#region Helpers

@@ -41,7 +41,7 @@ namespace BelroDex
 			{
 				Index = Index + 1;
 				Images.Add(new Photo(Uri));
-				if (Images[Index].Path == CurrentUri) { CurrentIndex = Index; }
+				if (bundle == null && Images[Index].Path == CurrentUri) { CurrentIndex = Index; }
 			}
 
 			ImageFlipper.AutoStart = false;

@@ -225,7 +225,7 @@ namespace BelroDex
                 testedBitmap = null;
                 return true;
             }
-            catch { return false; }
+            catch { Utility.DeleteFiles(tempFiles); testedBitmap?.Dispose(); return false; }
         }
 
         public string ToString()
@@ -370,13 +370,14 @@ namespace BelroDex
             GZipStream zip = new GZipStream(ms, CompressionMode.Decompress);
 
             byte[] buffer = new byte[4];
-            ms.Position = ms.Length - 5;
+            ms.Position = ms.Length - 4;
             ms.Read(buffer, 0, 4);
             int count = BitConverter.ToInt32(buffer, 0);
             ms.Position = 0;
 
             byte[] output = new byte[count];
-            zip.Read(output, 0, count);
+            int read = 0, got;
+            while (read < count && (got = zip.Read(output, read, count - read)) > 0) { read += got; }
 
             zip.Dispose();
             ms.Dispose();
