@@ -150,6 +150,20 @@ namespace BelroDex.Tests
 		}
 
 		[Fact]
+		public void DiseaseWhosePhotosAreAllHiddenShowsItsSymptomPhotos()
+		{
+			Device.StartToHome();
+			Device.Restart(Copy =>
+			{
+				string File = Path.Combine(Copy, "SETTINGS.dat");
+				var Settings = Utility.OpenDictionaryFile(File, "‡", "†", true);
+				Settings["HiddenImages"] = "D021~D022";
+				Utility.SaveDictionaryFile(File, Settings, "‡", "†", true);
+			}, "wait 8\ntap PromptNo\ntap tab_title 1\nwait 3", (Output, Copy) =>
+				Assert.Contains("TextViewPhotos_Caption TextView \"Lesions of the skin, mostly on unfeathered parts (placeholder)\"", Output.Substring(Output.LastIndexOf("> wait 3"))));
+		}
+
+		[Fact]
 		public void PhotoCacheGivesBackTheWholeImageFile()
 		{
 			string Jpeg = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg"), Copy = Jpeg + ".copy.jpg";

@@ -640,6 +640,8 @@ namespace BelroDex
                 }
             }
 
+            if (!PhotoLibrary.ContainsKey(DiseaseName))
+                PhotoLibrary.Add(DiseaseName, new List<Photo>());
             foreach (string Q in RESOURCE_HEADERS)
             {
                 RESOURCE = Q.Split(char.Parse("^"));
@@ -736,7 +738,7 @@ namespace BelroDex
                     }
                 }
             }
-            if (ActivePhotoIndex != 0 && PhotoLibrary[SymptomName].Count > 0)
+            if (ActivePhotoIndex != 0 && PhotoLibrary[SymptomName].Count > ActivePhotoIndex)
             {
                 List<Photo> Reversed = new List<Photo>();
                 for (int I = ActivePhotoIndex; I < PhotoLibrary[SymptomName].Count; I++)
@@ -812,7 +814,7 @@ namespace BelroDex
                     }
                 }
             }
-            if (ActivePhotoIndex != 0 && PhotoLibrary[Topic].Count > 0)
+            if (ActivePhotoIndex != 0 && PhotoLibrary[Topic].Count > ActivePhotoIndex)
             {
                 List<Photo> Reversed = new List<Photo>();
                 for (int I = ActivePhotoIndex; I < PhotoLibrary[Topic].Count; I++)
