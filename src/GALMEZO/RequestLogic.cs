@@ -205,7 +205,7 @@ namespace BelroDex
             if (all.Length > 8) { Description = Utility.UnDistortText(all[8]); }
         }
 
-        public string ToString()
+        public override string ToString()
         {
             //write constructor rules
             string s = Utility.ListToString(SymptomsOf, DelimiterB);
@@ -246,7 +246,7 @@ namespace BelroDex
                     //First replace all the i.e. with Unique Unicode. The main description does not need this and has no problem with standard i.e.
                     Description = Description.Replace("i.e.", "±");
                     var endIndex = Description.IndexOf(".", 300);
-                    if (endIndex > 450)
+                    if (endIndex > 450 || endIndex == -1)
                     {
                         endIndex = Description.Substring(0, 300).LastIndexOf(".");
                         sample = Description.Substring(0, endIndex + 1);
@@ -262,6 +262,7 @@ namespace BelroDex
                 }
                 catch
                 {
+                    Description = Description.Replace("±", "i.e.");
                     return Description;
                 }
             }

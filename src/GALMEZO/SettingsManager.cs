@@ -54,7 +54,7 @@ namespace BelroDex
                     string sample = "";
                     Description = Description.Replace("i.e.", "±");
                     var endIndex = Description.IndexOf(".", 300);
-                    if (endIndex > 450)
+                    if (endIndex > 450 || endIndex == -1)
                     {
                         endIndex = Description.Substring(0, 300).LastIndexOf(".");
                         sample = Description.Substring(0, endIndex + 1);
@@ -69,6 +69,7 @@ namespace BelroDex
                 }
                 catch
                 {
+                    Description = Description.Replace("±", "i.e.");
                     return Description;
                 }
             }

@@ -106,6 +106,15 @@ namespace BelroDex.Tests
 			Phone.Back();
 		}
 
+		[Fact]
+		public void LongDescriptionWithNoStopAfter300CharactersPreviewsItsFirstSentences()
+		{
+			string Description = "Clean the house before new birds arrive. " + string.Join(", ", System.Linq.Enumerable.Repeat("wash the feeders and drinkers", 12));
+			var Topic = new BiosecurityTopic("Cleaning|" + Utility.DistortText(Description) + "|Steps|" + Utility.DistortText("Sweep") + "|1");
+			Assert.True(Topic.HasDescriptionPreview());
+			Assert.Equal("Clean the house before new birds arrive.", Topic.DescriptionPreview());
+		}
+
 		#endregion
 	}
 }

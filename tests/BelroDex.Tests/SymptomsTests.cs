@@ -203,6 +203,14 @@ namespace BelroDex.Tests
 			for (int i = 0; i < 4 && !(Phone.TopWindow is Screen_Home); i++) Phone.Back();
 		}
 
+		[Fact]
+		public void LongDescriptionWithNoStopAfter300CharactersPreviewsItsFirstSentences()
+		{
+			var Symptom = new Symptom();
+			Symptom.ReadDetails("1|Coughing|Birds cough at night. " + string.Join(", ", System.Linq.Enumerable.Repeat("more often in dusty and crowded houses", 10)));
+			Assert.Equal("Birds cough at night.", Symptom.DescriptionPreview());
+		}
+
 		#endregion
 	}
 }
