@@ -107,6 +107,31 @@ namespace BelroDex.Tests
 		}
 
 		[Fact]
+		public void LargeTextWidensTheTabsAlikeWhereTheDecimalSeparatorIsAComma()
+		{
+			Device.StartToHome();
+			Phone.Tap("ImageViewHome_ActionBarOptions");
+			Phone.PickMenuItem("Settings");
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Settings, 5000), "Settings did not open");
+			Phone.PickItem("spinner_Settings_TextSize", "Large");
+			Phone.Back();
+			var Culture = Phone.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture);
+			var Widths = new System.Collections.Generic.List<int>();
+			try
+			{
+				foreach (string Name in new[] { "en-US", "de-DE" })
+				{
+					Phone.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(Name));
+					Phone.Start(typeof(Screen_Biosecurity));
+					Widths.Add(Phone.Run(() => Phone.Find("tab_title").MinimumWidth));
+					Phone.Back();
+				}
+			}
+			finally { Phone.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = Culture); }
+			Assert.Equal(Widths[0], Widths[1]);
+		}
+
+		[Fact]
 		public void LongDescriptionWithNoStopAfter300CharactersPreviewsItsFirstSentences()
 		{
 			string Description = "Clean the house before new birds arrive. " + string.Join(", ", System.Linq.Enumerable.Repeat("wash the feeders and drinkers", 12));
