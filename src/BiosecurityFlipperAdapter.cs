@@ -81,7 +81,10 @@ namespace BelroDex
         {
             Boolean AutoStartScroll = true;
 
-            Tags.Clear();
+            lock (Tags)
+            {
+                Tags.Clear();
+            }
 
             CurrentPosition = Position;
             if (ConvertView == null)
@@ -118,7 +121,7 @@ namespace BelroDex
                     IsDescriptionExpanded = !IsDescriptionExpanded;
                     App.Settings.BiosecurityTopicExpanded = IsDescriptionExpanded;
                     ConvertView.FindViewById<TextView>(Resource.Id.BiosecurityTopic_ViewDescription_Button).Text = IsDescriptionExpanded ? "Show Less" : "Read More...";
-                    ConvertView.FindViewById<TextView>(Resource.Id.BiosecurityTopic_Description_View).SetText(Html.FromHtml(IsDescriptionExpanded ? _Items[Position].Description : _Items[Position].DescriptionPreview()), TextView.BufferType.Spannable);
+                    ConvertView.FindViewById<TextView>(Resource.Id.BiosecurityTopic_Description_View).SetText(Html.FromHtml(IsDescriptionExpanded ? _Items[CurrentPosition].Description : _Items[CurrentPosition].DescriptionPreview()), TextView.BufferType.Spannable);
                     if (IsDescriptionExpanded == false)
                     {
                         ScrollToPoint(ScrollPoints.Description);
@@ -295,7 +298,7 @@ namespace BelroDex
             PhotoFlipper.SetOutAnimation(_Context, Resource.Animation.slide_previous_out);
             PhotoFlipper.ShowPrevious();
 
-            App.Events.Log(App.ApplicationLogging.EventTypes.ImageSwiped, "B" + "|" + CurrentPosition + "|" + (PhotoFlipper.SelectedItemPosition - 1));
+            App.Events.Log(App.ApplicationLogging.EventTypes.ImageSwiped, "B" + "|" + CurrentPosition + "|" + PhotoFlipper.SelectedItemPosition);
         }
 
         /// <summary>
@@ -307,7 +310,7 @@ namespace BelroDex
             PhotoFlipper.SetOutAnimation(_Context, Resource.Animation.slide_right);
             PhotoFlipper.ShowNext();
 
-            App.Events.Log(App.ApplicationLogging.EventTypes.ImageSwiped, "B" + "|" + CurrentPosition + "|" + (PhotoFlipper.SelectedItemPosition + 1));
+            App.Events.Log(App.ApplicationLogging.EventTypes.ImageSwiped, "B" + "|" + CurrentPosition + "|" + PhotoFlipper.SelectedItemPosition);
         }
 
         /// <summary>
@@ -467,7 +470,10 @@ namespace BelroDex
                         Utility.SetText(Text, BulletPoints[Index]);
                     }
 
-                    BulletPointPlaceholder.AddView(View);
+                    if (View.Parent == null)
+                    {
+                        BulletPointPlaceholder.AddView(View);
+                    }
                     if ((SearchHighlight == false) && IsBulletPointsExpanded == false && (Index + 1) > 3)
                     {
                         View.Visibility = ViewStates.Gone;
@@ -524,7 +530,10 @@ namespace BelroDex
         /// <returns></returns>
         private String GetTag(View Owner, String DefaultValue = "")
         {
-            return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue; 
+            lock (Tags)
+            {
+                return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue; 
+            }
         }
 
         /// <summary>
@@ -534,13 +543,16 @@ namespace BelroDex
         /// <param name="Data"></param>
         private void SetTag(View Owner, String Data)
         {
-            if (Tags.ContainsKey(Owner.Id) == false)
+            lock (Tags)
             {
-                Tags.Add(Owner.Id, Data);
-            }
-            else
-            {
-                Tags[Owner.Id] = Data;
+                if (Tags.ContainsKey(Owner.Id) == false)
+                {
+                    Tags.Add(Owner.Id, Data);
+                }
+                else
+                {
+                    Tags[Owner.Id] = Data;
+                }
             }
         }
         

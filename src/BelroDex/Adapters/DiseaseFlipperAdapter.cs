@@ -86,7 +86,10 @@ namespace BelroDex
 
         public override View GetView(int Position, View ConvertView, ViewGroup Parent)
         {
-            Tags.Clear();
+            lock (Tags)
+            {
+                Tags.Clear();
+            }
             CurrentPosition = Position;
             if (ConvertView == null)
             {
@@ -167,7 +170,7 @@ namespace BelroDex
                     IsDescriptionExpanded = !IsDescriptionExpanded;
                     App.Settings.DescriptionViewExpanded = IsDescriptionExpanded;
                     ConvertView.FindViewById<TextView>(Resource.Id.DescriptionToggler).Text = IsDescriptionExpanded ? "Show Less" : "Read More...";
-                    ConvertView.FindViewById<TextView>(Resource.Id.DiseaseContent2).SetText(Android.Text.Html.FromHtml(IsDescriptionExpanded ? _Items[Position].AllParagraphsOfDescription() : _Items[Position].FirstParagraphOfDescription()), TextView.BufferType.Spannable);
+                    ConvertView.FindViewById<TextView>(Resource.Id.DiseaseContent2).SetText(Android.Text.Html.FromHtml(IsDescriptionExpanded ? _Items[CurrentPosition].AllParagraphsOfDescription() : _Items[CurrentPosition].FirstParagraphOfDescription()), TextView.BufferType.Spannable);
                     if (!IsDescriptionExpanded)
                     {
                         ScrollToPoint(ScrollPoints.Description);
@@ -332,7 +335,7 @@ namespace BelroDex
                 {
                     //Navigate to causative condition disease section/position
                     int Ind = int.Parse(GetTag((View)sender));
-                    string ConditionName = _Items[Position].SeeAlso[e.Position].Trim();
+                    string ConditionName = _Items[Ind].SeeAlso[e.Position].Trim();
                     App.Events.Log(ApplicationLogging.EventTypes.DiseaseSeeAlsoSelected, App.IndexOf(DataKinds.Diseases, ConditionName).ToString());
                     _OnDiseaseChangedCallback?.Invoke(ConditionName);
                 };
@@ -872,7 +875,10 @@ namespace BelroDex
                         {
                             Utility.SetText(_Text, _PreventionList[i]);
                         }
-                        MoreContent.AddView(_Temp);
+                        if (_Temp.Parent == null)
+                        {
+                            MoreContent.AddView(_Temp);
+                        }
                         if (!ContentChangedInText && !IsPreventionExpanded && i + 1 > 3)
                         {
                             //We hide it, and keep a record of it id.
@@ -1011,7 +1017,10 @@ namespace BelroDex
                         {
                             Utility.SetText(_Text, _TreatmentList[i]);
                         }
-                        MoreContent.AddView(_Temp);
+                        if (_Temp.Parent == null)
+                        {
+                            MoreContent.AddView(_Temp);
+                        }
                         if (!ContentChangedInText && !IsTreatmentExpanded && i + 1 > 3)
                         {
                             //We hide it, and keep a record of it id.
@@ -1102,8 +1111,8 @@ namespace BelroDex
                 View _Tem = GetBulletButton(ConvertView, MoreContent, i, MustCreate, out IsNewView);
                 if (MustCreate)
                 {
-                    TextView _Text = _Tem.FindViewById<TextView>(Resource.Id.symptomtext);
-                    _Text.Id = _Text.Id - i * 100;
+                    TextView _Text = _Tem.FindViewById<TextView>(Resource.Id.symptomtext - (IsNewView ? 0 : i * 100));
+                    _Text.Id = Resource.Id.symptomtext - i * 100;
                     _Text.Text = _Items[Position].Symptoms[i];
                     _Text.Tag = "14";
                     if (ContentChangedInText)
@@ -1115,13 +1124,13 @@ namespace BelroDex
                         Utility.SetText(_Text, _Items[Position].Symptoms[i]);
                     }
                     SetTag(_Text, _Items[Position].Symptoms[i] + "|" + _Items[Position].Name);
-                    ImageView _Info = _Tem.FindViewById<ImageView>(Resource.Id.symptominfo);
+                    ImageView _Info = _Tem.FindViewById<ImageView>(Resource.Id.symptominfo - (IsNewView ? 0 : i * 100));
                     if (App.SCREEN_SIZE == ScreenSizes.Large)
                     {
                         _Info.LayoutParameters.Width = (int)(App.BUTTON_SIZE * 0.8);
                         _Info.LayoutParameters.Height = (int)(App.BUTTON_SIZE * 0.8);
                     }
-                    _Info.Id = _Info.Id - i * 100;
+                    _Info.Id = Resource.Id.symptominfo - i * 100;
                     //Following, we can only see more if we have an equivalent note
                     _Info.Visibility = !string.IsNullOrEmpty(_Items[Position].SymptomNotes[i]) ? ViewStates.Visible : ViewStates.Gone;
                     SetTag(_Info, Position.ToString() + "|" + _Items[Position].Symptoms[i]);
@@ -1130,7 +1139,10 @@ namespace BelroDex
                         _Text.Click += SymptomItemClicked;
                         _Info.Click += SymptomNoteClicked;
                     }
-                    MoreContent.AddView(_Tem);
+                    if (_Tem.Parent == null)
+                    {
+                        MoreContent.AddView(_Tem);
+                    }
                     if (!ContentChangedInText && (!HaveFullVersion || !IsSymptomsExpanded) && i + 1 > 5)
                     {
                         //We hide it, and keep a record of it id.
@@ -1227,17 +1239,23 @@ namespace BelroDex
         #region TAGS
         private string GetTag(View Owner, string DefaultValue = "")
         {
-            return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue;
+            lock (Tags)
+            {
+                return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue;
+            }
         }
         private void SetTag(View Owner, string Data)
         {
-            if (!Tags.ContainsKey(Owner.Id))
+            lock (Tags)
             {
-                Tags.Add(Owner.Id, Data);
-            }
-            else
-            {
-                Tags[Owner.Id] = Data;
+                if (!Tags.ContainsKey(Owner.Id))
+                {
+                    Tags.Add(Owner.Id, Data);
+                }
+                else
+                {
+                    Tags[Owner.Id] = Data;
+                }
             }
         }
         #endregion
