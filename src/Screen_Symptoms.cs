@@ -69,7 +69,7 @@ namespace BelroDex
 
             int TAB_WIDTH_MIN = App.TABWIDTH_MIN;
             if (App.Settings.TextSize > 0)
-                TAB_WIDTH_MIN = (int)(TAB_WIDTH_MIN * float.Parse(Utility.Choose(App.Settings.TextSize, new System.Collections.Generic.List<string> { "1.0", "1.2", "1.3", "1.4" }, "1.0")));
+                TAB_WIDTH_MIN = (int)(TAB_WIDTH_MIN * float.Parse(Utility.Choose(App.Settings.TextSize, new System.Collections.Generic.List<string> { "1.0", "1.2", "1.3", "1.4" }, "1.0"), System.Globalization.CultureInfo.InvariantCulture));
 
             var TabMaxWidth = Utility.ToPixels(1000);
             this.Tabs = new System.Collections.Generic.Dictionary<string, Tuple<TextView, LinearLayout>>();

@@ -7,6 +7,7 @@ using Android.Views.Animations;
 using Android.Widget;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace BelroDex
@@ -783,7 +784,7 @@ namespace BelroDex
                     }
                 }
 
-                Groups.Add(new ExpandableListItem(ExpandableListItem.Types.DiseaseSymptom, Category, SymptomSelectItem.CountCaption(Signs.Count, "Symptoms"), SymptomSelectItem.SelectedCaption(0, "Selected"), Signs));
+                Groups.Add(new ExpandableListItem(ExpandableListItem.Types.DiseaseSymptom, Category, SymptomSelectItem.CountCaption(Signs.Count, "Symptoms"), SymptomSelectItem.SelectedCaption(Signs.Cast<SymptomSelectItem>().Count(Sign => Sign.IsSelected), "Selected"), Signs));
             }
 
             return Groups;
@@ -853,8 +854,8 @@ namespace BelroDex
                         NewScore = Result.Score;
 
                         //Add Random Seed
-                        NewScore = float.Parse(String.Format("{0:N1}", NewScore) + Java.Lang.Math.Random().ToString().Replace(".", ""));
-                    } while (NewScore > 100f || ScoreList.Contains(NewScore));
+                        NewScore = float.Parse(String.Format(CultureInfo.InvariantCulture, "{0:N1}", NewScore) + Java.Lang.Math.Random().ToString(CultureInfo.InvariantCulture).Replace(".", ""), CultureInfo.InvariantCulture);
+                    } while (ScoreList.Contains(NewScore));
 
                     Result.Score = NewScore;
                 }
@@ -930,7 +931,7 @@ namespace BelroDex
 
         private void Reset(bool Notify = true)
         {
-            if (ChangesMade = (SelectionList.Count != 0))
+            if (ChangesMade && SelectionList.Count != 0)
             {
                 App.ShowPrompt(this, "Reset?", "If you reset now, you would loose all unsaved work. Are you sure you want to continue?", true, "YES", "NO", "", delegate (Dialog ParentDialog, App.DialogResponses Response)
                 {

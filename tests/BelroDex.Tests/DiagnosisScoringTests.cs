@@ -61,6 +61,13 @@ namespace BelroDex.Tests
 		}
 
 		[Fact]
+		public void ADiseaseWithoutDiagnosisWeightsWeighsEachSymptomAsOne()
+		{
+			Disease Unweighted = new Disease("7|Test Disease|-|Viral|Chickens|All ages|Worldwide|High|High|Sudden Death^Depression|Fowl Pox|-|-|-");
+			Assert.Equal(1m, Unweighted.FindDiagnosisWeight("Depression"));
+		}
+
+		[Fact]
 		public void MoreSignsThanTheDiseaseHasAreHalvedByTheExcess()
 		{
 			float Base = 3f / 5 * 10 + 79f;

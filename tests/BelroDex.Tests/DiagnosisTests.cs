@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.Views;
@@ -92,6 +93,23 @@ namespace BelroDex.Tests
 		}
 
 		[Fact]
+		public void ResultsRankOnAPhoneThatWritesDecimalCommas()
+		{
+			Open();
+			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
+			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+			try
+			{
+				ChooseNewcastleSigns();
+				Assert.StartsWith("1st | Newcastle Disease | ", Results()[0]);
+			}
+			finally
+			{
+				Phone.Run(() => CultureInfo.CurrentCulture = Culture);
+			}
+		}
+
+		[Fact]
 		public void UncheckingASignRemovesItsAttributesAndNothingChosenGivesTheEmptyState()
 		{
 			Screen_Diagnosis Screen = Open();
@@ -181,7 +199,6 @@ namespace BelroDex.Tests
 			Menu("ActionBarOptionsButton", "Save Diagnosis");
 			Assert.True(Phone.WaitFor(() => System.IO.File.Exists(File), 3000), "not saved");
 			Menu("ActionBarOptionsButton", "Reset");
-			Phone.Tap("PromptYes");
 			Assert.True(Phone.WaitFor(() => Phone.Find("ResultsLabelDiseaseName") == null, 3000), "not reset");
 			Phone.PickFile = File;
 			Menu("ActionBarOptionsButton", "Open Diagnosis");

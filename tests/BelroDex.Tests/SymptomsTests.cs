@@ -1,3 +1,4 @@
+using System.Globalization;
 using Android.Widget;
 using AndroidHost;
 using Plugin.InAppBilling;
@@ -51,9 +52,9 @@ namespace BelroDex.Tests
 		}
 
 		/// <summary>
-		/// The id name that the symptom page gives its attribute names (their layout id less 100).
+		/// The id name that the symptom page gives its attribute name at that index (their layout id less 100 for each place).
 		/// </summary>
-		static readonly string AttributeName = (Resource.Id.AttributeName - 100).ToString();
+		static string AttributeName(int Index) { return (Resource.Id.AttributeName - 100 * (Index + 1)).ToString(); }
 
 		#endregion
 
@@ -86,7 +87,10 @@ namespace BelroDex.Tests
 			Phone.Tap("options_menu");
 			Phone.PickMenuItem("Respiratory Distress");
 
-			Phone.Tap(AttributeName, 3);
+			Phone.Tap(AttributeName(0));
+			Assert.Equal("Gasping", Text("TipTitle"));
+			Phone.Back();
+			Phone.Tap(AttributeName(3));
 			Assert.Equal("Rales", Text("TipTitle"));
 			Phone.Back();
 			Phone.Tap("DefinitionsLabel");
@@ -132,6 +136,29 @@ namespace BelroDex.Tests
 			Phone.Back();
 			Phone.Back();
 			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Home));
+		}
+
+		[Fact]
+		public void TabsWidenWithTheTextSizeOnAPhoneThatWritesDecimalCommas()
+		{
+			Device.StartToHome();
+			Phone.Tap("ImageViewHome_ActionBarOptions");
+			Phone.PickMenuItem("Settings");
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Settings, 5000), "Settings did not open");
+			Phone.PickItem("spinner_Settings_TextSize", "Large");
+			Phone.Back();
+			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
+			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+			try
+			{
+				Phone.Start(typeof(Screen_Symptoms));
+				Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Symptoms), "Symptoms did not open");
+				Assert.Equal(Phone.Run(() => (int)(Utility.ToPixels(60) * 1.4f)), Phone.Run(() => ((TextView)Phone.Find("tab_title")).MinimumWidth));
+			}
+			finally
+			{
+				Phone.Run(() => CultureInfo.CurrentCulture = Culture);
+			}
 		}
 
 		#endregion

@@ -410,6 +410,7 @@ namespace BelroDex
             await Task.Yield(); //Let the progress messages that the search posted show before the results
 
             //Process the search results
+            if (CancelSearch) { return; }
             SearchResults = FoundResults;
             SearchedWord = SearchWord;
             RefreshDisplay();

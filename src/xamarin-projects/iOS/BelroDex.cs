@@ -610,7 +610,7 @@ namespace BelroDex
 			int I = -1;
 			foreach (var item in Symptoms) {
 				I += 1;
-				if (item == SymptomName) {
+				if (item == SymptomName && I < DiagnosisWeights.Count) {
 					Value = ((decimal)DiagnosisWeights [I]) / (decimal)10; // constant of 10:1 in this file
 					break;
 				}

@@ -102,7 +102,7 @@ namespace BelroDex
         /// <returns></returns>
         public override View GetView(Int32 Position, View ConvertView, ViewGroup Parent)
         {
-            Tags.Clear();
+            lock (Tags) Tags.Clear();
             CurrentPosition = Position;
             // Get the requested row object.
             String SymptomName = _Items[Position];
@@ -169,7 +169,7 @@ namespace BelroDex
                     IsDescriptionExpanded = !IsDescriptionExpanded;
                     App.Settings.DescriptionViewExpanded = IsDescriptionExpanded;
                     ConvertView.FindViewById<TextView>(Resource.Id.DescriptionLabel).Text = IsDescriptionExpanded ? "Show Less" : "Read More...";
-                    ConvertView.FindViewById<TextView>(Resource.Id.Description).SetText(Android.Text.Html.FromHtml(IsDescriptionExpanded ? App.AllSymptoms[SymptomName].Description : App.AllSymptoms[SymptomName].DescriptionPreview()), TextView.BufferType.Spannable);
+                    ConvertView.FindViewById<TextView>(Resource.Id.Description).SetText(Android.Text.Html.FromHtml(IsDescriptionExpanded ? App.AllSymptoms[GetTag((View)c)].Description : App.AllSymptoms[GetTag((View)c)].DescriptionPreview()), TextView.BufferType.Spannable);
                     if (!IsDescriptionExpanded) { ScrollToPoint(ScrollPoints.Description); }
                 };
 
@@ -344,6 +344,7 @@ namespace BelroDex
             }
 
             DescriptionLabel = ConvertView.FindViewById<TextView>(Resource.Id.DescriptionLabel);
+            SetTag(DescriptionLabel, SymptomName);
 
             if (!DescIsHighlighted && App.AllSymptoms[SymptomName].HasDescriptionPreview())
             {
@@ -561,7 +562,7 @@ namespace BelroDex
 
                 if (MustCreate)
                 {
-                    TextView Attribute = BulletButton.FindViewById<TextView>(Resource.Id.AttributeName);
+                    TextView Attribute = BulletButton.FindViewById<TextView>(Resource.Id.AttributeName) ?? BulletButton.FindViewById<TextView>(Resource.Id.AttributeName - 100 * (x + 1));
                     if(AttribIsHighlighted)
                     {
                         SetText(Attribute, HighlightSearch.HighlightKeyword(Attributes[x].Name));
@@ -570,7 +571,7 @@ namespace BelroDex
                     {
                         SetText(Attribute, Attributes[x].Name);
                     }
-                    Attribute.Id -= 100;
+                    Attribute.Id = Resource.Id.AttributeName - 100 * (x + 1);
                     Attribute.Tag = "14";
                     SetTag(Attribute,Attributes[x].Name + "|" + Attributes[x].Description);
                     BulletButton.FindViewById<ImageView>(Resource.Id.IconSource).Visibility = ViewStates.Gone;
@@ -579,7 +580,7 @@ namespace BelroDex
                     {
                         Attribute.Click += this.SymptomAttributeClicked;
                     }
-                    Bag.AddView(BulletButton);
+                    if (IsClickable == true) { Bag.AddView(BulletButton); }
                     
                     if(!AttribIsHighlighted && IsAttributesExpanded == false && x + 1 > 5)
                     {
@@ -638,6 +639,7 @@ namespace BelroDex
 
         private String GetTag(View Owner, String DefaultValue = "")
         {
+            lock (Tags)
             if (Tags.ContainsKey(Owner.Id))
             {
                 return Tags[Owner.Id];
@@ -647,6 +649,7 @@ namespace BelroDex
 
         private void SetTag(View Owner, String Data)
         {
+            lock (Tags)
             if (!Tags.ContainsKey(Owner.Id))
             {
                 Tags.Add(Owner.Id, Data);

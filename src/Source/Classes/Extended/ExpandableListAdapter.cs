@@ -202,7 +202,7 @@ namespace BelroDex
 				this.IsLoading = false;
 				Utility.SetText(ConvertView.FindViewById<Android.Widget.TextView>(Resource.Id.SSI_Title), sSSI.Details.Name, new Java.Lang.String("15"), true, true);
 				Utility.SetText(ConvertView.FindViewById<Android.Widget.TextView>(Resource.Id.SSI_Subtitle), Utility.ToHTMLItalic(sSSI.Details.Description), new Java.Lang.String("14"), App.Settings.ShowDiagnosisSymptomDescriptions, true);
-				ConvertView.FindViewById<Android.Widget.Space>(Resource.Id.SYSI_IndentSpace).LayoutParameters.Width = this.IndentSize2;
+				ConvertView.FindViewById<Android.Widget.Space>(Resource.Id.SYSI_IndentSpace).LayoutParameters.Width = Utility.ToPixels(this.IndentSize2);
 				ConvertView.FindViewById<Android.Widget.LinearLayout>(Resource.Id.SSI_Sublist).Visibility = (sSSI.CanShowSubItems ? Android.Views.ViewStates.Visible : Android.Views.ViewStates.Gone);
 				Android.Widget.ListView LV_SI = ConvertView.FindViewById<Android.Widget.ListView>(Resource.Id.SSI_Sublist_List);
 				if (sSSI.HasSubItems)

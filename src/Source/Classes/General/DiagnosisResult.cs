@@ -55,7 +55,7 @@ namespace BelroDex
 			if (this.Position != 0)
 			{
 				string t = this.Position.ToString();
-				if (t == "11" || t == "12" || t == "13"){ c = "th"; }
+				if (t.EndsWith("11") || t.EndsWith("12") || t.EndsWith("13")){ c = "th"; }
 				else
 				{
 					switch (t.Substring(t.Length - 1))

@@ -159,15 +159,15 @@ namespace BelroDex
 
                 if (MustCreate)
                 {
-                    TextView txtMatchingSymptom = Match.FindViewById<TextView>(Resource.Id.txtSymptom);
-                    txtMatchingSymptom.Id -= i * 100;
+                    TextView txtMatchingSymptom = Match.FindViewById<TextView>(Resource.Id.txtSymptom) ?? Match.FindViewById<TextView>(Resource.Id.txtSymptom - i * 100);
+                    txtMatchingSymptom.Id = Resource.Id.txtSymptom - i * 100;
                     txtMatchingSymptom.Tag = "14";
                     Utility.SetText(txtMatchingSymptom, App.AllSigns[MatchedItems[i]].Name, Parent: null, HighlightMatches: true, ShowAsText: true);
                     SetTag(txtMatchingSymptom, ((int)MatchedItems[i]).ToString());
 
                     if (!App.AllSigns[MatchedItems[i]].IsCategory)
                     {
-                        ImageView btnSymptomAttributeInfo = Match.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo);
+                        ImageView btnSymptomAttributeInfo = Match.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo) ?? Match.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo - i * 100);
 
                         if (App.SCREEN_SIZE == App.ScreenSizes.Large)
                         {
@@ -175,7 +175,7 @@ namespace BelroDex
                             btnSymptomAttributeInfo.LayoutParameters.Height = (int)(App.BUTTON_SIZE * 0.8);
                         }
 
-                        btnSymptomAttributeInfo.Id -= i * 100;
+                        btnSymptomAttributeInfo.Id = Resource.Id.btnSymptomAttributeInfo - i * 100;
                         SetTag(btnSymptomAttributeInfo, ((int)MatchedItems[i]).ToString());
                         btnSymptomAttributeInfo.Visibility = ViewStates.Visible;
 
@@ -183,7 +183,7 @@ namespace BelroDex
                             btnSymptomAttributeInfo.Click += AttributeInfoClicked;
                     }
                     else
-                        Match.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo).Visibility = ViewStates.Gone;
+                        (Match.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo) ?? Match.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo - i * 100)).Visibility = ViewStates.Gone;
 
                     if (IsNew)
                         txtMatchingSymptom.Click += SymptomItemClicked;
@@ -229,15 +229,15 @@ namespace BelroDex
 
                 if (MustCreate)
                 {
-                    TextView txtUnMatchingSymptom = UnMatch.FindViewById<TextView>(Resource.Id.txtSymptom);
-                    txtUnMatchingSymptom.Id -= i * 100 + 50;
+                    TextView txtUnMatchingSymptom = UnMatch.FindViewById<TextView>(Resource.Id.txtSymptom) ?? UnMatch.FindViewById<TextView>(Resource.Id.txtSymptom - (i * 100 + 50));
+                    txtUnMatchingSymptom.Id = Resource.Id.txtSymptom - (i * 100 + 50);
                     txtUnMatchingSymptom.Tag = "14";
                     Utility.SetText(txtUnMatchingSymptom, App.AllSigns[UnMatchedItems[i]].Name, Parent: null, HighlightMatches: true, ShowAsText: true);
                     SetTag(txtUnMatchingSymptom, ((int)UnMatchedItems[i]).ToString());
 
                     if (!App.AllSigns[UnMatchedItems[i]].IsCategory)
                     {
-                        ImageView btnSymptomAttributeInfo = UnMatch.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo);
+                        ImageView btnSymptomAttributeInfo = UnMatch.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo) ?? UnMatch.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo - (i * 100 + 50));
 
                         if (App.SCREEN_SIZE == App.ScreenSizes.Large)
                         {
@@ -245,7 +245,7 @@ namespace BelroDex
                             btnSymptomAttributeInfo.LayoutParameters.Height = (int)(App.BUTTON_SIZE * 0.8);
                         }
 
-                        btnSymptomAttributeInfo.Id -= i * 100 + 50;
+                        btnSymptomAttributeInfo.Id = Resource.Id.btnSymptomAttributeInfo - (i * 100 + 50);
                         SetTag(btnSymptomAttributeInfo, ((int)UnMatchedItems[i]).ToString());
                         btnSymptomAttributeInfo.Visibility = ViewStates.Visible;
 
@@ -253,7 +253,7 @@ namespace BelroDex
                             btnSymptomAttributeInfo.Click += AttributeInfoClicked;
                     }
                     else
-                        UnMatch.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo).Visibility = ViewStates.Gone;
+                        (UnMatch.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo) ?? UnMatch.FindViewById<ImageView>(Resource.Id.btnSymptomAttributeInfo - (i * 100 + 50))).Visibility = ViewStates.Gone;
 
                     if (IsNew)
                         txtUnMatchingSymptom.Click += SymptomItemClicked;
