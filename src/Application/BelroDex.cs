@@ -54,6 +54,7 @@ namespace BelroDex
 					case ContentUpdatePackage.Actions.Delete:
 						string PhotoToRemove = Update.Data;
 						      					
+						if (App.PhotoLibrary.ContainsKey(Update.Key))
 						for (int i = 0; i < App.PhotoLibrary[Update.Key].Count; i++)
 						{
 							if (App.PhotoLibrary[Update.Key][i].ID == PhotoToRemove)
@@ -553,6 +554,8 @@ namespace BelroDex
 							{
 								Response = PromptResponse;
 								
+								if (!CancelOnOutsideTouch) { PromptDialog.Dismiss(); }
+								
 								Responded = true;
 							});
 			
@@ -576,6 +579,8 @@ namespace BelroDex
 				Parent.RunOnUiThread(() => 
 					{
             			DialogResponses Response = DialogResponses.None;
+					    
+					    if (OnDialogButtonClick == null) { CancelOnOutsideTouch = true; }
 					    
 					    LayoutInflater Inflater = (LayoutInflater)Parent.GetSystemService(Context.LayoutInflaterService);
 					    

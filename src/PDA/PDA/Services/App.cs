@@ -309,6 +309,7 @@ namespace BelroDex
 
             foreach (var item in Notifications)
             {
+                index++;
                 Items.Add(new ListItem(index, item.Title, Utility.IsToday(item.RecievedDate) ? "Today" : item.RecievedDate.ToShortDateString(), item.RecievedDate.ToShortTimeString(), index.ToString(), !item.Seen));
             }
 
