@@ -104,5 +104,17 @@ namespace BelroDex.Tests
 			Assert.True(Phone.WaitFor(() => Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba").Any(F => !F.Contains("20180801") && File.ReadAllText(F).Contains("Notifiable in most countries.")), 10000), "no updated database");
 			Assert.Single(Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba"));
 		}
+
+		[Fact]
+		public void TimerTicksAtAnIntervalSetAfterItIsMade()
+		{
+			int Ticks = 0;
+			var Timer = new EventTimer(EventTimer.Modes.Tick, () => Ticks++);
+			Timer.TickIntervalInSeconds = 0.1;
+			Timer.Start();
+			bool Ticked = Phone.WaitFor(() => Ticks >= 3, 900);
+			Timer.Stop();
+			Assert.True(Ticked, "the timer kept its 1-second interval");
+		}
 	}
 }

@@ -95,6 +95,7 @@ namespace BelroDex
         {
             State = States.Started;
 
+            Clock.Interval = ToMilliseconds(TickIntervalInSeconds);
             Clock.Enabled = true;
             Clock.Start();
         }
@@ -135,7 +136,7 @@ namespace BelroDex
 
         public string TimeLeft(bool Verbose = false, bool HideZeroHours = true)
         {
-            return FormatDuration(Mode == Modes.CountDown ? CountDownRemainingInSeconds : 0, Verbose, HideZeroHours);
+            return FormatDuration(Mode == Modes.CountDown ? (TickCount == 0 ? CountDownDurationInSeconds : CountDownRemainingInSeconds) : 0, Verbose, HideZeroHours);
         }
 
 
@@ -176,14 +177,16 @@ namespace BelroDex
 
             if (Verbose)
             {
-                if (t.Hours > 0)
-                    return t.Hours + (t.Hours > 1 ? " hours" : " hour") + (t.Minutes == 0 ? "" : ", " + t.Minutes + (t.Minutes > 1 ? " minutes" : " minute"));
-                else
+                if ((int)t.TotalHours > 0)
+                    return (int)t.TotalHours + ((int)t.TotalHours > 1 ? " hours" : " hour") + (t.Minutes == 0 ? "" : ", " + t.Minutes + (t.Minutes > 1 ? " minutes" : " minute"));
+                else if (t.Minutes > 0)
                     return t.Minutes + (t.Minutes > 1 ? " minutes" : " minute");
+                else
+                    return t.Seconds + (t.Seconds == 1 ? " second" : " seconds");
             }
             else
             {
-                string HH = (t.Hours < 10 ? "0" : "") + t.Hours.ToString();
+                string HH = ((int)t.TotalHours < 10 ? "0" : "") + ((int)t.TotalHours).ToString();
                 string mm = (t.Minutes < 10 ? "0" : "") + t.Minutes.ToString();
                 string ss = (t.Seconds < 10 ? "0" : "") + t.Seconds.ToString();
 
