@@ -1,3 +1,4 @@
+using System.Globalization;
 using Android.Widget;
 using AndroidHost;
 using Plugin.InAppBilling;
@@ -150,9 +151,17 @@ namespace BelroDex.Tests
 			Phone.Tap("adGetPremium");
 			Assert.True(Phone.WaitFor(() => Text("PromptTitle") == "App Purchase Successful!"), "the purchase did not complete");
 			Phone.Tap("PromptYes");
+			Phone.Tap("ImageViewHome_ActionBarOptions");
+			Phone.PickMenuItem("Settings");
+			Phone.PickItem("spinner_Settings_TextSize", "Small");
+			Phone.Back();
 
+			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
+			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
 			Phone.Tap("symptomtext");
 			Assert.True(Phone.WaitFor(() => Text("SymptomTipCounterText") == "(1 of 7)"), "no symptom dialog");
+			Phone.Run(() => CultureInfo.CurrentCulture = Culture);
+			Assert.Equal((int)(Utility.ToPixels(60) * 1.2f), Phone.Run(() => Phone.Find("SymptomTabText").MinimumWidth));
 			Assert.Equal("Newcastle Disease", Text("SymptomTipDetails"));
 			Phone.Tap("SymptomTabText", 2);
 			Assert.Equal("Respiratory Distress", Text("SymptomTipTitle"));

@@ -235,7 +235,7 @@ namespace BelroDex
 
                 int MinWidth = TABWIDTH_MIN;
                 if (Settings.TextSize > 0)
-                    MinWidth = (int)(MinWidth * float.Parse(Utility.Choose(Settings.TextSize, new List<string>() { "1.0", "1.2", "1.3", "1.4" }, "1.0")));
+                    MinWidth = (int)(MinWidth * float.Parse(Utility.Choose(Settings.TextSize, new List<string>() { "1.0", "1.2", "1.3", "1.4" }, "1.0"), System.Globalization.CultureInfo.InvariantCulture));
 
                 foreach (string Item in SymptomNames)
                 {
