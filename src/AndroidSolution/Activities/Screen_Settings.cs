@@ -133,7 +133,7 @@ namespace BelroDex
             //--Configure Show Images Checker
             ConfigureChecker(ShowImages, (sender, e) =>
             {
-                App.Settings.ShowImages = e.IsChecked;
+                if (!App.Settings.ImagesDisabled) App.Settings.ShowImages = e.IsChecked;
             }, App.Settings.ShowImages);
 
 

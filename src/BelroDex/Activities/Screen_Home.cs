@@ -147,7 +147,7 @@ namespace BelroDex
         private void AppIcon_Click(object c, EventArgs e) { ToggleDiseaseList(); }
         private void OpenDiseaseListButton_Click(object c, EventArgs e) { ToggleDiseaseList(); }
         private void OptionsButton_Click(object c, EventArgs e) { ShowPopupMenu(OptionsButton, Resource.Menu.MenuOptions); }
-        private void DiagnosisOptionsButton_Click(object c, EventArgs e) { ShowPopupMenu(OptionsButton, Resource.Menu.MenuConsult); }
+        private void DiagnosisOptionsButton_Click(object c, EventArgs e) { ShowPopupMenu(DiagnosisOptionsButton, Resource.Menu.MenuConsult); }
 
         protected override void OnResume()
         {
@@ -543,7 +543,7 @@ namespace BelroDex
             List<Tuple<string, string>> RandomTips = new List<Tuple<string, string>>();
             do
             {
-                int Index = RandomSequencer.Next(0, TipsList.Count - 1);
+                int Index = RandomSequencer.Next(0, TipsList.Count);
                 RandomTips.Add(new Tuple<string, string>("Poultry Tips", TipsList[Index]));                
                 TipsList.RemoveAt(Index);                
             } while (TipsList.Count > 0);

@@ -37,11 +37,11 @@ namespace BelroDex
                 }
                 // right to left swipe
                 dif = e1.GetX() - e2.GetX();
-                if (dif > SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > SWIPE_THRESHOLD_VELOCITY && LeftEvent != null)
+                if (dif > SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > SWIPE_THRESHOLD_VELOCITY && RightEvent != null)
                 {
                     RightEvent?.Invoke();
                 }
-                else if ((dif = (e2.GetX() - e1.GetX())) > SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > SWIPE_THRESHOLD_VELOCITY && RightEvent != null)
+                else if ((dif = (e2.GetX() - e1.GetX())) > SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > SWIPE_THRESHOLD_VELOCITY && LeftEvent != null)
                 {
                     // left to right swipe
                     // check for x position of touch near the left screen edge, that might be normal action
