@@ -13,6 +13,7 @@ namespace BelroDex
     internal static class Web
     {
         private static AgPDWebService WebServer = null;
+        private static readonly object WebServerLock = new object();
         public static List<Intents> RunningIntents = new List<Intents>();
 
         public static bool IsConnectionOpen()
@@ -21,19 +22,25 @@ namespace BelroDex
         }
         public static void OpenConnection()
         {
-            WebServer = new AgPDWebService();
+            lock (WebServerLock) WebServer = new AgPDWebService();
         }
         public static void CloseConnection()
         {
-            if (WebServer != null) WebServer.Dispose();
-            WebServer = null;
+            lock (WebServerLock)
+            {
+                if (WebServer != null) WebServer.Dispose();
+                WebServer = null;
+            }
         }
 
         public static IntentResult ExecuteIntent(IWebIntent Intent)
         {
-            if (!IsConnectionOpen()) OpenConnection();
+            lock (WebServerLock)
+            {
+                if (!IsConnectionOpen()) OpenConnection();
 
-            return Intent.Execute(WebServer);
+                return Intent.Execute(WebServer);
+            }
         }
         public static void ExecuteIntent(IWebIntent Intent, IntentExecutionCallback OnExecutionCompleted = null)
         {
@@ -54,9 +61,12 @@ namespace BelroDex
 
         public static string GetServerTime()
         {
-			if (!IsConnectionOpen()) OpenConnection();
+			lock (WebServerLock)
+			{
+				if (!IsConnectionOpen()) OpenConnection();
 
-			return WebServer.ServerDate();
+				return WebServer.ServerDate();
+			}
 		}
 		public static string Package(string Data)
         {
@@ -154,13 +164,13 @@ namespace BelroDex
                 Strings.Add(Key);
                 Strings.Add(Name);
                 Strings.Add(Value);
-                return Utility.ListToString(Strings, "†");
+                return Utility.ListToString(Strings, "‡");
             }
             internal void FromString(string Source)
             {
                 try
                 {
-                    List<string> Strings = Utility.ListFromString(Source, "†");
+                    List<string> Strings = Utility.ListFromString(Source, "‡");
 
                     Type = (IntentParameters)int.Parse(Strings[0]);
                     Key = Strings[1];
@@ -506,7 +516,7 @@ namespace BelroDex
                             }
                             else
                             {
-                                if (WebServer.UpdateTable(Authentication, ID, WebFindKeys.ToArray(), WebFindValues.ToArray(), WebWriteExceptionKeys.ToArray(), WebWriteExceptionValues.ToArray(), UpdateDates, DateID)) Result = new IntentResult(this, true, null, ServerDateTime);
+                                if (WebServer.UpdateTable(Authentication, ID, WebFindKeys.ToArray(), WebFindValues.ToArray(), WebWriteKeys.ToArray(), WebWriteValues.ToArray(), UpdateDates, DateID)) Result = new IntentResult(this, true, null, ServerDateTime);
                                 else Result = new IntentResult(this, false, null, ServerDateTime);
                             }
                             break;

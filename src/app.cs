@@ -784,7 +784,7 @@ namespace BelroDex
                         return Type;
                     }
                 }
-                return Type;
+                return DatabaseRecords.None;
             }
             /// <summary>
             /// Resolves the Type (DatabaseRecords) int to a more human friendly string.
@@ -1263,7 +1263,7 @@ namespace BelroDex
                     catch
                     {
                         Type = EventTypes.Unknown;
-                        Data = "";
+                        this.Data = "";
                         StartedOn = 0L;
                     }
                 }
@@ -1386,6 +1386,10 @@ namespace BelroDex
                         if (!DeleteKeys.Contains(Key))
                         {
                             Results.Add(Key);
+                        }
+                        else
+                        {
+                            continue;
                         }
 
                         UploadCache += "+" + Logs[Key].ToString();

@@ -735,6 +735,7 @@ namespace BelroDex
 
                     catch
                     {
+                         Web.CloseConnection();
                          Web.RunningIntents.Remove(Web.Intents.DownloadingMessages);
                     }
                });

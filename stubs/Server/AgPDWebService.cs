@@ -241,10 +241,10 @@ namespace BelroDex.ProxyServer
         }
 
         /// <summary>
-        /// Updates every record that has all the given column values: writes those values again except the excepted
-        /// columns, and sets DateID to the server date when UpdateDates. False when no record matches.
+        /// Updates every record that has all the given column values: writes the write columns' values into it,
+        /// and sets DateID to the server date when UpdateDates. False when no record matches.
         /// </summary>
-        public bool UpdateTable(string Authentication, string Table, string[] Keys, string[] Values, string[] ExceptionKeys, string[] ExceptionValues, bool UpdateDates, string DateID)
+        public bool UpdateTable(string Authentication, string Table, string[] Keys, string[] Values, string[] WriteKeys, string[] WriteValues, bool UpdateDates, string DateID)
         {
             lock (StoreLock)
             {
@@ -252,7 +252,7 @@ namespace BelroDex.ProxyServer
                 var Found = Records.Where(R => Matches(R, Keys, Values)).ToList();
                 if (Found.Count == 0) return false;
 
-                foreach (var Record in Found) Put(Record, Keys, Values, UpdateDates, DateID, ExceptionKeys);
+                foreach (var Record in Found) Put(Record, WriteKeys, WriteValues, UpdateDates, DateID);
                 Save(Table, Records);
                 return true;
             }

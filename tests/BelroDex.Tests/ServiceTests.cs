@@ -47,6 +47,17 @@ namespace BelroDex.Tests
 			TapThrough("Thanks for registering.");
 		}
 
+		/// <summary>
+		/// Saves a content update package in the data folder as the UpdateContent command does:
+		/// DistortText(ID±Time±Records±Type±Action±Key±Data) in UPDATES/{CATEGORY}{ID}_{stamp}.package.
+		/// </summary>
+		private static void SavePackage(string Folder, string Category, string ID, DateTime Time, int Records, int Type, int Action, string Key, string Data)
+		{
+			Directory.CreateDirectory(Path.Combine(Folder, "UPDATES"));
+			File.WriteAllText(Path.Combine(Folder, "UPDATES", Category + ID + "_" + Utility.CreateTimeStamp(Time, true, true) + ".package"),
+				Utility.DistortText(string.Join("±", ID, Time.ToString(), Records, Type, Action, Key, Data)));
+		}
+
 		#endregion
 
 		[Fact]
@@ -103,6 +114,29 @@ namespace BelroDex.Tests
 			Assert.Single(Directory.GetFiles(Path.Combine(Home, "UPDATES"), "DISEASESPKG0001_*.package"));
 			Assert.True(Phone.WaitFor(() => Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba").Any(F => !F.Contains("20180801") && File.ReadAllText(F).Contains("Notifiable in most countries.")), 10000), "no updated database");
 			Assert.Single(Directory.GetFiles(Path.Combine(Home, "DATABASE"), "DISEASES_*.dba"));
+		}
+
+		[Fact]
+		public void PackagesAppliedAtOneStartEditAndOverwriteListsAndLeaveOneDatabase()
+		{
+			StartAndTick();
+			DateTime Time = DateTime.Now;
+			Device.Restart(Copy =>
+			{
+				// Types: 2 other names, 15 see also, 25 symptoms of; actions: 2 Edit ("old|new"), 3 Overwrite.
+				SavePackage(Copy, "DISEASES", "PKG0002", Time, 1, 2, 2, "Newcastle Disease", "Ranikhet Disease|Ranikhet");
+				SavePackage(Copy, "DISEASES", "PKG0003", Time.AddSeconds(1), 1, 15, 3, "Newcastle Disease", "Fowl Cholera|Fowl Pox");
+				SavePackage(Copy, "SYMPTOMS", "PKG0004", Time.AddSeconds(2), 2, 25, 3, "Twisted Neck", "Newcastle Disease|Marek's Disease");
+			}, "wait 8", (Output, Copy) =>
+			{
+				string Database = Path.Combine(Copy, "DATABASE");
+				string Diseases = Assert.Single(Directory.GetFiles(Database, "DISEASES_*.dba"));
+				var Newcastle = new Disease(Utility.OpenDictionaryFile(Diseases, true, "‡", "†")["Newcastle Disease"]);
+				Assert.Equal("ND, Ranikhet, Avian Paramyxovirus 1", Newcastle.OtherNames);
+				Assert.Equal(new[] { "Fowl Cholera", "Fowl Pox" }, Newcastle.SeeAlso);
+				var TwistedNeck = new Symptom(Utility.OpenDictionaryFile(Directory.GetFiles(Database, "SYMPTOMS_*.dba").Single(), true, "‡", "†")["Twisted Neck"]);
+				Assert.Equal(new[] { "Newcastle Disease", "Marek's Disease" }, TwistedNeck.SymptomsOf);
+			});
 		}
 	}
 }

@@ -57,7 +57,7 @@ namespace BelroDex
             // Min. height of 250dp to keep image full in capture area.
             int _MinSize = Utility.ToPixels(250);
 
-            IMAGESIZE_MEDIUM = SCREEN_HEIGHT / 3;
+            IMAGESIZE_MEDIUM = Utility.ToPixels(SCREEN_HEIGHT) / 3;
             if (IMAGESIZE_MEDIUM < _MinSize)
             { IMAGESIZE_MEDIUM = _MinSize; }
 
@@ -169,13 +169,13 @@ namespace BelroDex
                         _UpdateColor = Color.ParseColor("#B3B3B3");
                         break;
                     case TextAppearances.MediumOffWhite:
-                        _UpdateColor = Color.ParseColor("#A3A3A3");
+                        _UpdateColor = Color.ParseColor("#F0F0F0");
                         break;
                     case TextAppearances.MediumLightGrey:
                         _UpdateColor = Color.ParseColor("#B3B3B3");
                         break;
                     case TextAppearances.MediumDarkGrey:
-                        _UpdateColor = Color.ParseColor("#F0F0F0");
+                        _UpdateColor = Color.ParseColor("#A3A3A3");
                         break;
                     case TextAppearances.SmallWhiteBold:
                         _UpdateColor = Color.White;
@@ -352,6 +352,7 @@ namespace BelroDex
                         string _NewDBFile = CreateDatabaseFile(_UpdatePackage.Category, _UpdatePackage.Time);
                         SaveDatabase(_UpdatePackage.Category, _NewDBFile);
                         if (File.Exists(_DBFile)) { File.Delete(_DBFile); }
+                        _DBFile = _NewDBFile;
 
                         // Mark this update as applied.
                         if (!Settings.AppliedUpdates.Contains(_UpdatePackage.ID))
@@ -407,7 +408,7 @@ namespace BelroDex
                     case ContentUpdatePackage.Types.DISEASE_OtherNames:
                         {
                             AllDiseases[_DiseaseKey].OtherNames = (AllDiseases[_DiseaseKey].OtherNames == "-" ? "" : AllDiseases[_DiseaseKey].OtherNames).Replace(", ", ",");
-                            List<string> _List = Utility.ListFromString(AllDiseases[_DiseaseKey].OtherNames, ", ");
+                            List<string> _List = Utility.ListFromString(AllDiseases[_DiseaseKey].OtherNames, ",");
 
                             switch (Update.Action)
                             {
@@ -423,9 +424,7 @@ namespace BelroDex
 
                                 case ContentUpdatePackage.Actions.Overwrite:
                                     {
-                                        _Index = _List.IndexOf(Update.Data);
-                                        if (_Index != -1)
-                                        { _List[_Index] = Update.Data; }
+                                        _List = Utility.ListFromString(Update.Data, _Separator.ToString());
                                     }
                                     break;
 
@@ -567,8 +566,7 @@ namespace BelroDex
 
                                 case ContentUpdatePackage.Actions.Overwrite:
                                     {
-                                        _Index = AllDiseases[_DiseaseKey].SymptomNotes.IndexOf(Update.Data);
-                                        if (_Index != -1) { AllDiseases[_DiseaseKey].SymptomNotes[_Index] = Update.Data; }
+                                        AllDiseases[_DiseaseKey].SymptomNotes = Utility.ListFromString(Update.Data, _Separator.ToString());
                                     }
                                     break;
 
@@ -599,8 +597,7 @@ namespace BelroDex
 
                                 case ContentUpdatePackage.Actions.Overwrite:
                                     {
-                                        _Index = AllDiseases[_DiseaseKey].Symptoms.IndexOf(Update.Data);
-                                        if (_Index != -1) { AllDiseases[_DiseaseKey].Symptoms[_Index] = Update.Data; }
+                                        AllDiseases[_DiseaseKey].Symptoms = Utility.ListFromString(Update.Data, _Separator.ToString());
                                     }
                                     break;
 
@@ -631,8 +628,7 @@ namespace BelroDex
 
                                 case ContentUpdatePackage.Actions.Overwrite:
                                     {
-                                        _Index = AllDiseases[_DiseaseKey].SeeAlso.IndexOf(Update.Data);
-                                        if (_Index != -1) { AllDiseases[_DiseaseKey].SeeAlso[_Index] = Update.Data; }
+                                        AllDiseases[_DiseaseKey].SeeAlso = Utility.ListFromString(Update.Data, _Separator.ToString());
                                     }
                                     break;
 
@@ -734,8 +730,7 @@ namespace BelroDex
 
                                 case ContentUpdatePackage.Actions.Overwrite:
                                     {
-                                        _Index = AllSymptoms[_SymptomKey].SymptomsOf.IndexOf(Update.Data);
-                                        if (_Index != -1) { AllSymptoms[_SymptomKey].SymptomsOf[_Index] = Update.Data; }
+                                        AllSymptoms[_SymptomKey].SymptomsOf = Utility.ListFromString(Update.Data, _Separator.ToString());
                                     }
                                     break;
 
@@ -860,8 +855,7 @@ namespace BelroDex
 
                                 case ContentUpdatePackage.Actions.Overwrite:
                                     {
-                                        _Index = BiosecurityTopics[_TopicKey].BulletPoints.IndexOf(Update.Data);
-                                        if (_Index != -1) { BiosecurityTopics[_TopicKey].BulletPoints[_Index] = Update.Data; }
+                                        BiosecurityTopics[_TopicKey].BulletPoints = Utility.ListFromString(Update.Data, _Separator.ToString());
                                     }
                                     break;
 
