@@ -475,6 +475,9 @@ namespace BelroDex
 				if (Response == App.DialogResponses.Positive)
 				{
 					Consultation.Photos.RemoveAt(DeleteIndex);
+					for (int Count = DeleteIndex; Count < Consultation.Photos.Count; Count++)
+						Consultation.Photos[Count] = new Photo(Consultation.Photos[Count].Category, Count, Consultation.Photos[Count].Key, Consultation.Photos[Count].Cache,
+											Consultation.Photos[Count].Path, Consultation.Photos[Count].Caption, Consultation.Photos[Count].Reference, Consultation.Photos[Count].ID);
 					Consultation.SelectedPhotoIndex = DeleteIndex - 1;
 					if (Consultation.SelectedPhotoIndex < 0)
 						Consultation.SelectedPhotoIndex = 0;
@@ -720,7 +723,7 @@ namespace BelroDex
 			SetupButton(ConvertView.FindViewById<ImageView>(Resource.Id.SpecificSigns_WetLitter_Info), ConsultInputViews.WetLitterHint);
 			SetupButton(ConvertView.FindViewById<ImageView>(Resource.Id.SpecificSigns_Thirst_Info), ConsultInputViews.ThirstHint);
 			SetupButton(ConvertView.FindViewById<ImageView>(Resource.Id.SpecificSigns_Vomit_Info), ConsultInputViews.VomitHint);
-			SetupButton(ConvertView.FindViewById<ImageView>(Resource.Id.SpecificSigns_Footer_Help), ConsultInputViews.MiscFooterHelp);
+			SetupButton(ConvertView.FindViewById<ImageView>(Resource.Id.SpecificSigns_Footer_Help), ConsultInputViews.MiscFooterHelp, false);
 			SetupButton(ConvertView.FindViewById<TextView>(Resource.Id.SpecificSigns_Footer_Continue), ConsultInputViews.MiscFooterContinue);
 
 			return ConvertView;
@@ -813,7 +816,9 @@ namespace BelroDex
 				}
 				else if (!e.HasFocus && string.IsNullOrEmpty(PhotoCaptionEdit.Text))
 				{
+					SuspendCaptionEdit = true;
 					PhotoCaptionEdit.Text = Hint;
+					SuspendCaptionEdit = false;
 					UpdatePhotoFlipping(true);
 				}
 			};
@@ -893,9 +898,10 @@ namespace BelroDex
 		{
 			if (CurrentScroller == null)
 				return;
+			ScrollView Scroller = CurrentScroller;
 			new Handler().PostDelayed(delegate
 			{
-				CurrentScroller.ScrollTo(0, Consultation.GetScrollPosition(CurrentStep).Y);
+				Scroller.ScrollTo(0, Consultation.GetScrollPosition(Page).Y);
 			}, 200);
 		}
 
@@ -913,6 +919,8 @@ namespace BelroDex
 				DeletePhotoButton.Enabled = false;
 				PhotoOptionsButton.Enabled = false;
 				ShowFullscreenButton.Enabled = false;
+				AddFromGalleryButton.Enabled = !IsReadOnly;
+				AddFromCameraButton.Enabled = !IsReadOnly;
 				return;
 			}
 
@@ -962,7 +970,7 @@ namespace BelroDex
 					IsLoadingPhotos = false;
 				});
 		   });
-			UpdateTask.Start();
+			UpdateTask.RunSynchronously();
 		}
 
 		private void UpdatePhotoFlipping(bool IsEnabled)
@@ -1307,7 +1315,7 @@ namespace BelroDex
 					App.ShowTip(_Context, (ViewGroup)ClickedButton.Parent, HelpMsg.Item1, HelpMsg.Item2, 2130837528);
 				}
 			}
-			catch { }
+			catch { Utility.Notify(_Context, "Unexpected Error!", false); }
 		}
 
 		private void SetupEditText(EditText EditView, ConsultInputViews Type, bool IsEnabled = true)

@@ -115,6 +115,8 @@ namespace BelroDex.Tests
 			Phone.Swipe(true); Phone.Swipe(true); Phone.Swipe(true);
 			Assert.Equal("Overgrown beak", Text("SpecificSigns_BeakProblemDetails_Edit"));
 			Assert.Equal("Feather pecking", Text("SpecificSigns_BehaviourProblemDetails_Edit"));
+			Phone.Idle(500);
+			lock (Phone.Errors) Assert.DoesNotContain(Phone.Errors, E => E.StackTrace.Contains("ConsultFlipperAdapter"));
 			Leave();
 		}
 
@@ -124,9 +126,14 @@ namespace BelroDex.Tests
 			OpenConsult();
 			ToStep(2, "Sudden deaths at night");
 			Phone.TypeText("AboutBirds_BirdType_Edit", "Broilers");
+			Phone.Tap("AboutFarm_Housing_Cage");
+			Phone.Tap("AboutFarm_Food_Other");
+			Phone.TypeText("AboutFarm_Food_Other_Edit", "Kitchen scraps");
 			Leave();
 			Assert.Contains("Changes Saved!", Phone.Toasts);
 			Assert.Contains(Files(), F => File.ReadAllText(F).Contains("Sudden deaths at night±Broilers"));
+			var Draft = Consult.OpenFile(Saved("Sudden deaths at night"));
+			Assert.Equal(new[] { "Cage", "Kitchen scraps", "" }, new[] { Draft.Housing, Draft.FeedType, Draft.WaterSource });
 
 			Assert.True(OpenConsult("PromptYes"), "no Reset or Continue? prompt");
 			Assert.Equal("Bird Information", Text("StepDetailsTitle"));
@@ -177,10 +184,18 @@ namespace BelroDex.Tests
 			Phone.Tap("RemovePhoto");
 			Phone.Tap("PromptYes");
 			Assert.True(Phone.WaitFor(() => !Enabled("AddPhoto_FlipLine_Pic2")), "the photo was not removed");
+			for (int i = 2; i <= 10; i++)
+			{
+				Phone.PickFile = Image(400, 300);
+				Phone.Tap("AddPhoto_From_Gallery");
+				Assert.True(Phone.WaitFor(() => Enabled("AddPhoto_FlipLine_Pic" + i)), "photo " + i + " was not added");
+			}
+			Assert.False(Enabled("AddPhoto_From_Gallery"));
 			Phone.Tap("AddPhotosFlipper_Options");
 			Phone.PickMenuItem("StepOptionsRemoveAll");
 			Phone.Tap("PromptYes");
 			Assert.True(Phone.WaitFor(() => !Enabled("AddPhoto_FlipLine_Pic1") && !Enabled("RemovePhoto")), "the photos were not removed");
+			Assert.True(Enabled("AddPhoto_From_Gallery") && Enabled("AddPhoto_From_Camera"), "no photo can be added after removing ten");
 			Leave();
 		}
 
@@ -242,12 +257,14 @@ namespace BelroDex.Tests
 			Phone.Tap("ActionBarMoreButton");
 			Phone.PickMenuItem("Reset");
 			Assert.Equal("Consult an Expert", Text("SubTitle"));
+			ToStep(1, "Wet litter");
 			Phone.Tap("ActionBarMoreButton");
 			Phone.PickMenuItem("History");
 			Assert.True(Device.WaitForText("Consultation History"));
 			Assert.Contains("Draft", Device.ScreenText());
 			Phone.PickItem("ListElements", "ID: " + Path.GetFileNameWithoutExtension(Saved("Pale combs")));
 			Assert.True(Phone.WaitFor(() => Phone.Find("ListElements") == null));
+			Assert.Contains(Files(), F => File.ReadAllText(F).StartsWith("Wet litter±"));
 			Assert.Equal("Bird Information", Text("StepDetailsTitle"));
 			Phone.Swipe(false);
 			Assert.Equal("Pale combs", Text("ProblemCollection_Body_Edit"));

@@ -31,9 +31,9 @@ namespace BelroDex
         {
             get
             {
-                if (HousingSelectIndex != HousingTypes.Count - 1)
+                if (HousingSelectIndex != HousingTypes.Count)
                 {
-                    return HousingTypes[HousingSelectIndex];
+                    return HousingSelectIndex < 0 ? "" : HousingTypes[HousingSelectIndex];
                 }
                 else
                 {
@@ -48,9 +48,9 @@ namespace BelroDex
         {
             get
             {
-                if (FeedSelectIndex != FeedTypes.Count - 1)
+                if (FeedSelectIndex != FeedTypes.Count)
                 {
-                    return FeedTypes[FeedSelectIndex];
+                    return FeedSelectIndex < 0 ? "" : FeedTypes[FeedSelectIndex];
                 }
                 else
                 {
@@ -65,9 +65,9 @@ namespace BelroDex
         {
             get
             {
-                if (WaterSelectIndex != WaterTypes.Count - 1)
+                if (WaterSelectIndex != WaterTypes.Count)
                 {
-                    return WaterTypes[WaterSelectIndex];
+                    return WaterSelectIndex < 0 ? "" : WaterTypes[WaterSelectIndex];
                 }
                 else
                 {

@@ -244,7 +244,7 @@ namespace BelroDex
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
 
             //Fire a permission request
-            if (requestCode == REQUEST_CODE && grantResults[0] == Permission.Granted)
+            if (requestCode == REQUEST_CODE && grantResults.Length > 0 && grantResults[0] == Permission.Granted)
             {
                 OnAccessCamera?.Invoke(null, null);
                 return;
@@ -347,7 +347,8 @@ namespace BelroDex
                 //Item selected
                 var SelectedItem = new ListItem(Tag);
 
-                //Open item and determine action
+                //Save the current draft, then open item and determine action
+                PerformCheckAndSave(true);
                 Consultation = Consult.OpenFile(SelectedItem.Tag);
 
                 switch (Consult.FromStatusName(SelectedItem.Subtitle2))
