@@ -878,7 +878,8 @@ namespace BelroDex
                     CameraCapturePath = string.IsNullOrEmpty(Data) ? CreateFile(App.ConsultationImagesFolder, CreateRandomKey(20), "jpg") : Data;
                     EnsureFolder(CameraCapturePath);
                     Request = new Intent(Android.Provider.MediaStore.ActionImageCapture);
-                    Request.PutExtra(Android.Provider.MediaStore.ExtraOutput, ToUri(CameraCapturePath));
+                    Request.PutExtra(Android.Provider.MediaStore.ExtraOutput, Android.Support.V4.Content.FileProvider.GetUriForFile(Parent, Parent.PackageName + ".fileprovider", new Java.IO.File(CameraCapturePath)));
+                    Request.AddFlags(ActivityFlags.GrantWriteUriPermission);
                     break;
                 default:
                     Request = new Intent(Intent.ActionOpenDocument);
@@ -899,11 +900,12 @@ namespace BelroDex
             if (Result != null) Callback?.Invoke(ChooseFileSender, Result);
         }
         /// <summary>
-        /// Makes sure that the folder of a chosen file exists, so that it can be read and written.
+        /// Keeps the app's right to read and write a chosen document (a content address); for a plain file, makes sure that its folder exists.
         /// </summary>
         public static void RequestFileTypePermission(Activity Parent, Android.Net.Uri Uri)
         {
-            if (!string.IsNullOrEmpty(Uri?.Path)) EnsureFolder(Uri.Path);
+            if (Uri?.Scheme == "content") Parent.ContentResolver.TakePersistableUriPermission(Uri, ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
+            else if (!string.IsNullOrEmpty(Uri?.Path)) EnsureFolder(Uri.Path);
         }
         /// <summary>
         /// The file name of a chosen file.

@@ -9,6 +9,9 @@ namespace Android.Net
 		/// <summary>The decoded path part ("/a/b.jpg" for "file:///a/b.jpg" or "/a/b.jpg").</summary>
 		public abstract string Path { get; }
 
+		/// <summary>The scheme ("file", "content"), or null for a bare path.</summary>
+		public string Scheme { get { string Text = ToString(); return Text.Contains("://") ? Text.Substring(0, Text.IndexOf(':')) : null; } }
+
 		/// <summary>The Uri for UriString.</summary>
 		public static Uri Parse(string UriString) => new StringUri(UriString);
 

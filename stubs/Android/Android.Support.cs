@@ -1,4 +1,4 @@
-// Stand-in for the Xamarin.Android.Support v4 library (SupportActivity, ActivityCompat, ContextCompat,
+// Stand-in for the Xamarin.Android.Support v4 library (SupportActivity, ActivityCompat, ContextCompat, FileProvider,
 // anchors) and for the Plugin.CurrentActivity package.
 using System;
 using Android.App;
@@ -32,6 +32,16 @@ namespace Android.Support.V4.Content
 		public static Permission CheckSelfPermission(Context Context, string Permission)
 		{
 			return AndroidHost.Phone.GrantPermissions ? Android.Content.PM.Permission.Granted : Android.Content.PM.Permission.Denied;
+		}
+	}
+
+	/// <summary>Content addresses for the app's own files, to hand to other apps; here the address keeps the file's path as its path.</summary>
+	public class FileProvider
+	{
+		/// <summary>The content address of File under Authority.</summary>
+		public static Android.Net.Uri GetUriForFile(Context Context, string Authority, Java.IO.File File)
+		{
+			return Android.Net.Uri.Parse("content://" + Authority + new System.Uri(File.AbsolutePath).AbsolutePath);
 		}
 	}
 }
