@@ -81,10 +81,7 @@ namespace BelroDex
         {
             Boolean AutoStartScroll = true;
 
-            lock (Tags)
-            {
-                Tags.Clear();
-            }
+            lock (Tags) Tags.Clear();
 
             CurrentPosition = Position;
             if (ConvertView == null)
@@ -531,9 +528,7 @@ namespace BelroDex
         private String GetTag(View Owner, String DefaultValue = "")
         {
             lock (Tags)
-            {
-                return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue; 
-            }
+            return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue; 
         }
 
         /// <summary>
@@ -544,15 +539,13 @@ namespace BelroDex
         private void SetTag(View Owner, String Data)
         {
             lock (Tags)
+            if (Tags.ContainsKey(Owner.Id) == false)
             {
-                if (Tags.ContainsKey(Owner.Id) == false)
-                {
-                    Tags.Add(Owner.Id, Data);
-                }
-                else
-                {
-                    Tags[Owner.Id] = Data;
-                }
+                Tags.Add(Owner.Id, Data);
+            }
+            else
+            {
+                Tags[Owner.Id] = Data;
             }
         }
         

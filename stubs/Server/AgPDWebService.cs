@@ -121,13 +121,13 @@ namespace BelroDex.ProxyServer
         /// <summary>
         /// Writes column values into a record, then stamps the date column if asked.
         /// </summary>
-        private static void Put(Dictionary<string, string> Record, string[] Keys, string[] Values, bool UpdateDates, string DateID, string[] ExceptKeys = null)
+        private static void Put(Dictionary<string, string> Record, string[] Keys, string[] Values, bool UpdateDates, string DateID)
         {
             if (Keys != null)
             {
                 if (Values == null || Values.Length != Keys.Length) throw new ArgumentException("Keys and values differ in count.");
                 for (int i = 0; i < Keys.Length; i++)
-                    if (ExceptKeys == null || !ExceptKeys.Contains(Keys[i])) Record[Keys[i]] = Plain(Values[i]);
+                    Record[Keys[i]] = Plain(Values[i]);
             }
             if (UpdateDates && !string.IsNullOrEmpty(DateID)) Record[DateID] = DateTime.Now.ToString();
         }

@@ -269,7 +269,7 @@ namespace BelroDex
                         if (Settings.TextSize > 0)
                         {
                             //increase TAB widths according to text size
-                            TABWIDTH_MIN2 = (int)(TABWIDTH_MIN2 * float.Parse(Utility.Choose(Settings.TextSize, new List<string>{"1.0", "1.2", "1.3", "1.4"}, "1.0")));
+                            TABWIDTH_MIN2 = (int)(TABWIDTH_MIN2 * float.Parse(Utility.Choose(Settings.TextSize, new List<string>{"1.0", "1.2", "1.3", "1.4"}, "1.0"), System.Globalization.CultureInfo.InvariantCulture));
                         }
 
                         //prepare TAB and symptom pages
@@ -718,7 +718,7 @@ namespace BelroDex
                         if (Settings.TextSize > 0)
                         {
                             //increase TAB widths according to text size
-                            TABWIDTH_MIN2 = (int)(TABWIDTH_MIN2 * float.Parse(Utility.Choose(Settings.TextSize, new List<string>{"1.0", "1.2", "1.3", "1.4"}, "1.0")));
+                            TABWIDTH_MIN2 = (int)(TABWIDTH_MIN2 * float.Parse(Utility.Choose(Settings.TextSize, new List<string>{"1.0", "1.2", "1.3", "1.4"}, "1.0"), System.Globalization.CultureInfo.InvariantCulture));
                         }
 
                         //prepare TAB 

@@ -86,10 +86,7 @@ namespace BelroDex
 
         public override View GetView(int Position, View ConvertView, ViewGroup Parent)
         {
-            lock (Tags)
-            {
-                Tags.Clear();
-            }
+            lock (Tags) Tags.Clear();
             CurrentPosition = Position;
             if (ConvertView == null)
             {
@@ -1240,22 +1237,18 @@ namespace BelroDex
         private string GetTag(View Owner, string DefaultValue = "")
         {
             lock (Tags)
-            {
-                return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue;
-            }
+            return (Tags.ContainsKey(Owner.Id)) ? Tags[Owner.Id] : DefaultValue;
         }
         private void SetTag(View Owner, string Data)
         {
             lock (Tags)
+            if (!Tags.ContainsKey(Owner.Id))
             {
-                if (!Tags.ContainsKey(Owner.Id))
-                {
-                    Tags.Add(Owner.Id, Data);
-                }
-                else
-                {
-                    Tags[Owner.Id] = Data;
-                }
+                Tags.Add(Owner.Id, Data);
+            }
+            else
+            {
+                Tags[Owner.Id] = Data;
             }
         }
         #endregion
