@@ -244,7 +244,7 @@ namespace BelroDex
                 {
                     string sample = "";
                     //First replace all the i.e. with Unique Unicode. The main description does not need this and has no problem with standard i.e.
-                    Description = Description.Replace("i.e.", "±");
+                    string Description = this.Description.Replace("i.e.", "±");
                     var endIndex = Description.IndexOf(".", 300);
                     if (endIndex > 450 || endIndex == -1)
                     {
@@ -262,7 +262,6 @@ namespace BelroDex
                 }
                 catch
                 {
-                    Description = Description.Replace("±", "i.e.");
                     return Description;
                 }
             }

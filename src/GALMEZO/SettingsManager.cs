@@ -52,7 +52,7 @@ namespace BelroDex
                 try
                 {
                     string sample = "";
-                    Description = Description.Replace("i.e.", "±");
+                    string Description = this.Description.Replace("i.e.", "±");
                     var endIndex = Description.IndexOf(".", 300);
                     if (endIndex > 450 || endIndex == -1)
                     {
@@ -69,7 +69,6 @@ namespace BelroDex
                 }
                 catch
                 {
-                    Description = Description.Replace("±", "i.e.");
                     return Description;
                 }
             }
