@@ -110,25 +110,14 @@ namespace BelroDex.Tests
 		public void LargeTextWidensTheTabsAlikeWhereTheDecimalSeparatorIsAComma()
 		{
 			Device.StartToHome();
-			Phone.Tap("ImageViewHome_ActionBarOptions");
-			Phone.PickMenuItem("Settings");
-			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Settings, 5000), "Settings did not open");
-			Phone.PickItem("spinner_Settings_TextSize", "Large");
-			Phone.Back();
-			var Culture = Phone.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture);
-			var Widths = new System.Collections.Generic.List<int>();
-			try
+			Device.ChooseTextSize("Large");
+			Device.InCulture("de-DE", () =>
 			{
-				foreach (string Name in new[] { "en-US", "de-DE" })
-				{
-					Phone.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(Name));
-					Phone.Start(typeof(Screen_Biosecurity));
-					Widths.Add(Phone.Run(() => Phone.Find("tab_title").MinimumWidth));
-					Phone.Back();
-				}
-			}
-			finally { Phone.Run(() => System.Threading.Thread.CurrentThread.CurrentCulture = Culture); }
-			Assert.Equal(Widths[0], Widths[1]);
+				Phone.Start(typeof(Screen_Biosecurity));
+				Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Biosecurity), "Biosecurity did not open");
+			});
+			Assert.Equal(Phone.Run(() => (int)(Utility.ToPixels(60) * 1.4f)), Phone.Run(() => Phone.Find("tab_title").MinimumWidth));
+			Phone.Back();
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using AndroidHost;
 using BelroDex.ProxyServer;
@@ -51,6 +52,29 @@ namespace BelroDex.Tests
 		{
 			Phone.Idle(2500);
 			while (Phone.Run(() => (Phone.Find("PromptTitle") as Android.Widget.TextView)?.Text) == "Try for free!") Phone.Tap("PromptNo");
+		}
+
+		/// <summary>
+		/// Picks a text size on the settings screen, opened from Home's options, and goes back to Home.
+		/// </summary>
+		public static void ChooseTextSize(string Size)
+		{
+			Phone.Tap("ImageViewHome_ActionBarOptions");
+			Phone.PickMenuItem("Settings");
+			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Settings, 5000), "Settings did not open");
+			Phone.PickItem("spinner_Settings_TextSize", Size);
+			Phone.Back();
+		}
+
+		/// <summary>
+		/// Takes the steps with the UI thread in a culture of the phone's (as "de-DE", which writes decimal commas), then puts its culture back.
+		/// </summary>
+		public static void InCulture(string Name, Action Steps)
+		{
+			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
+			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo(Name));
+			try { Steps(); }
+			finally { Phone.Run(() => CultureInfo.CurrentCulture = Culture); }
 		}
 
 		/// <summary>

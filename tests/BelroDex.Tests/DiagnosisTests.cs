@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.Views;
@@ -96,17 +95,11 @@ namespace BelroDex.Tests
 		public void ResultsRankOnAPhoneThatWritesDecimalCommas()
 		{
 			Open();
-			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
-			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
-			try
+			Device.InCulture("de-DE", () =>
 			{
 				ChooseNewcastleSigns();
 				Assert.StartsWith("1st | Newcastle Disease | ", Results()[0]);
-			}
-			finally
-			{
-				Phone.Run(() => CultureInfo.CurrentCulture = Culture);
-			}
+			});
 		}
 
 		[Fact]

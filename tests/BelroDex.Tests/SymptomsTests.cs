@@ -1,4 +1,3 @@
-using System.Globalization;
 using Android.Widget;
 using AndroidHost;
 using Plugin.InAppBilling;
@@ -142,23 +141,13 @@ namespace BelroDex.Tests
 		public void TabsWidenWithTheTextSizeOnAPhoneThatWritesDecimalCommas()
 		{
 			Device.StartToHome();
-			Phone.Tap("ImageViewHome_ActionBarOptions");
-			Phone.PickMenuItem("Settings");
-			Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Settings, 5000), "Settings did not open");
-			Phone.PickItem("spinner_Settings_TextSize", "Large");
-			Phone.Back();
-			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
-			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
-			try
+			Device.ChooseTextSize("Large");
+			Device.InCulture("de-DE", () =>
 			{
 				Phone.Start(typeof(Screen_Symptoms));
 				Assert.True(Phone.WaitFor(() => Phone.CurrentActivity is Screen_Symptoms), "Symptoms did not open");
-				Assert.Equal(Phone.Run(() => (int)(Utility.ToPixels(60) * 1.4f)), Phone.Run(() => ((TextView)Phone.Find("tab_title")).MinimumWidth));
-			}
-			finally
-			{
-				Phone.Run(() => CultureInfo.CurrentCulture = Culture);
-			}
+			});
+			Assert.Equal(Phone.Run(() => (int)(Utility.ToPixels(60) * 1.4f)), Phone.Run(() => ((TextView)Phone.Find("tab_title")).MinimumWidth));
 		}
 
 		#endregion
@@ -177,16 +166,13 @@ namespace BelroDex.Tests
 			Phone.Tap("adGetPremium");
 			Assert.True(Phone.WaitFor(() => Text("PromptTitle") == "App Purchase Successful!"), "the purchase did not complete");
 			Phone.Tap("PromptYes");
-			Phone.Tap("ImageViewHome_ActionBarOptions");
-			Phone.PickMenuItem("Settings");
-			Phone.PickItem("spinner_Settings_TextSize", "Small");
-			Phone.Back();
+			Device.ChooseTextSize("Small");
 
-			CultureInfo Culture = Phone.Run(() => CultureInfo.CurrentCulture);
-			Phone.Run(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
-			Phone.Tap("symptomtext");
-			Assert.True(Phone.WaitFor(() => Text("SymptomTipCounterText") == "(1 of 7)"), "no symptom dialog");
-			Phone.Run(() => CultureInfo.CurrentCulture = Culture);
+			Device.InCulture("de-DE", () =>
+			{
+				Phone.Tap("symptomtext");
+				Assert.True(Phone.WaitFor(() => Text("SymptomTipCounterText") == "(1 of 7)"), "no symptom dialog");
+			});
 			Assert.Equal((int)(Utility.ToPixels(60) * 1.2f), Phone.Run(() => Phone.Find("SymptomTabText").MinimumWidth));
 			Assert.Equal("Newcastle Disease", Text("SymptomTipDetails"));
 			Phone.Tap("SymptomTabText", 2);
