@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics;
-using BelroDex.ConsultFlipper;
 using System;
 using System.Collections.Generic;
 
