@@ -104,7 +104,7 @@ namespace BelroDex
             StepFlipper = FindViewById<AdapterViewFlipper>(Resource.Id.StepFlipper);
             
             //Restyle App
-            App.UpdateTextAppearance((ViewGroup)FindViewById<ViewGroup>(Resource.Id.ContentView));
+            App.UpdateTextAppearance(FindViewById<ViewGroup>(Resource.Id.ContentView));
         }
         protected override void OnResume()
         {
