@@ -203,20 +203,12 @@ namespace BelroDex
 
             if ((int)resultCode == (int)Result.Ok && data != null)
             {
-                if (requestCode == 0) //Requesting file
+                if (requestCode == (int)Utility.ChooseFileReasons.Open) //Requesting file
                 {
                     ActionUri = data.Data;
                 }
 
-                if (requestCode == 2) //Requesting image
-                {
-                    ActionUri = data.Data;
-                }
-            }
-
-            if (((int)resultCode == (int)Result.Ok && data != null))
-            {
-                if (requestCode == 1) //Requesting directory
+                if (requestCode == (int)Utility.ChooseFileReasons.SelectImage) //Requesting image
                 {
                     ActionUri = data.Data;
                 }
@@ -224,7 +216,15 @@ namespace BelroDex
 
             if (((int)resultCode == (int)Result.Ok && data != null))
             {
-                if (requestCode == 3) //Capturing image from camera 
+                if (requestCode == (int)Utility.ChooseFileReasons.Save) //Requesting directory
+                {
+                    ActionUri = data.Data;
+                }
+            }
+
+            if (((int)resultCode == (int)Result.Ok && data != null))
+            {
+                if (requestCode == (int)Utility.ChooseFileReasons.CaptureImage) //Capturing image from camera 
                 {
                     using (Android.Graphics.Bitmap CameraImage = (Android.Graphics.Bitmap)data.Extras.Get("data"))
                     {
@@ -375,7 +375,7 @@ namespace BelroDex
                         PerformCheckAndSave(true);
 
                         //Update UI
-                        Consultation.CurrentPage = 6;
+                        Consultation.CurrentPage = (int)ConsultFlipperAdapter.ConsultSteps.Conclusion;
                         CurrentStep = Consultation.CurrentPage;
                         LoadSteps();
 
@@ -642,12 +642,12 @@ namespace BelroDex
             StepDetailsSteps.Text = "(" + CurrentStep.ToString() + " of 5)";
 
             //Right panel
-            if (CurrentStep == 0 || CurrentStep == 6) { StepDetailsPanel.Visibility = ViewStates.Gone; return; }
-            if (CurrentStep == 1) { StepDetailsTitle.Text = "Problem Description"; StepDetailsSubtitle.Text = "Tell us about the problem."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
-            if (CurrentStep == 2) { StepDetailsTitle.Text = "Bird Information"; StepDetailsSubtitle.Text = "Provide information about your bird(s)."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
-            if (CurrentStep == 3) { StepDetailsTitle.Text = "Appearance and Behaviour"; StepDetailsSubtitle.Text = "Give details about overall look of bird(s)."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
-            if (CurrentStep == 4) { StepDetailsTitle.Text = "Other Observations"; StepDetailsSubtitle.Text = "Answer specific questions about bird(s)."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
-            if (CurrentStep == 5) { StepDetailsTitle.Text = "Photos"; StepDetailsSubtitle.Text = "Add photos highlighting the problem."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
+            if (CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.Introduction || CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.Conclusion) { StepDetailsPanel.Visibility = ViewStates.Gone; return; }
+            if (CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.ProblemDescription) { StepDetailsTitle.Text = "Problem Description"; StepDetailsSubtitle.Text = "Tell us about the problem."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
+            if (CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.BirdInformation) { StepDetailsTitle.Text = "Bird Information"; StepDetailsSubtitle.Text = "Provide information about your bird(s)."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
+            if (CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.ClassicalSigns) { StepDetailsTitle.Text = "Appearance and Behaviour"; StepDetailsSubtitle.Text = "Give details about overall look of bird(s)."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
+            if (CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.SpecificSigns) { StepDetailsTitle.Text = "Other Observations"; StepDetailsSubtitle.Text = "Answer specific questions about bird(s)."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
+            if (CurrentStep == (int)ConsultFlipperAdapter.ConsultSteps.Photos) { StepDetailsTitle.Text = "Photos"; StepDetailsSubtitle.Text = "Add photos highlighting the problem."; StepDetailsPanel.Visibility = ViewStates.Visible; return; }
         }
 
         private void PerformCheckAndSave(bool Notify = true)
@@ -673,7 +673,7 @@ namespace BelroDex
         private void PerformReset()
         {
             Consultation = new Consult();
-            CurrentStep = 0;
+            CurrentStep = (int)ConsultFlipperAdapter.ConsultSteps.Introduction;
             LoadSteps();
         }
         private void HideActiveKeyboard()
