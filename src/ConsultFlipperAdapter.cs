@@ -361,8 +361,8 @@ namespace BelroDex
 		public void ToogleImageSize()
 		{
 			App.Settings.ImageSize += 1;
-			if (App.Settings.ImageSize > 2)
-				App.Settings.ImageSize = 0;
+			if (App.Settings.ImageSize > (int)PhotoFlipperAdapter.ImageSizes.Large)
+				App.Settings.ImageSize = (int)PhotoFlipperAdapter.ImageSizes.Small;
 			UpdateImageSize();
 		}
 
@@ -371,9 +371,9 @@ namespace BelroDex
 			int ImageSize = IMAGESIZE_SMALL;
 			switch (App.Settings.ImageSize)
 			{
-				case 0: ImageSize = IMAGESIZE_SMALL; break;
-				case 1: ImageSize = IMAGESIZE_MEDIUM; break;
-				case 2: ImageSize = IMAGESIZE_LARGE; break;
+				case (int)PhotoFlipperAdapter.ImageSizes.Small: ImageSize = IMAGESIZE_SMALL; break;
+				case (int)PhotoFlipperAdapter.ImageSizes.Medium: ImageSize = IMAGESIZE_MEDIUM; break;
+				case (int)PhotoFlipperAdapter.ImageSizes.Large: ImageSize = IMAGESIZE_LARGE; break;
 			}
 
 			LinearLayout PhotoBody = PhotoRoot.FindViewById<LinearLayout>(Resource.Id.AddPhotosFlipper_Body);
@@ -1312,7 +1312,7 @@ namespace BelroDex
 				else
 				{
 					Tuple<string, string> HelpMsg = GetHelp(Type);
-					App.ShowTip(_Context, (ViewGroup)ClickedButton.Parent, HelpMsg.Item1, HelpMsg.Item2, 2130837528);
+					App.ShowTip(_Context, (ViewGroup)ClickedButton.Parent, HelpMsg.Item1, HelpMsg.Item2, Resource.Drawable.ICON_HELP3);
 				}
 			}
 			catch { Utility.Notify(_Context, "Unexpected Error!", false); }
