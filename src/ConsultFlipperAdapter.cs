@@ -512,16 +512,16 @@ namespace BelroDex
 
 		public void ViewImageDetails()
 		{
-			float TotalSizeKB = 0;
+			float TotalSizeBytes = 0;
 			string Data = "";
 			foreach (Photo PicObj in Consultation.Photos)
 			{
 				Data += (string.IsNullOrEmpty(Data) ? "" : NEWLINE) + (PicObj.Index + 1) + ".    " + PicObj.Reference;
-				TotalSizeKB += int.Parse(SplitAndReturnValue(PicObj.Reference.Replace("KB", "").Replace(",", ""), 1, "~", "0")) * 1024;
+				TotalSizeBytes += int.Parse(SplitAndReturnValue(PicObj.Reference.Replace("KB", "").Replace(",", ""), 1, "~", "0")) * 1024;
 			}
 
 			App.ShowTip(_Context, (ViewGroup)PhotoRoot, "Photo Collection Details",
-						Consultation.Photos.Count + " Photo(s) Added (Total Size: " + Utility.FormatNumber((decimal)(TotalSizeKB / 1024), 0) + "KB)" + PARAGRAPH + Data);
+						Consultation.Photos.Count + " Photo(s) Added (Total Size: " + Utility.FormatNumber((decimal)(TotalSizeBytes / 1024), 0) + "KB)" + PARAGRAPH + Data);
 		}
 
 		public bool CanFlipToPreviousStep()
