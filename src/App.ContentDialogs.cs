@@ -256,9 +256,9 @@ namespace BelroDex
                             txtSubtitle.Text = AllDiseases[DiseaseName].Symptoms[SymptomIndex];
 
                             //add highlight at current tab
-                            string Disease = SymptomNames[SymptomIndex];
-                            Utility.SetTextAppearance(SymptomTabs[Disease.ToUpper()].Item1, Resource.Style.TextEnabledCaptionHighlight);
-                            SymptomTabs[Disease.ToUpper()].Item2.SetBackgroundColor(TabHighlightColor2);
+                            string CurrentSymptom = SymptomNames[SymptomIndex];
+                            Utility.SetTextAppearance(SymptomTabs[CurrentSymptom.ToUpper()].Item1, Resource.Style.TextEnabledCaptionHighlight);
+                            SymptomTabs[CurrentSymptom.ToUpper()].Item2.SetBackgroundColor(TabHighlightColor2);
 
                             //focus on tab
                             ShowSelectedTab(null, null);
@@ -682,8 +682,8 @@ namespace BelroDex
                     if (!IsShowingSingleItem)
                     {
                         // prepare tabs
-                        int SymptomIndex = -1;
-                        EventHandler ShowSymptom = delegate (object sender, EventArgs e)
+                        int TabIndex = -1;
+                        EventHandler ShowDiagnosis = delegate (object sender, EventArgs e)
                         {
                             string Disease = DiagnosisTabs[((TextView)sender).Text].Item2.Tag.ToString();
                             int SelectedDiseaseIndex = DiseaseNames.IndexOf(Disease);
@@ -722,10 +722,10 @@ namespace BelroDex
                         }
 
                         //prepare TAB 
-                        SymptomIndex = -1;
+                        TabIndex = -1;
                         foreach (string dName in DiseaseNames)
                         {
-                            SymptomIndex += 1;
+                            TabIndex += 1;
                             View tabView = Parent.LayoutInflater.Inflate(Resource.Layout.tabview, TabsView, false);
                             tabView.Tag = dName;
                             TextView tabText = tabView.FindViewById<TextView>(Resource.Id.txtTab);
@@ -742,7 +742,7 @@ namespace BelroDex
                             tabText.Text = dName.ToUpper();
                             Utility.SetTextAppearance(tabText, dName == Items[ItemIndex].DiseaseName ? Resource.Style.TextEnabledCaptionHighlight : Resource.Style.TextEnabledCaption);
                             tabText.Tag = dName == Items[ItemIndex].DiseaseName ? ((int)ColorTypes.HighlightB).ToString() : ((int)ColorTypes.NormalB).ToString(); //decides which background to use
-                            tabText.Click += ShowSymptom;
+                            tabText.Click += ShowDiagnosis;
                             LinearLayout tab = tabView.FindViewById<LinearLayout>(Resource.Id.subTab);
                             tab.SetBackgroundColor(dName == Items[ItemIndex].DiseaseName ? TabHighlightColor2 : TabNormalColor);
                             tab.Tag = dName;

@@ -739,12 +739,12 @@ namespace BelroDex
         private List<ExpandableListItem> CreateSymptomSelectionList()
         {
             Dictionary<string, List<ClinicalSign>> Categories = new Dictionary<string, List<ClinicalSign>>();
-            foreach (Symptom Association in App.AllSymptoms.Values)
+            foreach (Symptom ThisSymptom in App.AllSymptoms.Values)
             {
-                if (Categories.ContainsKey(Association.Category))
-                    Categories[Association.Category].Add(App.AllSigns[Association.Sign]);
+                if (Categories.ContainsKey(ThisSymptom.Category))
+                    Categories[ThisSymptom.Category].Add(App.AllSigns[ThisSymptom.Sign]);
                 else
-                    Categories.Add(Association.Category, new List<ClinicalSign> { App.AllSigns[Association.Sign] });
+                    Categories.Add(ThisSymptom.Category, new List<ClinicalSign> { App.AllSigns[ThisSymptom.Sign] });
             }
 
             List<string> Order = new List<string>();

@@ -75,14 +75,14 @@ namespace BelroDex
             this.Tabs = new System.Collections.Generic.Dictionary<string, Tuple<TextView, LinearLayout>>();
             this.TabNames = new System.Collections.Generic.List<string>();
             int i = -1;
-            foreach (Symptom ChangelogSymptom in App.AllSymptoms.Values)
+            foreach (Symptom ThisSymptom in App.AllSymptoms.Values)
             {
                 var TabView = LayoutInflater.Inflate(Resource.Layout.Tab, Tabs, false);
-                TabView.Tag = ChangelogSymptom.Name;
+                TabView.Tag = ThisSymptom.Name;
                 i++;
                 if (i == SelectedTab)
                 {
-                    SelectedSymptom = ChangelogSymptom.Name;
+                    SelectedSymptom = ThisSymptom.Name;
                 }
 
                 var TabTextView = TabView.FindViewById<TextView>(Resource.Id.tab_title);
@@ -91,21 +91,21 @@ namespace BelroDex
                 if (TabTextView.MinimumWidth < TAB_WIDTH_MIN)
                     TabTextView.SetMinWidth(TAB_WIDTH_MIN);
 
-                TabTextView.Text = ChangelogSymptom.Name.ToUpper();
-                Utility.SetTextAppearance(TabTextView, ChangelogSymptom.Name == SelectedSymptom ? Resource.Style.TextAppearance_Tabs_Highlight : Resource.Style.TextAppearance_Tabs);
-                TabTextView.Tag = ChangelogSymptom.Name == SelectedSymptom ? "21" : "22";
+                TabTextView.Text = ThisSymptom.Name.ToUpper();
+                Utility.SetTextAppearance(TabTextView, ThisSymptom.Name == SelectedSymptom ? Resource.Style.TextAppearance_Tabs_Highlight : Resource.Style.TextAppearance_Tabs);
+                TabTextView.Tag = ThisSymptom.Name == SelectedSymptom ? "21" : "22";
                 TabTextView.Click += ChangeSymptom;
 
                 var TabHighlight = TabView.FindViewById<LinearLayout>(Resource.Id.tab_highlight);
 
-                TabHighlight.SetBackgroundColor(ChangelogSymptom.Name == SelectedSymptom ? this.TabHighlightColor : this.TabNormalColor);
-                TabHighlight.Tag = ChangelogSymptom.Name;
+                TabHighlight.SetBackgroundColor(ThisSymptom.Name == SelectedSymptom ? this.TabHighlightColor : this.TabNormalColor);
+                TabHighlight.Tag = ThisSymptom.Name;
 
                 Tabs.AddView(TabView);
 
                 this.Tabs.Add(TabTextView.Text, new Tuple<TextView, LinearLayout>(TabTextView, TabHighlight));
 
-                this.TabNames.Add(ChangelogSymptom.Name);
+                this.TabNames.Add(ThisSymptom.Name);
 
             }
 
