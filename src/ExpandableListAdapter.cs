@@ -177,8 +177,7 @@ namespace BelroDex
 				sSSI.Index = ChildPosition;
 				if (ConvertView == null)
 				{
-					Android.Views.LayoutInflater vi = _Context.GetSystemService(Android.Content.Context.LayoutInflaterService) as Android.Views.LayoutInflater;
-					ConvertView = vi.Inflate(Resource.Layout.ListView_DiseaseSymptomItem, Parent, false);
+					ConvertView = (_Context.GetSystemService(Android.Content.Context.LayoutInflaterService) as Android.Views.LayoutInflater).Inflate(Resource.Layout.ListView_DiseaseSymptomItem, Parent, false);
 					ConvertView.FindViewById<Android.Widget.LinearLayout>(Resource.Id.LTM_Root).Click += delegate (object sender, System.EventArgs e)
 					{
 						if (((Android.Views.View)sender).Tag is SymptomSelectItem) { ButtonClicked?.Invoke(sender, e); }

@@ -217,8 +217,7 @@ namespace BelroDex
 
                 //Update Text Appearance
                 {
-                    ViewGroup Layout = FindViewById<RelativeLayout>(Resource.Id.RootLayout);
-                    App.UpdateTextAppearance(Layout);
+                    App.UpdateTextAppearance(FindViewById<RelativeLayout>(Resource.Id.RootLayout));
                 }
             }
 

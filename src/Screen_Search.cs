@@ -173,7 +173,7 @@ namespace BelroDex
             SearchList.DividerHeight = 0;
 
             RefreshDisplay();
-            App.UpdateTextAppearance((ViewGroup)FindViewById<LinearLayout>(Resource.Id.linSearchAll));
+            App.UpdateTextAppearance(FindViewById<LinearLayout>(Resource.Id.linSearchAll));
         }
         protected override void OnSaveInstanceState(Bundle outState)
         {
