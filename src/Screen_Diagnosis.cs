@@ -260,8 +260,8 @@ namespace BelroDex
             base.OnActivityResult(requestCode, resultCode, data);
 
             Android.Net.Uri Path = null;
-            if (resultCode == Result.Ok && data != null && requestCode == 0) Path = data.Data;
-            if (resultCode == Result.Ok && data != null && requestCode == 1) Path = data.Data;
+            if (resultCode == Result.Ok && data != null && requestCode == (int)Utility.ChooseFileReasons.Open) Path = data.Data;
+            if (resultCode == Result.Ok && data != null && requestCode == (int)Utility.ChooseFileReasons.Save) Path = data.Data;
 
             Utility.FinishChooseFile(Path);
         }
