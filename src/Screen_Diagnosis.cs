@@ -217,8 +217,7 @@ namespace BelroDex
 
                 //Update Text Appearance
                 {
-                    ViewGroup Layout = FindViewById<RelativeLayout>(Resource.Id.RootLayout);
-                    App.UpdateTextAppearance(Layout);
+                    App.UpdateTextAppearance(FindViewById<RelativeLayout>(Resource.Id.RootLayout));
                 }
             }
 
@@ -261,8 +260,8 @@ namespace BelroDex
             base.OnActivityResult(requestCode, resultCode, data);
 
             Android.Net.Uri Path = null;
-            if (resultCode == Result.Ok && data != null && requestCode == 0) Path = data.Data;
-            if (resultCode == Result.Ok && data != null && requestCode == 1) Path = data.Data;
+            if (resultCode == Result.Ok && data != null && requestCode == (int)Utility.ChooseFileReasons.Open) Path = data.Data;
+            if (resultCode == Result.Ok && data != null && requestCode == (int)Utility.ChooseFileReasons.Save) Path = data.Data;
 
             Utility.FinishChooseFile(Path);
         }
@@ -739,12 +738,12 @@ namespace BelroDex
         private List<ExpandableListItem> CreateSymptomSelectionList()
         {
             Dictionary<string, List<ClinicalSign>> Categories = new Dictionary<string, List<ClinicalSign>>();
-            foreach (Symptom Association in App.AllSymptoms.Values)
+            foreach (Symptom ThisSymptom in App.AllSymptoms.Values)
             {
-                if (Categories.ContainsKey(Association.Category))
-                    Categories[Association.Category].Add(App.AllSigns[Association.Sign]);
+                if (Categories.ContainsKey(ThisSymptom.Category))
+                    Categories[ThisSymptom.Category].Add(App.AllSigns[ThisSymptom.Sign]);
                 else
-                    Categories.Add(Association.Category, new List<ClinicalSign> { App.AllSigns[Association.Sign] });
+                    Categories.Add(ThisSymptom.Category, new List<ClinicalSign> { App.AllSigns[ThisSymptom.Sign] });
             }
 
             List<string> Order = new List<string>();
