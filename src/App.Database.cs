@@ -729,9 +729,9 @@ namespace BelroDex
                             PhotoIndex++;
                             if (!Settings.HiddenImages.Contains(SymptomName + "_" + PhotoIndex))
                             {
-                                string[] Elem2 = PhotoFileAndCaption.Split(char.Parse("~"));
+                                string[] CaptionAndCache = PhotoFileAndCaption.Split(char.Parse("~"));
                                 PhotoLibrary[SymptomName].Add(new Photo(ImagesFolder, Photo.Categories.SymptomImage, SymptomName,
-                                    Elem2[1], Elem2[0], SymptomName + "_" + PhotoIndex, PhotoIndex, "", true));
+                                    CaptionAndCache[1], CaptionAndCache[0], SymptomName + "_" + PhotoIndex, PhotoIndex, "", true));
                             }
                         }
                         break;
@@ -740,14 +740,14 @@ namespace BelroDex
             }
             if (ActivePhotoIndex != 0 && PhotoLibrary[SymptomName].Count > ActivePhotoIndex)
             {
-                List<Photo> Reversed = new List<Photo>();
+                List<Photo> Rotated = new List<Photo>();
                 for (int I = ActivePhotoIndex; I < PhotoLibrary[SymptomName].Count; I++)
                 {
-                    Reversed.Add(PhotoLibrary[SymptomName][I]);
+                    Rotated.Add(PhotoLibrary[SymptomName][I]);
                 }
-                PhotoLibrary[SymptomName].RemoveRange(ActivePhotoIndex, Reversed.Count);
-                Reversed.AddRange(PhotoLibrary[SymptomName]);
-                PhotoLibrary[SymptomName] = Reversed;
+                PhotoLibrary[SymptomName].RemoveRange(ActivePhotoIndex, Rotated.Count);
+                Rotated.AddRange(PhotoLibrary[SymptomName]);
+                PhotoLibrary[SymptomName] = Rotated;
             }
             if (App.Settings.UseMinimalMemory)
             {
@@ -805,9 +805,9 @@ namespace BelroDex
                             PhotoIndex++;
                             if (!Settings.HiddenImages.Contains(Topic + "_" + PhotoIndex))
                             {
-                                string[] Elem2 = PhotoFileAndCaption.Split(char.Parse("~"));
+                                string[] CaptionAndCache = PhotoFileAndCaption.Split(char.Parse("~"));
                                 PhotoLibrary[Topic].Add(new Photo(ImagesFolder, Photo.Categories.BiosecurityImage, Topic,
-                                    Elem2[1], Elem2[0], Topic + "_" + PhotoIndex, PhotoIndex, "", true));
+                                    CaptionAndCache[1], CaptionAndCache[0], Topic + "_" + PhotoIndex, PhotoIndex, "", true));
                             }
                         }
                         break;
@@ -816,14 +816,14 @@ namespace BelroDex
             }
             if (ActivePhotoIndex != 0 && PhotoLibrary[Topic].Count > ActivePhotoIndex)
             {
-                List<Photo> Reversed = new List<Photo>();
+                List<Photo> Rotated = new List<Photo>();
                 for (int I = ActivePhotoIndex; I < PhotoLibrary[Topic].Count; I++)
                 {
-                    Reversed.Add(PhotoLibrary[Topic][I]);
+                    Rotated.Add(PhotoLibrary[Topic][I]);
                 }
-                PhotoLibrary[Topic].RemoveRange(ActivePhotoIndex, Reversed.Count);
-                Reversed.AddRange(PhotoLibrary[Topic]);
-                PhotoLibrary[Topic] = Reversed;
+                PhotoLibrary[Topic].RemoveRange(ActivePhotoIndex, Rotated.Count);
+                Rotated.AddRange(PhotoLibrary[Topic]);
+                PhotoLibrary[Topic] = Rotated;
             }
             if (App.Settings.UseMinimalMemory)
             {
@@ -951,7 +951,7 @@ namespace BelroDex
         internal static void CompressAndCacheConsultPhotos(Consult Consultation)
         {
             Point Size = new Point();
-            float Quality = 0;
+            float SizeInBytes = 0;
 
             if (Consultation.Photos.Count == 0)
             {
@@ -959,13 +959,13 @@ namespace BelroDex
             }
             try
             {
-                int QualityTarget = (int)(50 / Consultation.Photos.Count);
+                int TargetSizeInKB = (int)(50 / Consultation.Photos.Count);
                 foreach (Photo P in Consultation.Photos)
                 {
-                    if (P.Compress(QualityTarget, true, out Size, out Quality))
+                    if (P.Compress(TargetSizeInKB, true, out Size, out SizeInBytes))
                     {
                         P.SetReference(Size.X + "x" + Size.Y + " ~ " +
-                            Utility.FormatNumber((decimal)(Quality / 1024), 0) + "KB");
+                            Utility.FormatNumber((decimal)(SizeInBytes / 1024), 0) + "KB");
                     }
                 }
                 Consultation.Save();

@@ -206,8 +206,8 @@ namespace BelroDex
             Scroll.Tag = _Items[Position].Title;
             Scroll.ViewTreeObserver.AddOnScrollChangedListener(new ScrollChangeListener(Scroll, delegate (object sender, Point e)
             {
-                String DiseaseName = ((ScrollView)sender).Tag.ToString();
-                UpdateScrollChange(DiseaseName, e.X, e.Y);
+                String TopicTitle = ((ScrollView)sender).Tag.ToString();
+                UpdateScrollChange(TopicTitle, e.X, e.Y);
             }));
             UpdateScrollChange(_Items[Position].Title, Scroll.ScrollX, Scroll.ScrollY);
 
@@ -578,18 +578,18 @@ namespace BelroDex
         /// <summary>
         /// Update scroll change:
         /// </summary>
-        /// <param name="DiseaseName"></param>
+        /// <param name="TopicTitle"></param>
         /// <param name="ScrollX"></param>
         /// <param name="ScrollY"></param>
-        private void UpdateScrollChange(String DiseaseName, Int32 ScrollX, Int32 ScrollY)
+        private void UpdateScrollChange(String TopicTitle, Int32 ScrollX, Int32 ScrollY)
         {
-            if (App.ScrollRecord.ContainsKey(DiseaseName) == false)
+            if (App.ScrollRecord.ContainsKey(TopicTitle) == false)
             {
-                App.ScrollRecord.Add(DiseaseName, new Point(ScrollX, ScrollY));
+                App.ScrollRecord.Add(TopicTitle, new Point(ScrollX, ScrollY));
             }
             else
             {
-                App.ScrollRecord[DiseaseName] = new Point(ScrollX, ScrollY);
+                App.ScrollRecord[TopicTitle] = new Point(ScrollX, ScrollY);
             }
         }
 

@@ -176,7 +176,7 @@ namespace BelroDex
         {
             bool done = false;
             float scale = 100; //maximum 100% compression (resizing)
-            float maxWidthHeight = TargetSizeInKB * 1024f; //file size not more than so many KB
+            float maxSizeInBytes = TargetSizeInKB * 1024f; //file size not more than so many KB
             string testedCache = "";
             string path = "";
             List<string> tempFiles = new List<string>();
@@ -201,7 +201,7 @@ namespace BelroDex
 
                 FinalDimesions = new Point(testedBitmap.Width, testedBitmap.Height);
                 FinalSizeInBytes = ImageCacheSizeInBytes(testedCache);
-                if (FinalSizeInBytes <= maxWidthHeight)
+                if (FinalSizeInBytes <= maxSizeInBytes)
                 {
 
                     if (SaveCache) { Cache = testedCache; }
@@ -216,7 +216,7 @@ namespace BelroDex
                         testedCache = MakeImageCache(testedBitmap, path, true, scale);
                         FinalDimesions = EstimateDimensions(testedBitmap.Width, testedBitmap.Height, true, scale);
                         FinalSizeInBytes = ImageCacheSizeInBytes(testedCache);
-                        if (FinalSizeInBytes < maxWidthHeight || scale <= 0.1) { done = true; }
+                        if (FinalSizeInBytes < maxSizeInBytes || scale <= 0.1) { done = true; }
                     }
                     if (SaveCache) { Cache = testedCache; }
                 }
@@ -303,10 +303,10 @@ namespace BelroDex
         /// <returns></returns>
         public static Point EstimateDimensions(int Width, int Height, bool Resize = true, float ResizePercent = 25f)
         {
-            int y = Resize ? (int)((float)ResizePercent / 100f * Width) : Width;
-            int x = Resize ? (int)((float)ResizePercent / 100f * Height) : Height;
+            int width = Resize ? (int)((float)ResizePercent / 100f * Width) : Width;
+            int height = Resize ? (int)((float)ResizePercent / 100f * Height) : Height;
 
-            return new Point(y, x);
+            return new Point(width, height);
         }
 
         //Main conversions -------------------------------------------------------

@@ -61,10 +61,10 @@ namespace BelroDex
             gestureListener.DoubleTapEvent += DoubleTap;
             gestureDetector = new GestureDetector(this, gestureListener);
 
-            EventHandler ChangeSymptom = (object sender, EventArgs e) =>
+            EventHandler ChangeTopic = (object sender, EventArgs e) =>
             {
-                var SymptomName = this.Tabs[((TextView)sender).Text].Item2.Tag.ToString();
-                this.ShowTopic(SymptomName);
+                var TopicTitle = this.Tabs[((TextView)sender).Text].Item2.Tag.ToString();
+                this.ShowTopic(TopicTitle);
             };
 
             LinearLayout Tabs = FindViewById<LinearLayout>(Resource.Id.tabs);
@@ -78,14 +78,14 @@ namespace BelroDex
             this.Tabs = new System.Collections.Generic.Dictionary<string, Tuple<TextView, LinearLayout>>();
             this.TabNames = new System.Collections.Generic.List<string>();
             int i = -1;
-            foreach (BiosecurityTopic ChangelogSymptom in App.BiosecurityTopics.Values)
+            foreach (BiosecurityTopic Topic in App.BiosecurityTopics.Values)
             {
                 var TabView = LayoutInflater.Inflate(Resource.Layout.Tab, Tabs, false);
-                TabView.Tag = ChangelogSymptom.Title;
+                TabView.Tag = Topic.Title;
                 i++;
                 if (i == SelectedTab)
                 {
-                    SelectedTopic = ChangelogSymptom.Title;
+                    SelectedTopic = Topic.Title;
                 }
 
                 var TabTextView = TabView.FindViewById<TextView>(Resource.Id.tab_title);
@@ -94,21 +94,21 @@ namespace BelroDex
                 if (TabTextView.MinimumWidth < TAB_WIDTH_MIN)
                     TabTextView.SetMinWidth(TAB_WIDTH_MIN);
 
-                TabTextView.Text = ChangelogSymptom.Title.ToUpper();
-                Utility.SetTextAppearance(TabTextView, ChangelogSymptom.Title == SelectedTopic ? Resource.Style.TextAppearance_Tabs_Highlight : Resource.Style.TextAppearance_Tabs);
-                TabTextView.Tag = ChangelogSymptom.Title == SelectedTopic ? "21" : "22";
-                TabTextView.Click += ChangeSymptom;
+                TabTextView.Text = Topic.Title.ToUpper();
+                Utility.SetTextAppearance(TabTextView, Topic.Title == SelectedTopic ? Resource.Style.TextAppearance_Tabs_Highlight : Resource.Style.TextAppearance_Tabs);
+                TabTextView.Tag = Topic.Title == SelectedTopic ? "21" : "22";
+                TabTextView.Click += ChangeTopic;
 
                 var TabHighlight = TabView.FindViewById<LinearLayout>(Resource.Id.tab_highlight);
 
-                TabHighlight.SetBackgroundColor(ChangelogSymptom.Title == SelectedTopic ? this.TabHighlightColor : this.TabNormalColor);
-                TabHighlight.Tag = ChangelogSymptom.Title;
+                TabHighlight.SetBackgroundColor(Topic.Title == SelectedTopic ? this.TabHighlightColor : this.TabNormalColor);
+                TabHighlight.Tag = Topic.Title;
 
                 Tabs.AddView(TabView);
 
                 this.Tabs.Add(TabTextView.Text, new Tuple<TextView, LinearLayout>(TabTextView, TabHighlight));
 
-                this.TabNames.Add(ChangelogSymptom.Title);
+                this.TabNames.Add(Topic.Title);
 
             }
 
@@ -336,10 +336,10 @@ namespace BelroDex
             else if (MenuResourceID == Resource.Menu.Screen_BiosecurityTopics)
             {
                 var mi = -1;
-                foreach (string Symptom in App.BiosecurityTopics.Keys)
+                foreach (string Topic in App.BiosecurityTopics.Keys)
                 {
                     mi++;
-                    popup.Menu.Add(0, mi, 0, Symptom);
+                    popup.Menu.Add(0, mi, 0, Topic);
                 }
             }
 
