@@ -959,7 +959,7 @@ namespace BelroDex
             }
             try
             {
-                int TargetSizeInKB = (int)(50 / Consultation.Photos.Count);
+                int TargetSizeInKB = 50 / Consultation.Photos.Count;
                 foreach (Photo P in Consultation.Photos)
                 {
                     if (P.Compress(TargetSizeInKB, true, out Size, out SizeInBytes))

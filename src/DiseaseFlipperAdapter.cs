@@ -1318,7 +1318,7 @@ namespace BelroDex
                 if (MustCreate)
                 {
                     LayoutInflater Inflator = (LayoutInflater)_Context.GetSystemService(Context.LayoutInflaterService);
-                    Template = Inflator.Inflate(Resource.Layout.template_symptom, (ViewGroup)Parent, false);
+                    Template = Inflator.Inflate(Resource.Layout.template_symptom, Parent, false);
                     Template.Id = 1000 + (Index + 1);
                     IsNew = true;
                     if (Index + 1 > TotalSymptomViews)
@@ -1338,7 +1338,7 @@ namespace BelroDex
                 if (MustCreate)
                 {
                     LayoutInflater Inflator = (LayoutInflater)_Context.GetSystemService(Context.LayoutInflaterService);
-                    Template = Inflator.Inflate(Resource.Layout.template_symptom_auto_removal_bullet, (ViewGroup)Parent, false);
+                    Template = Inflator.Inflate(Resource.Layout.template_symptom_auto_removal_bullet, Parent, false);
                     Template.Id = StartIdIndex + (Index + 1);
                     if (Index + 1 > ViewCount)
                     {

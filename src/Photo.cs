@@ -303,8 +303,8 @@ namespace BelroDex
         /// <returns></returns>
         public static Point EstimateDimensions(int Width, int Height, bool Resize = true, float ResizePercent = 25f)
         {
-            int width = Resize ? (int)((float)ResizePercent / 100f * Width) : Width;
-            int height = Resize ? (int)((float)ResizePercent / 100f * Height) : Height;
+            int width = Resize ? (int)(ResizePercent / 100f * Width) : Width;
+            int height = Resize ? (int)(ResizePercent / 100f * Height) : Height;
 
             return new Point(width, height);
         }
