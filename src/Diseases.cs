@@ -327,7 +327,7 @@ namespace BelroDex
             get
             {
                 //first two diagnosis constants determine which clinical sign we need to constrain. 
-                if (DiagnosisConstants[0] != 100) { return (ClinicalSigns)DiagnosisConstants[0]; }
+                if (DiagnosisConstants[0] != (int)ClinicalSigns.Death) { return (ClinicalSigns)DiagnosisConstants[0]; }
                 return (ClinicalSigns)DiagnosisConstants[1];
             }
         }
