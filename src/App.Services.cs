@@ -18,7 +18,7 @@ namespace BelroDex
 
         public static void ShowConsultAd(Activity Parent, ViewGroup Anchor)
         {
-            Parent.RunOnUiThread((Action)(() =>
+            Parent.RunOnUiThread(() =>
             {
                 try
                 {
@@ -51,7 +51,7 @@ namespace BelroDex
                     Settings.Save();
                 }
                 catch { }
-            }));
+            });
         }
 
         internal static void ShowFeature(Activity Parent, AppFeatures RequestedFeature)

@@ -100,7 +100,7 @@ namespace BelroDex
                         int RightX = TabView.Right;
                         int DialogWidth = SymptomsTabScroller.Width;
 
-                        SymptomsTabScroller.SmoothScrollTo((int)((LeftX + RightX - DialogWidth) / 2), 0);
+                        SymptomsTabScroller.SmoothScrollTo((LeftX + RightX - DialogWidth) / 2, 0);
                     });
                 }, 100);
             };
@@ -141,11 +141,11 @@ namespace BelroDex
 
             Action FlipToNextSymptom = delegate
             {
-                Utility.FlipToNext((Activity)Parent, SymptomsFlipper);
+                Utility.FlipToNext(Parent, SymptomsFlipper);
             };
             Action FlipToPreviousSymptom = delegate
             {
-                Utility.FlipToPrevious((Activity)Parent, SymptomsFlipper);
+                Utility.FlipToPrevious(Parent, SymptomsFlipper);
             };
             SymptomFlipperAdapter.ImageTouched ImageTouched = delegate
             {
@@ -169,7 +169,7 @@ namespace BelroDex
 
             PerformFlipToSymptom = delegate
             {
-                Utility.FlipTo(Parent, SymptomsFlipper, SymptomIndex, LastSymptomIndex, SymptomNames.Count, new Action(FlipToNextSymptom), new Action(FlipToPreviousSymptom));
+                Utility.FlipTo(Parent, SymptomsFlipper, SymptomIndex, LastSymptomIndex, SymptomNames.Count, FlipToNextSymptom, FlipToPreviousSymptom);
             };
             PrepareSymptomFlipper = null;
             PrepareSymptomFlipper = delegate
@@ -211,7 +211,7 @@ namespace BelroDex
                 int ViewIndex = -1;
                 EventHandler TabClicked = delegate(object sender, EventArgs e)
                 {
-                    string Tag = ((View)SymptomTabs[((TextView)sender).Text].Item2).Tag.ToString();
+                    string Tag = SymptomTabs[((TextView)sender).Text].Item2.Tag.ToString();
                     int TabIndex = SymptomNames.IndexOf(Tag);
 
                     if (TabIndex == SymptomIndex)

@@ -370,7 +370,7 @@ namespace BelroDex
                 ((DiseaseFlipperAdapter)DiseaseFlipper.Adapter).NotifyDataSetChanged();
                 RefreshDiseaseNames();                          
                 RefreshDiseaseList();
-                App.UpdateTextAppearance((ViewGroup)FindViewById<RelativeLayout>(Resource.Id.RootLayout));            
+                App.UpdateTextAppearance(FindViewById<RelativeLayout>(Resource.Id.RootLayout));            
             }
             catch { }
         }
@@ -733,7 +733,7 @@ namespace BelroDex
 
         void DiseaseName_Click(object sender, EventArgs e){            
             string Tab = ((TextView)sender).Text;
-            string Tag = ((View)Tabs[Tab].Item2).Tag.ToString();            
+            string Tag = Tabs[Tab].Item2.Tag.ToString();            
             ShowDisease(Tag);
             App.Events.Log(App.ApplicationLogging.EventTypes.DiseaseTabSelected,App.IndexOf(App.DataKinds.Diseases, Tag).ToString());
         }
