@@ -321,7 +321,7 @@ namespace BelroDex
                     ShowPostmortemImages = Utility.ReadDictionary(Settings, "ShowPostmortemImages", true);
                     ShowSymptomImages = Utility.ReadDictionary(Settings, "ShowSymptomImages", true);
                     DiseaseFilters = DiseaseFilterFromString(Utility.ReadDictionary(Settings, "DiseaseFilters", ""));
-                    DiseaseSorting = (Diseases<Disease>.Sorting)Utility.ReadDictionary(Settings, "DiseaseSorting", 1);
+                    DiseaseSorting = (Diseases<Disease>.Sorting)Utility.ReadDictionary(Settings, "DiseaseSorting", (int)Diseases<Disease>.Sorting.Alphabetical);
                     ContentUpdatePackages = Utility.DictionaryFromString(Utility.ReadDictionary(Settings, "ContentUpdatePackages", ""), "^", "~");
                     AppliedUpdates = Utility.ListFromString(Utility.ReadDictionary(Settings, "AppliedUpdates", ""), "~");
                     HiddenImages = Utility.ListFromString(Utility.ReadDictionary(Settings, "HiddenImages", ""), "~");

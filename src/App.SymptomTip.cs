@@ -254,7 +254,7 @@ namespace BelroDex
 
                     SymptomTab.Text = Item.ToUpper();
                     Utility.SetTextAppearance(SymptomTab, Item == SymptomName ? Resource.Style.SmallGreenTextAppearance : Resource.Style.SmallBlueTextAppearance);
-                    SymptomTab.Tag = (Item == SymptomName) ? "21" : "22";
+                    SymptomTab.Tag = (Item == SymptomName) ? "" + ColorTypes.HighlightB : "" + ColorTypes.NormalB;
                     SymptomTab.Click += TabClicked;
 
                     LinearLayout TabContainer = SymbolTabHolder.FindViewById<LinearLayout>(Resource.Id.SymptomTabContainer);
