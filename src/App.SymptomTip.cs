@@ -155,7 +155,7 @@ namespace BelroDex
                     ImageTapped = false;
                 }, 500);
             };
-            SymptomFlipperAdapter.DiseaseSelected OnDiseaseSelected1 = delegate(string SelectedDisease)
+            SymptomFlipperAdapter.DiseaseSelected OnFlipperDiseaseSelected = delegate(string SelectedDisease)
             {
                 if (CloseDialogOnDiseaseSelected)
                 {
@@ -174,7 +174,7 @@ namespace BelroDex
             PrepareSymptomFlipper = null;
             PrepareSymptomFlipper = delegate
             {
-                SymptomFlipperAdapter FlipperAdapter = new SymptomFlipperAdapter(Parent, SymptomNames, ShowSpecialNotes, ShowImages, ImageTouched, SymptomSelectionChanged, OnDiseaseSelected1, DiseaseName, Settings.DescriptionViewExpanded, Settings.AttributesViewExpanded, Settings.AppliesToViewExpanded, HighlightSearch);
+                SymptomFlipperAdapter FlipperAdapter = new SymptomFlipperAdapter(Parent, SymptomNames, ShowSpecialNotes, ShowImages, ImageTouched, SymptomSelectionChanged, OnFlipperDiseaseSelected, DiseaseName, Settings.DescriptionViewExpanded, Settings.AttributesViewExpanded, Settings.AppliesToViewExpanded, HighlightSearch);
                 SymptomsFlipper.Adapter = FlipperAdapter;
             };
 
