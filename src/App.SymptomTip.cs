@@ -100,7 +100,7 @@ namespace BelroDex
                         int RightX = TabView.Right;
                         int DialogWidth = SymptomsTabScroller.Width;
 
-                        SymptomsTabScroller.SmoothScrollTo((int)((LeftX + RightX - DialogWidth) / 2), 0);
+                        SymptomsTabScroller.SmoothScrollTo((LeftX + RightX - DialogWidth) / 2, 0);
                     });
                 }, 100);
             };
@@ -141,11 +141,11 @@ namespace BelroDex
 
             Action FlipToNextSymptom = delegate
             {
-                Utility.FlipToNext((Activity)Parent, SymptomsFlipper);
+                Utility.FlipToNext(Parent, SymptomsFlipper);
             };
             Action FlipToPreviousSymptom = delegate
             {
-                Utility.FlipToPrevious((Activity)Parent, SymptomsFlipper);
+                Utility.FlipToPrevious(Parent, SymptomsFlipper);
             };
             SymptomFlipperAdapter.ImageTouched ImageTouched = delegate
             {
@@ -155,7 +155,7 @@ namespace BelroDex
                     ImageTapped = false;
                 }, 500);
             };
-            SymptomFlipperAdapter.DiseaseSelected OnDiseaseSelected1 = delegate(string SelectedDisease)
+            SymptomFlipperAdapter.DiseaseSelected OnFlipperDiseaseSelected = delegate(string SelectedDisease)
             {
                 if (CloseDialogOnDiseaseSelected)
                 {
@@ -169,12 +169,12 @@ namespace BelroDex
 
             PerformFlipToSymptom = delegate
             {
-                Utility.FlipTo(Parent, SymptomsFlipper, SymptomIndex, LastSymptomIndex, SymptomNames.Count, new Action(FlipToNextSymptom), new Action(FlipToPreviousSymptom));
+                Utility.FlipTo(Parent, SymptomsFlipper, SymptomIndex, LastSymptomIndex, SymptomNames.Count, FlipToNextSymptom, FlipToPreviousSymptom);
             };
             PrepareSymptomFlipper = null;
             PrepareSymptomFlipper = delegate
             {
-                SymptomFlipperAdapter FlipperAdapter = new SymptomFlipperAdapter(Parent, SymptomNames, ShowSpecialNotes, ShowImages, ImageTouched, SymptomSelectionChanged, OnDiseaseSelected1, DiseaseName, Settings.DescriptionViewExpanded, Settings.AttributesViewExpanded, Settings.AppliesToViewExpanded, HighlightSearch);
+                SymptomFlipperAdapter FlipperAdapter = new SymptomFlipperAdapter(Parent, SymptomNames, ShowSpecialNotes, ShowImages, ImageTouched, SymptomSelectionChanged, OnFlipperDiseaseSelected, DiseaseName, Settings.DescriptionViewExpanded, Settings.AttributesViewExpanded, Settings.AppliesToViewExpanded, HighlightSearch);
                 SymptomsFlipper.Adapter = FlipperAdapter;
             };
 
@@ -211,7 +211,7 @@ namespace BelroDex
                 int ViewIndex = -1;
                 EventHandler TabClicked = delegate(object sender, EventArgs e)
                 {
-                    string Tag = ((View)SymptomTabs[((TextView)sender).Text].Item2).Tag.ToString();
+                    string Tag = SymptomTabs[((TextView)sender).Text].Item2.Tag.ToString();
                     int TabIndex = SymptomNames.IndexOf(Tag);
 
                     if (TabIndex == SymptomIndex)
@@ -254,7 +254,7 @@ namespace BelroDex
 
                     SymptomTab.Text = Item.ToUpper();
                     Utility.SetTextAppearance(SymptomTab, Item == SymptomName ? Resource.Style.SmallGreenTextAppearance : Resource.Style.SmallBlueTextAppearance);
-                    SymptomTab.Tag = (Item == SymptomName) ? "21" : "22";
+                    SymptomTab.Tag = (Item == SymptomName) ? "" + ColorTypes.HighlightB : "" + ColorTypes.NormalB;
                     SymptomTab.Click += TabClicked;
 
                     LinearLayout TabContainer = SymbolTabHolder.FindViewById<LinearLayout>(Resource.Id.SymptomTabContainer);
