@@ -741,7 +741,7 @@ namespace BelroDex
                             }
                             tabText.Text = dName.ToUpper();
                             Utility.SetTextAppearance(tabText, dName == Items[ItemIndex].DiseaseName ? Resource.Style.TextEnabledCaptionHighlight : Resource.Style.TextEnabledCaption);
-                            tabText.Tag = dName == Items[ItemIndex].DiseaseName ? ((int)ColorTypes.HighlightB).ToString() : ((int)ColorTypes.NormalB).ToString(); //decides which background to use
+                            tabText.Tag = dName == Items[ItemIndex].DiseaseName ? ColorTypes.HighlightB.ToString() : ColorTypes.NormalB.ToString(); //decides which background to use
                             tabText.Click += ShowDiagnosis;
                             LinearLayout tab = tabView.FindViewById<LinearLayout>(Resource.Id.subTab);
                             tab.SetBackgroundColor(dName == Items[ItemIndex].DiseaseName ? TabHighlightColor2 : TabNormalColor);
@@ -885,10 +885,10 @@ namespace BelroDex
                         TermsDialog.Dismiss();
                     };
                     //set tags for styling
-                    TopicTitle1.Tag = ((int)ColorTypes.HighlightC).ToString();
-                    TopicTitle2.Tag = ((int)ColorTypes.HighlightA).ToString();
-                    TopicContent.Tag = ((int)ColorTypes.NormalC).ToString();
-                    CloseButton.Tag = ((int)ColorTypes.ButtonB).ToString();
+                    TopicTitle1.Tag = ColorTypes.HighlightC.ToString();
+                    TopicTitle2.Tag = ColorTypes.HighlightA.ToString();
+                    TopicContent.Tag = ColorTypes.NormalC.ToString();
+                    CloseButton.Tag = ColorTypes.ButtonB.ToString();
                     UpdateTextAppearance((ViewGroup)View);
 
                     //prepare promptbox

@@ -96,7 +96,7 @@ namespace BelroDex
 
                 TabTextView.Text = Topic.Title.ToUpper();
                 Utility.SetTextAppearance(TabTextView, Topic.Title == SelectedTopic ? Resource.Style.TextAppearance_Tabs_Highlight : Resource.Style.TextAppearance_Tabs);
-                TabTextView.Tag = Topic.Title == SelectedTopic ? "21" : "22";
+                TabTextView.Tag = Topic.Title == SelectedTopic ? "" + App.ColorTypes.HighlightB : "" + App.ColorTypes.NormalB;
                 TabTextView.Click += ChangeTopic;
 
                 var TabHighlight = TabView.FindViewById<LinearLayout>(Resource.Id.tab_highlight);

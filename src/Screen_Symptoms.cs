@@ -93,7 +93,7 @@ namespace BelroDex
 
                 TabTextView.Text = ThisSymptom.Name.ToUpper();
                 Utility.SetTextAppearance(TabTextView, ThisSymptom.Name == SelectedSymptom ? Resource.Style.TextAppearance_Tabs_Highlight : Resource.Style.TextAppearance_Tabs);
-                TabTextView.Tag = ThisSymptom.Name == SelectedSymptom ? "21" : "22";
+                TabTextView.Tag = ThisSymptom.Name == SelectedSymptom ? "" + App.ColorTypes.HighlightB : "" + App.ColorTypes.NormalB;
                 TabTextView.Click += ChangeSymptom;
 
                 var TabHighlight = TabView.FindViewById<LinearLayout>(Resource.Id.tab_highlight);
