@@ -414,32 +414,32 @@ namespace BelroDex
                     break;
                 case DatabaseRecords.Symptoms:
                     #region Save Symptoms
-                    Dictionary<string, string> Entries2 = new Dictionary<string, string>();
+                    Dictionary<string, string> SymptomEntries = new Dictionary<string, string>();
                     foreach (string Name in AllSymptoms.Keys)
                     {
-                        Entries2.Add(Name, AllSymptoms[Name].ToString());
+                        SymptomEntries.Add(Name, AllSymptoms[Name].ToString());
                     }
-                    Utility.SaveDictionaryFile(Path, Entries2, "‡", "†", false);
+                    Utility.SaveDictionaryFile(Path, SymptomEntries, "‡", "†", false);
                     #endregion
                     break;
                 case DatabaseRecords.Biosecurity:
                     #region Save Biosecurity
-                    Dictionary<string, string> Entries4 = new Dictionary<string, string>();
+                    Dictionary<string, string> TopicEntries = new Dictionary<string, string>();
                     foreach (string Title in BiosecurityTopics.Keys)
                     {
-                        Entries4.Add(Title, BiosecurityTopics[Title].ToString());
+                        TopicEntries.Add(Title, BiosecurityTopics[Title].ToString());
                     }
-                    Utility.SaveDictionaryFile(Path, Entries4, "‡", "†", false);
+                    Utility.SaveDictionaryFile(Path, TopicEntries, "‡", "†", false);
                     #endregion
                     break;
                 case DatabaseRecords.ClinicalSigns:
                     #region Save ClinicalSigns
-                    Dictionary<string, string> Entries3 = new Dictionary<string, string>();
+                    Dictionary<string, string> SignEntries = new Dictionary<string, string>();
                     foreach (ClinicalSigns CS in AllSigns.Keys)
                     {
-                        Entries3.Add(((int)CS).ToString(), AllSigns[CS].ToString());
+                        SignEntries.Add(((int)CS).ToString(), AllSigns[CS].ToString());
                     }
-                    Utility.SaveDictionaryFile(Path, Entries3, "‡", "†", true);
+                    Utility.SaveDictionaryFile(Path, SignEntries, "‡", "†", true);
                     #endregion
                     break;
                 case DatabaseRecords.Images:

@@ -240,10 +240,10 @@ namespace BelroDex
                 foreach (string Item in SymptomNames)
                 {
                     ViewIndex++;
-                    View SymbolTabHolder = Parent.LayoutInflater.Inflate(Resource.Layout.SymptomTabHolder, TabsLayout, false);
-                    SymbolTabHolder.Tag = Item;
+                    View SymptomTabHolder = Parent.LayoutInflater.Inflate(Resource.Layout.SymptomTabHolder, TabsLayout, false);
+                    SymptomTabHolder.Tag = Item;
 
-                    TextView SymptomTab = SymbolTabHolder.FindViewById<TextView>(Resource.Id.SymptomTabText);
+                    TextView SymptomTab = SymptomTabHolder.FindViewById<TextView>(Resource.Id.SymptomTabText);
                     if (SymptomTab.MinimumWidth < MinWidth)
                     {
                         SymptomTab.SetMaxWidth(MinWidth * 2);
@@ -257,10 +257,10 @@ namespace BelroDex
                     SymptomTab.Tag = (Item == SymptomName) ? "" + ColorTypes.HighlightB : "" + ColorTypes.NormalB;
                     SymptomTab.Click += TabClicked;
 
-                    LinearLayout TabContainer = SymbolTabHolder.FindViewById<LinearLayout>(Resource.Id.SymptomTabContainer);
+                    LinearLayout TabContainer = SymptomTabHolder.FindViewById<LinearLayout>(Resource.Id.SymptomTabContainer);
                     TabContainer.SetBackgroundColor(Item == SymptomName ? TabHighlightColor : TabNormalColor);
                     TabContainer.Tag = Item;
-                    TabsLayout.AddView(SymbolTabHolder);
+                    TabsLayout.AddView(SymptomTabHolder);
 
                     SymptomTabs.Add(SymptomTab.Text, new Tuple<TextView, LinearLayout>(SymptomTab, TabContainer));
                 }
