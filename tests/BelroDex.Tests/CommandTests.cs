@@ -27,7 +27,7 @@ namespace BelroDex.Tests
 		{
 			if (AppID != null) return;
 			// No start can change the day, so an earlier day's log is the LOG.dat that ApplicationLogging.Save leaves after a session
-			// of yesterday (app.cs Save, Logging.cs DailyLog):
+			// of yesterday (App.Messages.cs Save, App.ApplicationLogging.cs DailyLog):
 			// FlushCount|LastUpdateTime|DeleteKeys|DailyLog; DailyLog = Day+Session; Session = Start!End!Event; Event = Type>Data>Seconds.
 			string Start = Yesterday.ToString(), End = Yesterday.AddMinutes(5).ToString();
 			Utility.SaveListFile(Path.Combine(Home, "LOG.dat"), new[] { "0", End, "", Start + "+" + Start + "!" + End + "!13>>0" }, "|", false);
