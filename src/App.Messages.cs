@@ -23,7 +23,6 @@ using Plugin.CurrentActivity;
 using Plugin.InAppBilling;
 using StackObject = System.Tuple<string, int, int>;
 
-using Web = BelroDex.Utility.WebResults;
 using Debug = System.Diagnostics.Debug;
 
 namespace BelroDex

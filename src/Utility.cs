@@ -45,10 +45,6 @@ namespace BelroDex
         /// The alphabets of random keys.
         /// </summary>
         public enum KeyTypes { AlphaNumeric, Alphabetical }
-        /// <summary>
-        /// Holder for web results (named by an alias in app.cs).
-        /// </summary>
-        public static class WebResults { }
 
         #endregion Constants and Types
 
