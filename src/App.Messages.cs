@@ -774,7 +774,7 @@ namespace BelroDex
             {
                 string Name = "";
                 DatabaseRecords Type = DatabaseRecords.None;
-                for (int i = 1; i <= 6; i++)
+                for (int i = (int)DatabaseRecords.Diseases; i <= (int)DatabaseRecords.Names; i++)
                 {
                     Type = (DatabaseRecords)i;
                     Name = GetCategoryName( Type );
