@@ -23,7 +23,6 @@ using Plugin.CurrentActivity;
 using Plugin.InAppBilling;
 using StackObject = System.Tuple<string, int, int>;
 
-using Web = BelroDex.Utility.WebResults;
 using Debug = System.Diagnostics.Debug;
 
 namespace BelroDex
@@ -775,7 +774,7 @@ namespace BelroDex
             {
                 string Name = "";
                 DatabaseRecords Type = DatabaseRecords.None;
-                for (int i = 1; i <= 6; i++)
+                for (int i = (int)DatabaseRecords.Diseases; i <= (int)DatabaseRecords.Names; i++)
                 {
                     Type = (DatabaseRecords)i;
                     Name = GetCategoryName( Type );
