@@ -290,7 +290,7 @@ namespace BelroDex
         /// <returns></returns>
         public static float ImageCacheSizeInBytes(string ImageCache)
         {
-            return (float)(DecompressByteArray(TextToByteArray(ImageCache)).Length / 256.1);
+            return DecompressByteArray(TextToByteArray(ImageCache)).Length;
         }
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace BelroDex.Tests
 			Phone.Tap("AddPhotosFlipper_Options");
 			Phone.PickMenuItem("StepOptionsViewDetails");
 			Assert.Contains("2 Photo(s) Added", Text("TipMessage"));
-			Assert.Contains("1600x1200", Text("TipMessage"));
+			Assert.Contains("1600x1200 ~ " + (new FileInfo(Saved).Length / 1024m).ToString("N0") + "KB", Text("TipMessage"));
 			Phone.Back();
 			Phone.Tap("AddPhotosFlipper_Options");
 			string Size = Phone.Screen().Split('\n').Single(L => L.Contains("StepOptionsChangeSize"));
